@@ -1,0 +1,53 @@
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Json;
+using System.Text;
+using System.Windows;
+using Weather.Mobile.Core.Helpers;
+using Weather.Mobile.Core.LocalStorage;
+using Weather.Mobile.Core.Maps;
+using Weather.Mobile.Models;
+using Weather.Mobile.ViewModels;
+using Weather.Mobile.ViewModels.ViewModel.Global;
+using Weather.Mobile.ViewModels.ViewModel.Web;
+
+namespace Weather.Mobile.Common
+{
+    public class Global
+    {
+        public void SetSinaWeibo()
+        {
+            WeiboSdk.SdkData.AppKey = "YOUR_WEIBO_APP_KEY";
+            WeiboSdk.SdkData.AppSecret = "YOUR_WEIBO_APP_SECRET";
+            WeiboSdk.SdkData.RedirectUri = "http://www.redirect.example";
+        }
+
+        public async void Start()
+        {
+            const string fileName = "weather.txt";
+            if (FileStorage.FileExists("Weather", fileName))
+            {
+                var data = FileStorage.Read("Weather", fileName);
+                using (var ms = new MemoryStream(Encoding.UTF8.GetBytes(data)))
+                {
+                    var cch =await JsonSerializationHelper.Deserialize<CityContextCollection>(ms);
+                    if (cch != null)
+                    {
+                        foreach (var c in cch.Collection)
+                        {
+                            RequestContext.CityCollection.Add(c.CityNum, c);
+                        }
+                    }
+                }
+            }
+        }
+        
+        public async void SaveToIsolatedStorage()
+        {
+            var ce = RequestContext.CityCollection.Values.ToList();
+            var cch = new CityContextCollection {Collection = ce};
+            var postData = await JsonSerializationHelper.Serialize(cch);
+            FileStorage.Save("Weather", "weather.txt", postData);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Weather.Mobile.ViewModels
+{
+    using System.Collections.Generic;
+    using System.IO.IsolatedStorage;
+
+    using Weather.Mobile.Core.Manager.Serialize;
+
+    /// <summary>
+    /// Holds a list of city contexts.
+    /// </summary>
+    public class CityContextCollection
+    {
+        public List<CityContext> Collection { get; set; }
+    }
+}
