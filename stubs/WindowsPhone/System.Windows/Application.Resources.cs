@@ -1,0 +1,72 @@
+// Stand-in for Silverlight's Application.GetResourceStream: package resources are the embedded
+// resources of the assemblies, named by their path inside the part's src/ folder, and found by
+// the pack URI "/Assembly;component/path" (or a plain path in the application's own assembly).
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Resources;
+
+namespace System.Windows
+{
+    public partial class Application
+    {
+        public static StreamResourceInfo GetResourceStream(Uri uriResource)
+        {
+            string path = Uri.UnescapeDataString(uriResource.OriginalString).TrimStart('/');
+            Assembly assembly = null;
+            int component = path.IndexOf(";component/", StringComparison.OrdinalIgnoreCase);
+            if (component >= 0)
+            {
+                assembly = FindAssembly(path.Substring(0, component));
+                path = path.Substring(component + ";component/".Length);
+            }
+            else
+            {
+                assembly = Assembly.GetEntryAssembly();
+            }
+            if (assembly == null)
+            {
+                return null;
+            }
+            string name = assembly.GetManifestResourceNames()
+                .FirstOrDefault(n => string.Equals(n, path, StringComparison.OrdinalIgnoreCase));
+            Stream stream = name == null ? null : assembly.GetManifestResourceStream(name);
+            return stream == null ? null : new StreamResourceInfo(stream, null);
+        }
+
+        internal static Assembly FindAssembly(string name)
+        {
+            var loaded = AppDomain.CurrentDomain.GetAssemblies()
+                .FirstOrDefault(a => string.Equals(a.GetName().Name, name, StringComparison.OrdinalIgnoreCase));
+            if (loaded != null)
+            {
+                return loaded;
+            }
+            try
+            {
+                return Assembly.Load(new AssemblyName(name));
+            }
+            catch (IOException)
+            {
+                return null;
+            }
+        }
+    }
+}
+
+namespace System.Windows.Resources
+{
+    public class StreamResourceInfo
+    {
+        public StreamResourceInfo(Stream stream, string contentType)
+        {
+            Stream = stream;
+            ContentType = contentType;
+        }
+
+        public Stream Stream { get; private set; }
+
+        public string ContentType { get; private set; }
+    }
+}
