@@ -115,7 +115,7 @@ namespace RalneLio
 
         public static void Update()
         {
-            new MetaData();
+            Instance = new MetaData();
         }
     }
 }

@@ -18,6 +18,7 @@ namespace RalneLio
             try
             {
                 HttpWebRequest request = WebRequest.Create(uri) as HttpWebRequest;
+                request.AllowReadStreamBuffering = true;
                 var response = await request.GetResponseAsync();
                 HttpWebResponse httpresponse = response as HttpWebResponse;
                 using (Stream stream = httpresponse.GetResponseStream())
@@ -50,6 +51,7 @@ namespace RalneLio
             byte[] buffer = null;
             HttpWebRequest request = WebRequest.Create(uri) as HttpWebRequest;
             request.Method = "POST";
+            request.AllowReadStreamBuffering = true;
             try
             {
                 using (var stream = await request.GetRequestStreamAsync())

@@ -28,7 +28,7 @@ namespace Weather.Mobile.Task
         {
             // Data is always requested in Chinese, so names, weeks and almanac text come back as
             // Chinese strings whatever the device language.
-            var data = await new WeatherAsyncTask().GetWeatherData(cityId, Language.ZhCn);
+            var data = await new WeatherAsyncTask().GetWeatherData(cityId, Language.ZH_CN);
 
             var timeInfo = data.timeInfo;
             var forecastInfo = data.weatherForecastInfo;

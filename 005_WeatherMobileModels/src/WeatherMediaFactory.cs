@@ -24,7 +24,7 @@ namespace Weather.Mobile.Models
         {
             // The media request always asks for Chinese; the language is not taken from the
             // caller.
-            RalneLio.WeatherMedia weatherMedia = await new WeatherMediaAsyncTask().GetWeatherMedia(cityId, Language.Chinese);
+            RalneLio.WeatherMedia weatherMedia = await new WeatherMediaAsyncTask().GetWeatherMedia(cityId, Language.ZH_CN);
 
             JsonObject cityInfo = weatherMedia.cityInfo;
             JsonObject radarInfo = weatherMedia.radarInfo;
