@@ -1,4 +1,3 @@
-using System.Net.Browser;
 
 namespace VeldaNia.Util
 {

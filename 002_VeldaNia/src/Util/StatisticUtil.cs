@@ -14,7 +14,7 @@ namespace VeldaNia.Util
 
         public static string GetDeviceId()
         {
-            return CheckStringLength(UserDeviceInfo.GetDeviceUniqueId(), 40);
+            return CheckStringLength(RalneLio.UserDeviceInfo.GetDeviceUniqueId(), 40);
         }
 
         public static string GetUserId()

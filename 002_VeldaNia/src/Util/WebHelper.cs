@@ -24,6 +24,7 @@ namespace VeldaNia.Util
                 throw new ArgumentException("创建连接失败，请检查网络连接或URL");
             }
 
+            request.AllowReadStreamBuffering = true;
             var webResponse = await request.GetResponseAsync() as HttpWebResponse;
 
             Stream responseStream = webResponse.GetResponseStream();
@@ -51,6 +52,7 @@ namespace VeldaNia.Util
             // The method must be POST before the request stream is opened, because a GET request
             // cannot carry a body.
             request.Method = "POST";
+            request.AllowReadStreamBuffering = true;
 
             Stream writeStream = await request.GetRequestStreamAsync();
 
