@@ -1,0 +1,2 @@
+// Tests share process-wide state (IsolatedStorageSettings, the isolated store, the default proxy).
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
