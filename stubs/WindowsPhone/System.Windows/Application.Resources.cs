@@ -23,7 +23,7 @@ namespace System.Windows
             }
             else
             {
-                assembly = Assembly.GetEntryAssembly();
+                assembly = Current != null ? Current.GetType().Assembly : Assembly.GetEntryAssembly();
             }
             if (assembly == null)
             {

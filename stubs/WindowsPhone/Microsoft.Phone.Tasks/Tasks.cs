@@ -1,0 +1,38 @@
+// Stand-in for the phone's launchers (Microsoft.Phone.Tasks): each prints what the phone would
+// open (the dialer, the SMS editor, the browser).
+using System;
+
+namespace Microsoft.Phone.Tasks
+{
+    public sealed class PhoneCallTask
+    {
+        public string PhoneNumber { get; set; }
+        public string DisplayName { get; set; }
+
+        public void Show()
+        {
+            PhoneOutput.Print("call", PhoneNumber + (string.IsNullOrEmpty(DisplayName) ? "" : " (" + DisplayName + ")"));
+        }
+    }
+
+    public sealed class SmsComposeTask
+    {
+        public string To { get; set; }
+        public string Body { get; set; }
+
+        public void Show()
+        {
+            PhoneOutput.Print("sms", (string.IsNullOrEmpty(To) ? "" : "to " + To + ": ") + Body);
+        }
+    }
+
+    public sealed class WebBrowserTask
+    {
+        public Uri Uri { get; set; }
+
+        public void Show()
+        {
+            PhoneOutput.Print("browser", Uri == null ? "" : Uri.OriginalString);
+        }
+    }
+}

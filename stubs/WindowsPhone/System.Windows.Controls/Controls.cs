@@ -1,0 +1,420 @@
+// Stand-in for Silverlight's System.Windows.Controls: panels, text, buttons, images and the other
+// controls the phone app uses, as property holders with their events. No layout, no drawing.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows.Controls.Primitives;
+using System.Windows.Markup;
+using System.Windows.Media;
+using Microsoft.Phone;
+
+namespace System.Windows
+{
+    /// <summary>A collection whose element items become logical children of its owner.</summary>
+    public class PresentationFrameworkCollection<T> : Collection<T>
+    {
+        internal FrameworkElement owner;
+        internal Action changed;
+
+        protected override void InsertItem(int index, T item)
+        {
+            base.InsertItem(index, item);
+            owner?.AddLogical(item as FrameworkElement);
+            changed?.Invoke();
+        }
+
+        protected override void SetItem(int index, T item)
+        {
+            owner?.RemoveLogical(this[index] as FrameworkElement);
+            base.SetItem(index, item);
+            owner?.AddLogical(item as FrameworkElement);
+            changed?.Invoke();
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            owner?.RemoveLogical(this[index] as FrameworkElement);
+            base.RemoveItem(index);
+            changed?.Invoke();
+        }
+
+        protected override void ClearItems()
+        {
+            foreach (var item in this)
+                owner?.RemoveLogical(item as FrameworkElement);
+            base.ClearItems();
+            changed?.Invoke();
+        }
+    }
+}
+
+namespace System.Windows.Controls
+{
+    public enum Orientation { Vertical, Horizontal }
+    public enum ScrollBarVisibility { Disabled, Auto, Hidden, Visible }
+
+    public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
+    public delegate void TextChangedEventHandler(object sender, TextChangedEventArgs e);
+
+    public class SelectionChangedEventArgs : RoutedEventArgs
+    {
+        public SelectionChangedEventArgs(System.Collections.IList removedItems, System.Collections.IList addedItems)
+        {
+            RemovedItems = removedItems;
+            AddedItems = addedItems;
+        }
+
+        public System.Collections.IList AddedItems { get; private set; }
+        public System.Collections.IList RemovedItems { get; private set; }
+    }
+
+    public sealed class TextChangedEventArgs : RoutedEventArgs
+    {
+    }
+
+    public sealed class UIElementCollection : PresentationFrameworkCollection<UIElement>
+    {
+    }
+
+    public class Control : FrameworkElement
+    {
+        public Brush Background { get { return Get<Brush>(); } set { Set(value); } }
+        public Brush Foreground { get { return Get<Brush>(); } set { Set(value); } }
+        public Brush BorderBrush { get { return Get<Brush>(); } set { Set(value); } }
+        public Thickness BorderThickness { get { return Get<Thickness>(); } set { Set(value); } }
+        public Thickness Padding { get { return Get<Thickness>(); } set { Set(value); } }
+        public double FontSize { get { return Get(20.0); } set { Set(value); } }
+        public FontFamily FontFamily { get { return Get<FontFamily>(); } set { Set(value); } }
+        public bool IsEnabled { get { return Get(true); } set { Set(value); } }
+
+        /// <summary>The control the user last focused (one at a time, as on the phone).</summary>
+        internal static Control focused;
+
+        public bool Focus()
+        {
+            if (focused == this)
+                return true;
+            var old = focused;
+            focused = this;
+            old?.RaiseEvent("LostFocus", new RoutedEventArgs { OriginalSource = old });
+            this.RaiseEvent("GotFocus", new RoutedEventArgs { OriginalSource = this });
+            return true;
+        }
+    }
+
+    [ContentProperty("Content")]
+    public class ContentControl : Control
+    {
+        FrameworkElement presented;
+
+        public object Content { get { return Get<object>(); } set { Set(value); } }
+        public DataTemplate ContentTemplate { get { return Get<DataTemplate>(); } set { Set(value); } }
+
+        protected virtual void OnContentChanged(object oldContent, object newContent)
+        {
+        }
+
+        internal override void OnValueChanged(string name, object old, object value)
+        {
+            base.OnValueChanged(name, old, value);
+            if (name == "Content")
+                OnContentChanged(old, value);
+            if (name == "Content" || name == "ContentTemplate")
+                Present();
+        }
+
+        /// <summary>The element shown: the content itself, or the content template made for it.</summary>
+        void Present()
+        {
+            RemoveLogical(presented);
+            var content = Content;
+            presented = content as FrameworkElement;
+            if (presented == null && content != null && ContentTemplate != null)
+            {
+                presented = ContentTemplate.LoadContent() as FrameworkElement;
+                if (presented != null)
+                    presented.DataContext = content;
+            }
+            AddLogical(presented);
+        }
+    }
+
+    [ContentProperty("Content")]
+    public class UserControl : Control
+    {
+        public UIElement Content
+        {
+            get { return Get<UIElement>(); }
+            set
+            {
+                RemoveLogical(Content as FrameworkElement);
+                Set(value);
+                AddLogical(value as FrameworkElement);
+            }
+        }
+    }
+
+    public abstract class Panel : FrameworkElement
+    {
+        readonly UIElementCollection children = new UIElementCollection();
+
+        protected Panel()
+        {
+            children.owner = this;
+        }
+
+        public UIElementCollection Children { get { return children; } }
+        public Brush Background { get { return Get<Brush>(); } set { Set(value); } }
+    }
+
+    [ContentProperty("Children")]
+    public class Grid : Panel
+    {
+        readonly List<RowDefinition> rows = new List<RowDefinition>();
+        readonly List<ColumnDefinition> columns = new List<ColumnDefinition>();
+
+        public List<RowDefinition> RowDefinitions { get { return rows; } }
+        public List<ColumnDefinition> ColumnDefinitions { get { return columns; } }
+
+        public static void SetRow(FrameworkElement element, int value)
+        {
+            element.values["Grid.Row"] = value;
+        }
+
+        public static int GetRow(FrameworkElement element)
+        {
+            object v;
+            return element.values.TryGetValue("Grid.Row", out v) ? (int)v : 0;
+        }
+
+        public static void SetColumn(FrameworkElement element, int value)
+        {
+            element.values["Grid.Column"] = value;
+        }
+    }
+
+    public sealed class RowDefinition : DependencyObject
+    {
+        public GridLength Height { get { return Get(new GridLength(1, GridUnitType.Star)); } set { Set(value); } }
+    }
+
+    public sealed class ColumnDefinition : DependencyObject
+    {
+        public GridLength Width { get { return Get(new GridLength(1, GridUnitType.Star)); } set { Set(value); } }
+    }
+
+    [ContentProperty("Children")]
+    public class StackPanel : Panel
+    {
+        public Orientation Orientation { get { return Get(Orientation.Vertical); } set { Set(value); } }
+    }
+
+    [ContentProperty("Children")]
+    public class Canvas : Panel
+    {
+        public static void SetLeft(UIElement element, double length)
+        {
+            element.values["Canvas.Left"] = length;
+        }
+
+        public static void SetTop(UIElement element, double length)
+        {
+            element.values["Canvas.Top"] = length;
+        }
+    }
+
+    [ContentProperty("Child")]
+    public sealed class Border : FrameworkElement
+    {
+        public UIElement Child
+        {
+            get { return Get<UIElement>(); }
+            set
+            {
+                RemoveLogical(Child as FrameworkElement);
+                Set(value);
+                AddLogical(value as FrameworkElement);
+            }
+        }
+
+        public Brush Background { get { return Get<Brush>(); } set { Set(value); } }
+        public Brush BorderBrush { get { return Get<Brush>(); } set { Set(value); } }
+        public Thickness BorderThickness { get { return Get<Thickness>(); } set { Set(value); } }
+        public Thickness Padding { get { return Get<Thickness>(); } set { Set(value); } }
+    }
+
+    [ContentProperty("Text")]
+    public sealed class TextBlock : FrameworkElement
+    {
+        public string Text { get { return Get(""); } set { Set(value); } }
+        public double FontSize { get { return Get(20.0); } set { Set(value); } }
+        public FontFamily FontFamily { get { return Get<FontFamily>(); } set { Set(value); } }
+        public Brush Foreground { get { return Get<Brush>(); } set { Set(value); } }
+        public TextWrapping TextWrapping { get { return Get(TextWrapping.NoWrap); } set { Set(value); } }
+    }
+
+    public class TextBox : Control
+    {
+        public string Text { get { return Get(""); } set { Set(value ?? ""); } }
+        public TextWrapping TextWrapping { get { return Get(TextWrapping.NoWrap); } set { Set(value); } }
+        public int MaxLength { get { return Get(0); } set { Set(value); } }
+        public bool AcceptsReturn { get { return Get(false); } set { Set(value); } }
+
+        public event TextChangedEventHandler TextChanged;
+
+        internal override void OnValueChanged(string name, object old, object value)
+        {
+            base.OnValueChanged(name, old, value);
+            if (name == "Text")
+                TextChanged?.Invoke(this, new TextChangedEventArgs { OriginalSource = this });
+        }
+    }
+
+    public class Button : ButtonBase
+    {
+    }
+
+    public class HyperlinkButton : ButtonBase
+    {
+        public Uri NavigateUri { get { return Get<Uri>(); } set { Set(value); } }
+        public string TargetName { get { return Get<string>(); } set { Set(value); } }
+
+        internal override void OnClick()
+        {
+            base.OnClick();
+            if (NavigateUri == null)
+                return;
+            if (NavigateUri.IsAbsoluteUri)
+                PhoneOutput.Print("browser", NavigateUri.OriginalString);
+            else
+                Microsoft.Phone.Controls.PhoneApplicationFrame.root?.Navigate(NavigateUri);
+        }
+    }
+
+    public sealed class Image : FrameworkElement
+    {
+        public ImageSource Source { get { return Get<ImageSource>(); } set { Set(value); } }
+        public Stretch Stretch { get { return Get(Stretch.Uniform); } set { Set(value); } }
+
+        public event EventHandler<RoutedEventArgs> ImageOpened;
+        public event EventHandler<ExceptionRoutedEventArgs> ImageFailed;
+
+        /// <summary>
+        /// Nothing is decoded or drawn; a new source "opens" once the UI queue runs, except an app
+        /// package path that the app does not hold, which fails.
+        /// </summary>
+        internal override void OnValueChanged(string name, object old, object value)
+        {
+            base.OnValueChanged(name, old, value);
+            var uri = (value as Media.Imaging.BitmapImage)?.UriSource;
+            if (name != "Source" || value == null)
+                return;
+            bool missing = uri != null && !uri.IsAbsoluteUri && Application.GetResourceStream(new Uri(uri.OriginalString.Replace("../", "").TrimStart('/'), UriKind.Relative)) == null;
+            Dispatcher.BeginInvoke(() =>
+            {
+                if (Source != value)
+                    return;
+                if (missing)
+                    ImageFailed?.Invoke(this, new ExceptionRoutedEventArgs { OriginalSource = this, ErrorException = new Exception("AG_E_NETWORK_ERROR") });
+                else
+                    ImageOpened?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
+            });
+        }
+    }
+
+    public class ProgressBar : RangeBase
+    {
+        public bool IsIndeterminate { get { return Get(false); } set { Set(value); } }
+    }
+
+    public sealed class ScrollViewer : ContentControl
+    {
+        public ScrollBarVisibility VerticalScrollBarVisibility { get { return Get(ScrollBarVisibility.Visible); } set { Set(value); } }
+        public ScrollBarVisibility HorizontalScrollBarVisibility { get { return Get(ScrollBarVisibility.Disabled); } set { Set(value); } }
+
+        public static void SetVerticalScrollBarVisibility(DependencyObject element, ScrollBarVisibility value)
+        {
+            element.values["ScrollViewer.VerticalScrollBarVisibility"] = value;
+        }
+
+        public static void SetHorizontalScrollBarVisibility(DependencyObject element, ScrollBarVisibility value)
+        {
+            element.values["ScrollViewer.HorizontalScrollBarVisibility"] = value;
+        }
+
+        public void ScrollToVerticalOffset(double offset)
+        {
+        }
+    }
+
+    public sealed class ItemsPanelTemplate : FrameworkTemplate
+    {
+    }
+}
+
+namespace System.Windows.Controls.Primitives
+{
+    public abstract class ButtonBase : ContentControl
+    {
+        public event RoutedEventHandler Click;
+
+        internal virtual void OnClick()
+        {
+            Click?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
+        }
+    }
+
+    public abstract class RangeBase : Control
+    {
+        public double Minimum { get { return Get(0.0); } set { Set(value); } }
+        public double Maximum { get { return Get(1.0); } set { Set(value); } }
+        public double Value { get { return Get(0.0); } set { Set(value); } }
+    }
+
+    /// <summary>Shows its child over the page while open (the host lists open popups).</summary>
+    [ContentProperty("Child")]
+    public sealed class Popup : FrameworkElement
+    {
+        internal static readonly List<Popup> open = new List<Popup>();
+
+        public UIElement Child
+        {
+            get { return Get<UIElement>(); }
+            set
+            {
+                RemoveLogical(Child as FrameworkElement);
+                Set(value);
+                AddLogical(value as FrameworkElement);
+            }
+        }
+
+        public double HorizontalOffset { get { return Get(0.0); } set { Set(value); } }
+        public double VerticalOffset { get { return Get(0.0); } set { Set(value); } }
+
+        public bool IsOpen
+        {
+            get { return open.Contains(this); }
+            set
+            {
+                if (value == IsOpen)
+                    return;
+                if (value)
+                {
+                    open.Add(this);
+                    var child = Child as FrameworkElement;
+                    if (child != null)
+                        Dispatcher.BeginInvoke(() => { if (IsOpen) child.RaiseLoaded(); });
+                    Opened?.Invoke(this, EventArgs.Empty);
+                }
+                else
+                {
+                    open.Remove(this);
+                    Closed?.Invoke(this, EventArgs.Empty);
+                }
+            }
+        }
+
+        public event EventHandler Opened;
+        public event EventHandler Closed;
+    }
+}
