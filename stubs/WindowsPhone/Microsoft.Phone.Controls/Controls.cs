@@ -13,8 +13,6 @@ using Microsoft.Phone.Shell;
 
 namespace Microsoft.Phone.Controls
 {
-    public enum SupportedPageOrientation { Portrait = 1, Landscape = 2, PortraitOrLandscape = 3 }
-    public enum PageOrientation { None = 0, Portrait = 1, Landscape = 2, PortraitUp = 5, PortraitDown = 9, LandscapeLeft = 18, LandscapeRight = 34 }
 
     public class PhoneApplicationPage : Page
     {
@@ -22,8 +20,6 @@ namespace Microsoft.Phone.Controls
 
         public IApplicationBar ApplicationBar { get; set; }
         public IDictionary<string, object> State { get { return state; } }
-        public SupportedPageOrientation SupportedOrientations { get { return Get(SupportedPageOrientation.Portrait); } set { Set(value); } }
-        public PageOrientation Orientation { get { return Get(PageOrientation.Portrait); } set { Set(value); } }
     }
 
     public class PhoneApplicationFrame : Frame
@@ -60,7 +56,6 @@ namespace Microsoft.Phone.Controls
             SelectionChanged += (s, e) => announced = true;
         }
 
-        public object Title { get { return Get<object>(); } set { Set(value); } }
 
         internal override void OnItemsChanged()
         {
@@ -144,10 +139,6 @@ namespace Microsoft.Phone.Controls
     {
         public Uri Source { get { return Get<Uri>(); } set { Set(value); } }
 
-        public void Navigate(Uri uri)
-        {
-            Source = uri;
-        }
     }
 
     /// <summary>A hold on an element opens the menu attached to it (toolkit ContextMenuService).</summary>
@@ -181,19 +172,9 @@ namespace Microsoft.Phone.Controls
                 if (value == IsOpen)
                     return;
                 open = value ? this : null;
-                (value ? Opened : Closed)?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
+                if (value && Owner is FrameworkElement)
+                    DataContext = ((FrameworkElement)Owner).DataContext;
             }
-        }
-
-        public event RoutedEventHandler Opened;
-        public event RoutedEventHandler Closed;
-
-        internal override void OnItemsChanged()
-        {
-            // the menu's items take the owner's data, as the menu does on the phone
-            foreach (var c in Containers)
-                if (!c.values.ContainsKey("DataContext") && Owner is FrameworkElement)
-                    c.DataContext = ((FrameworkElement)Owner).DataContext;
         }
     }
 
@@ -213,7 +194,6 @@ namespace Microsoft.Phone.Controls
     public class ListPicker : Selector
     {
         public object Header { get { return Get<object>(); } set { Set(value); } }
-        public DataTemplate FullModeItemTemplate { get { return Get<DataTemplate>(); } set { Set(value); } }
     }
 
     public class ToggleSwitch : ContentControl
@@ -221,22 +201,11 @@ namespace Microsoft.Phone.Controls
         public object Header { get { return Get<object>(); } set { Set(value); } }
         public bool? IsChecked { get { return Get<bool?>(false); } set { Set(value); } }
 
-        public event EventHandler<RoutedEventArgs> Checked;
-        public event EventHandler<RoutedEventArgs> Unchecked;
-        public event EventHandler<RoutedEventArgs> Click;
-
-        internal override void OnValueChanged(string name, object old, object value)
-        {
-            base.OnValueChanged(name, old, value);
-            if (name == "IsChecked")
-                ((bool?)value == true ? Checked : Unchecked)?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
-        }
 
         /// <summary>A tap flips the switch.</summary>
         internal void Toggle()
         {
             IsChecked = IsChecked != true;
-            Click?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
         }
     }
 }

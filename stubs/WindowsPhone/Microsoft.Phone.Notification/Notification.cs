@@ -21,7 +21,6 @@ namespace Microsoft.Phone.Notification
 
     public class NotificationChannelErrorEventArgs : EventArgs
     {
-        public string Message { get; internal set; }
     }
 
     public class NotificationEventArgs : EventArgs
@@ -39,7 +38,7 @@ namespace Microsoft.Phone.Notification
         public HttpNotification Notification { get; internal set; }
     }
 
-    public class HttpNotificationChannel : IDisposable
+    public class HttpNotificationChannel
     {
         static readonly List<HttpNotificationChannel> channels = new List<HttpNotificationChannel>();
 
@@ -48,14 +47,8 @@ namespace Microsoft.Phone.Notification
             ChannelName = channelName;
         }
 
-        public HttpNotificationChannel(string channelName, string serviceName) : this(channelName)
-        {
-        }
-
         public string ChannelName { get; private set; }
         public Uri ChannelUri { get; private set; }
-        public bool IsShellToastBound { get; private set; }
-        public bool IsShellTileBound { get; private set; }
 
         public event EventHandler<NotificationChannelUriEventArgs> ChannelUriUpdated;
         public event EventHandler<NotificationChannelErrorEventArgs> ErrorOccurred;
@@ -79,21 +72,6 @@ namespace Microsoft.Phone.Notification
         }
 
         public void BindToShellToast()
-        {
-            IsShellToastBound = true;
-        }
-
-        public void BindToShellTile()
-        {
-            IsShellTileBound = true;
-        }
-
-        public void Close()
-        {
-            channels.Remove(this);
-        }
-
-        public void Dispose()
         {
         }
     }

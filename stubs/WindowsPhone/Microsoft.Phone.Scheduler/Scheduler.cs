@@ -8,19 +8,14 @@ using System.Windows.Threading;
 
 namespace Microsoft.Phone.Scheduler
 {
-    public enum AgentExitReason { None, Completed, Aborted, MemoryQuotaExceeded, ExecutionTimeExceeded, UnhandledException, Terminated, Other }
-
     public abstract class ScheduledAction
     {
         protected ScheduledAction(string name)
         {
             Name = name;
-            IsEnabled = true;
         }
 
         public string Name { get; private set; }
-        public bool IsEnabled { get; internal set; }
-        public bool IsScheduled { get; internal set; }
     }
 
     public abstract class ScheduledTask : ScheduledAction
@@ -30,8 +25,6 @@ namespace Microsoft.Phone.Scheduler
         }
 
         public string Description { get; set; }
-        public DateTime LastScheduledTime { get; internal set; }
-        public AgentExitReason LastExitReason { get; internal set; }
     }
 
     public sealed class PeriodicTask : ScheduledTask
@@ -62,7 +55,6 @@ namespace Microsoft.Phone.Scheduler
             var task = action as ScheduledTask;
             if (task != null && string.IsNullOrEmpty(task.Description))
                 throw new ArgumentException("The Description property must be set for a PeriodicTask.");
-            action.IsScheduled = true;
             actions.Add(action);
             PhoneOutput.Print("scheduler", action.GetType().Name + " '" + action.Name + "' scheduled");
         }
@@ -77,7 +69,6 @@ namespace Microsoft.Phone.Scheduler
             var action = Find(name);
             if (action == null)
                 throw new InvalidOperationException("BNS Error: The action does not exist.");
-            action.IsScheduled = false;
             actions.Remove(action);
         }
 
@@ -96,9 +87,9 @@ namespace Microsoft.Phone.Scheduler
             timer.Start();
         }
 
-        internal static void Reset()
+        internal static IEnumerable<ScheduledAction> Actions
         {
-            actions.Clear();
+            get { return actions; }
         }
     }
 
@@ -107,11 +98,6 @@ namespace Microsoft.Phone.Scheduler
         internal bool done;
 
         protected void NotifyComplete()
-        {
-            done = true;
-        }
-
-        protected void Abort()
         {
             done = true;
         }
@@ -125,7 +111,6 @@ namespace Microsoft.Phone.Scheduler
 
         internal void Invoke(ScheduledTask task)
         {
-            task.LastScheduledTime = DateTime.Now;
             OnInvoke(task);
         }
     }

@@ -15,7 +15,6 @@ using System.Xml.Linq;
 namespace Microsoft.Phone.Shell
 {
     public enum IdleDetectionMode { Enabled, Disabled }
-    public enum ApplicationBarMode { Default, Minimized }
 
     public sealed class LaunchingEventArgs : EventArgs
     {
@@ -52,7 +51,6 @@ namespace Microsoft.Phone.Shell
 
         public IDictionary<string, object> State { get { return state; } }
         public IdleDetectionMode UserIdleDetectionMode { get; set; }
-        public IdleDetectionMode ApplicationIdleDetectionMode { get; set; }
 
         public event EventHandler<LaunchingEventArgs> Launching;
         public event EventHandler<ActivatedEventArgs> Activated;
@@ -102,21 +100,13 @@ namespace Microsoft.Phone.Shell
 
         public bool IsVisible { get; set; }
         public bool IsMenuEnabled { get; set; }
-        public double Opacity { get; set; }
-        public ApplicationBarMode Mode { get; set; }
         public IList Buttons { get { return buttons; } }
         public IList MenuItems { get { return menuItems; } }
     }
 
     public class ApplicationBarMenuItem
     {
-        public ApplicationBarMenuItem()
-        {
-            IsEnabled = true;
-        }
-
         public string Text { get; set; }
-        public bool IsEnabled { get; set; }
 
         public event EventHandler Click;
 

@@ -7,22 +7,20 @@ namespace Microsoft.Phone.Tasks
     public sealed class PhoneCallTask
     {
         public string PhoneNumber { get; set; }
-        public string DisplayName { get; set; }
 
         public void Show()
         {
-            PhoneOutput.Print("call", PhoneNumber + (string.IsNullOrEmpty(DisplayName) ? "" : " (" + DisplayName + ")"));
+            PhoneOutput.Print("call", PhoneNumber);
         }
     }
 
     public sealed class SmsComposeTask
     {
-        public string To { get; set; }
         public string Body { get; set; }
 
         public void Show()
         {
-            PhoneOutput.Print("sms", (string.IsNullOrEmpty(To) ? "" : "to " + To + ": ") + Body);
+            PhoneOutput.Print("sms", Body);
         }
     }
 

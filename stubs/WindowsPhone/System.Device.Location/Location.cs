@@ -11,11 +11,7 @@ namespace System.Device.Location
 
     public class GeoCoordinate
     {
-        public static readonly GeoCoordinate Unknown = new GeoCoordinate { Latitude = double.NaN, Longitude = double.NaN };
-
-        public GeoCoordinate()
-        {
-        }
+        public static readonly GeoCoordinate Unknown = new GeoCoordinate(double.NaN, double.NaN);
 
         public GeoCoordinate(double latitude, double longitude)
         {
@@ -23,8 +19,8 @@ namespace System.Device.Location
             Longitude = longitude;
         }
 
-        public double Latitude { get; set; }
-        public double Longitude { get; set; }
+        public double Latitude { get; private set; }
+        public double Longitude { get; private set; }
         public bool IsUnknown { get { return double.IsNaN(Latitude) || double.IsNaN(Longitude); } }
     }
 
@@ -36,24 +32,18 @@ namespace System.Device.Location
             Location = position;
         }
 
-        public DateTimeOffset Timestamp { get; set; }
-        public T Location { get; set; }
+        public DateTimeOffset Timestamp { get; private set; }
+        public T Location { get; private set; }
     }
 
-    public class GeoCoordinateWatcher : IDisposable
+    public class GeoCoordinateWatcher
     {
-        public GeoCoordinateWatcher() : this(GeoPositionAccuracy.Default)
-        {
-        }
-
         public GeoCoordinateWatcher(GeoPositionAccuracy desiredAccuracy)
         {
-            DesiredAccuracy = desiredAccuracy;
             Status = GeoPositionStatus.NoData;
             Position = new GeoPosition<GeoCoordinate>(DateTimeOffset.MinValue, GeoCoordinate.Unknown);
         }
 
-        public GeoPositionAccuracy DesiredAccuracy { get; private set; }
         public GeoPositionStatus Status { get; private set; }
         public GeoPosition<GeoCoordinate> Position { get; private set; }
         public double MovementThreshold { get; set; }
@@ -72,13 +62,5 @@ namespace System.Device.Location
             return true;
         }
 
-        public void Stop()
-        {
-            Status = GeoPositionStatus.Disabled;
-        }
-
-        public void Dispose()
-        {
-        }
     }
 }

@@ -80,12 +80,8 @@ namespace System.Windows.Controls
     {
         public Brush Background { get { return Get<Brush>(); } set { Set(value); } }
         public Brush Foreground { get { return Get<Brush>(); } set { Set(value); } }
-        public Brush BorderBrush { get { return Get<Brush>(); } set { Set(value); } }
-        public Thickness BorderThickness { get { return Get<Thickness>(); } set { Set(value); } }
-        public Thickness Padding { get { return Get<Thickness>(); } set { Set(value); } }
         public double FontSize { get { return Get(20.0); } set { Set(value); } }
         public FontFamily FontFamily { get { return Get<FontFamily>(); } set { Set(value); } }
-        public bool IsEnabled { get { return Get(true); } set { Set(value); } }
 
         /// <summary>The control the user last focused (one at a time, as on the phone).</summary>
         internal static Control focused;
@@ -171,36 +167,19 @@ namespace System.Windows.Controls
     public class Grid : Panel
     {
         readonly List<RowDefinition> rows = new List<RowDefinition>();
-        readonly List<ColumnDefinition> columns = new List<ColumnDefinition>();
 
         public List<RowDefinition> RowDefinitions { get { return rows; } }
-        public List<ColumnDefinition> ColumnDefinitions { get { return columns; } }
 
         public static void SetRow(FrameworkElement element, int value)
         {
             element.values["Grid.Row"] = value;
         }
 
-        public static int GetRow(FrameworkElement element)
-        {
-            object v;
-            return element.values.TryGetValue("Grid.Row", out v) ? (int)v : 0;
-        }
-
-        public static void SetColumn(FrameworkElement element, int value)
-        {
-            element.values["Grid.Column"] = value;
-        }
     }
 
     public sealed class RowDefinition : DependencyObject
     {
         public GridLength Height { get { return Get(new GridLength(1, GridUnitType.Star)); } set { Set(value); } }
-    }
-
-    public sealed class ColumnDefinition : DependencyObject
-    {
-        public GridLength Width { get { return Get(new GridLength(1, GridUnitType.Star)); } set { Set(value); } }
     }
 
     [ContentProperty("Children")]
@@ -212,15 +191,6 @@ namespace System.Windows.Controls
     [ContentProperty("Children")]
     public class Canvas : Panel
     {
-        public static void SetLeft(UIElement element, double length)
-        {
-            element.values["Canvas.Left"] = length;
-        }
-
-        public static void SetTop(UIElement element, double length)
-        {
-            element.values["Canvas.Top"] = length;
-        }
     }
 
     [ContentProperty("Child")]
@@ -238,9 +208,6 @@ namespace System.Windows.Controls
         }
 
         public Brush Background { get { return Get<Brush>(); } set { Set(value); } }
-        public Brush BorderBrush { get { return Get<Brush>(); } set { Set(value); } }
-        public Thickness BorderThickness { get { return Get<Thickness>(); } set { Set(value); } }
-        public Thickness Padding { get { return Get<Thickness>(); } set { Set(value); } }
     }
 
     [ContentProperty("Text")]
@@ -256,9 +223,6 @@ namespace System.Windows.Controls
     public class TextBox : Control
     {
         public string Text { get { return Get(""); } set { Set(value ?? ""); } }
-        public TextWrapping TextWrapping { get { return Get(TextWrapping.NoWrap); } set { Set(value); } }
-        public int MaxLength { get { return Get(0); } set { Set(value); } }
-        public bool AcceptsReturn { get { return Get(false); } set { Set(value); } }
 
         public event TextChangedEventHandler TextChanged;
 
@@ -276,19 +240,6 @@ namespace System.Windows.Controls
 
     public class HyperlinkButton : ButtonBase
     {
-        public Uri NavigateUri { get { return Get<Uri>(); } set { Set(value); } }
-        public string TargetName { get { return Get<string>(); } set { Set(value); } }
-
-        internal override void OnClick()
-        {
-            base.OnClick();
-            if (NavigateUri == null)
-                return;
-            if (NavigateUri.IsAbsoluteUri)
-                PhoneOutput.Print("browser", NavigateUri.OriginalString);
-            else
-                Microsoft.Phone.Controls.PhoneApplicationFrame.root?.Navigate(NavigateUri);
-        }
     }
 
     public sealed class Image : FrameworkElement
@@ -329,22 +280,12 @@ namespace System.Windows.Controls
 
     public sealed class ScrollViewer : ContentControl
     {
-        public ScrollBarVisibility VerticalScrollBarVisibility { get { return Get(ScrollBarVisibility.Visible); } set { Set(value); } }
-        public ScrollBarVisibility HorizontalScrollBarVisibility { get { return Get(ScrollBarVisibility.Disabled); } set { Set(value); } }
 
         public static void SetVerticalScrollBarVisibility(DependencyObject element, ScrollBarVisibility value)
         {
             element.values["ScrollViewer.VerticalScrollBarVisibility"] = value;
         }
 
-        public static void SetHorizontalScrollBarVisibility(DependencyObject element, ScrollBarVisibility value)
-        {
-            element.values["ScrollViewer.HorizontalScrollBarVisibility"] = value;
-        }
-
-        public void ScrollToVerticalOffset(double offset)
-        {
-        }
     }
 
     public sealed class ItemsPanelTemplate : FrameworkTemplate
@@ -366,9 +307,6 @@ namespace System.Windows.Controls.Primitives
 
     public abstract class RangeBase : Control
     {
-        public double Minimum { get { return Get(0.0); } set { Set(value); } }
-        public double Maximum { get { return Get(1.0); } set { Set(value); } }
-        public double Value { get { return Get(0.0); } set { Set(value); } }
     }
 
     /// <summary>Shows its child over the page while open (the host lists open popups).</summary>
@@ -388,8 +326,6 @@ namespace System.Windows.Controls.Primitives
             }
         }
 
-        public double HorizontalOffset { get { return Get(0.0); } set { Set(value); } }
-        public double VerticalOffset { get { return Get(0.0); } set { Set(value); } }
 
         public bool IsOpen
         {
@@ -404,17 +340,11 @@ namespace System.Windows.Controls.Primitives
                     var child = Child as FrameworkElement;
                     if (child != null)
                         Dispatcher.BeginInvoke(() => { if (IsOpen) child.RaiseLoaded(); });
-                    Opened?.Invoke(this, EventArgs.Empty);
                 }
                 else
-                {
                     open.Remove(this);
-                    Closed?.Invoke(this, EventArgs.Empty);
-                }
             }
         }
 
-        public event EventHandler Opened;
-        public event EventHandler Closed;
     }
 }

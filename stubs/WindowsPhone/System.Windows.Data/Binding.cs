@@ -36,9 +36,6 @@ namespace System.Windows.Data
         public BindingMode Mode { get; set; }
         public IValueConverter Converter { get; set; }
         public object ConverterParameter { get; set; }
-        public string ElementName { get; set; }
-        public object Source { get; set; }
-        public string StringFormat { get; set; }
     }
 
     /// <summary>One binding on one element property.</summary>
@@ -56,19 +53,6 @@ namespace System.Windows.Data
             Target = target;
             Property = property;
             Binding = binding;
-        }
-
-        object Source
-        {
-            get
-            {
-                if (Binding.Source != null)
-                    return Binding.Source;
-                var fe = Target as FrameworkElement;
-                if (Binding.ElementName != null)
-                    return fe?.FindName(Binding.ElementName);
-                return fe?.DataContext;
-            }
         }
 
         string[] Parts
@@ -91,8 +75,8 @@ namespace System.Windows.Data
                 u();
             unsubscribe.Clear();
             leafOwner = null;
-            object value = Source;
-            if (value == null && Binding.Source == null && Binding.ElementName == null)
+            object value = (Target as FrameworkElement)?.DataContext;
+            if (value == null)
                 return;
             foreach (var part in Parts)
             {
@@ -108,8 +92,6 @@ namespace System.Windows.Data
                     u();
             if (Binding.Converter != null)
                 value = Binding.Converter.Convert(value, Property.PropertyType, Binding.ConverterParameter, CultureInfo.CurrentCulture);
-            if (Binding.StringFormat != null && value != null)
-                value = string.Format(CultureInfo.CurrentCulture, Binding.StringFormat.Contains("{") ? Binding.StringFormat : "{0:" + Binding.StringFormat + "}", value);
             try
             {
                 Target.updatingFrom = this;

@@ -107,7 +107,16 @@ namespace System.Windows.Markup
                 try
                 {
                     foreach (var a in e.Attributes())
-                        SetAttribute(o, e, a);
+                    {
+                        try
+                        {
+                            SetAttribute(o, e, a);
+                        }
+                        catch (Exception ex) when (!(ex is InvalidOperationException) && !(ex is TargetInvocationException))
+                        {
+                            throw new InvalidOperationException(File + ": " + e.Name.LocalName + " " + a.Name.LocalName + "=\"" + a.Value + "\": " + ex.Message, ex);
+                        }
+                    }
                     var content = new List<object>();
                     foreach (var node in e.Nodes())
                     {
@@ -299,9 +308,6 @@ namespace System.Windows.Markup
                                 case "Mode": b.Mode = (BindingMode)Enum.Parse(typeof(BindingMode), arg.Value); break;
                                 case "Converter": b.Converter = (IValueConverter)Value(arg.Value); break;
                                 case "ConverterParameter": b.ConverterParameter = Value(arg.Value); break;
-                                case "ElementName": b.ElementName = arg.Value; break;
-                                case "StringFormat": b.StringFormat = arg.Value; break;
-                                case "Source": b.Source = Value(arg.Value); break;
                             }
                         }
                         return b;
@@ -345,15 +351,6 @@ namespace System.Windows.Markup
                     throw new InvalidOperationException(File + ": no resource " + key);
                 return theme;
             }
-        }
-
-        /// <summary>Sets a property by name from a style setter (text converted to its type).</summary>
-        internal static void SetProperty(object o, string name, object value)
-        {
-            var p = o.GetType().GetProperty(name);
-            var d = o as DependencyObject;
-            if (p != null && p.CanWrite && (d == null || !d.values.ContainsKey(name)))
-                p.SetValue(o, ConvertTo(value, p.PropertyType));
         }
 
         static PropertyInfo ContentProperty(Type t)

@@ -30,7 +30,6 @@ namespace System.Windows.Navigation
         public object Content { get; private set; }
         public Uri Uri { get; private set; }
         public NavigationMode NavigationMode { get; internal set; }
-        public bool IsNavigationInitiator { get; internal set; }
     }
 
     public class NavigatingCancelEventArgs : CancelEventArgs
@@ -43,7 +42,6 @@ namespace System.Windows.Navigation
 
         public Uri Uri { get; private set; }
         public NavigationMode NavigationMode { get; private set; }
-        public bool IsCancelable { get { return true; } }
     }
 
     public class NavigationFailedEventArgs : EventArgs
@@ -99,10 +97,6 @@ namespace System.Windows.Navigation
             this.frame = frame;
         }
 
-        public Uri CurrentSource { get { return frame.CurrentSource; } }
-        public bool CanGoBack { get { return frame.CanGoBack; } }
-        public IEnumerable<JournalEntry> BackStack { get { return frame.BackStack; } }
-
         public bool Navigate(Uri source)
         {
             return frame.Navigate(source);
@@ -113,10 +107,6 @@ namespace System.Windows.Navigation
             frame.GoBack();
         }
 
-        public JournalEntry RemoveBackEntry()
-        {
-            return frame.RemoveBackEntry();
-        }
     }
 }
 
@@ -126,7 +116,6 @@ namespace System.Windows.Controls
     {
         public NavigationContext NavigationContext { get; internal set; }
         public NavigationService NavigationService { get; internal set; }
-        public string Title { get { return Get<string>(); } set { Set(value); } }
 
         protected virtual void OnNavigatedTo(NavigationEventArgs e)
         {
@@ -136,9 +125,6 @@ namespace System.Windows.Controls
         {
         }
 
-        protected virtual void OnNavigatingFrom(NavigatingCancelEventArgs e)
-        {
-        }
 
         internal void NavigatedTo(NavigationEventArgs e)
         {
@@ -150,10 +136,6 @@ namespace System.Windows.Controls
             OnNavigatedFrom(e);
         }
 
-        internal void NavigatingFrom(NavigatingCancelEventArgs e)
-        {
-            OnNavigatingFrom(e);
-        }
     }
 
     public class Frame : ContentControl
@@ -167,7 +149,6 @@ namespace System.Windows.Controls
         }
 
         public Uri CurrentSource { get; private set; }
-        public Uri Source { get { return CurrentSource; } set { Navigate(value); } }
         public bool CanGoBack { get { return back.Count > 0; } }
 
         /// <summary>Most recent first.</summary>
@@ -204,8 +185,6 @@ namespace System.Windows.Controls
             var current = Content as Page;
             var navigating = new NavigatingCancelEventArgs(uri, mode);
             Navigating?.Invoke(this, navigating);
-            if (!navigating.Cancel)
-                current?.NavigatingFrom(navigating);
             if (navigating.Cancel || (mode == NavigationMode.Back && !CanGoBack))
                 return;
             Page page;
@@ -226,7 +205,7 @@ namespace System.Windows.Controls
                     return;
                 }
             }
-            var e = new NavigationEventArgs(page, uri) { NavigationMode = mode, IsNavigationInitiator = true };
+            var e = new NavigationEventArgs(page, uri) { NavigationMode = mode };
             current?.NavigatedFrom(e);
             if (current != null && mode == NavigationMode.New)
                 back.Add(new JournalEntry(CurrentSource) { page = current });

@@ -34,27 +34,6 @@ namespace System.Windows.Threading
             return new DispatcherOperation();
         }
 
-        public DispatcherOperation BeginInvoke(Delegate d, params object[] args)
-        {
-            Post(() =>
-            {
-                try
-                {
-                    d.DynamicInvoke(args);
-                }
-                catch (TargetInvocationException e)
-                {
-                    ExceptionDispatchInfoThrow(e.InnerException);
-                }
-            });
-            return new DispatcherOperation();
-        }
-
-        static void ExceptionDispatchInfoThrow(Exception e)
-        {
-            System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e).Throw();
-        }
-
         internal void Post(Action a)
         {
             lock (queue)
@@ -80,12 +59,12 @@ namespace System.Windows.Threading
         }
 
         /// <summary>
-        /// Runs the queue on the calling thread (the UI thread) for at most the given time; with
-        /// untilIdle it returns as soon as nothing is queued and no async void handler is pending.
+        /// Runs the queue on the calling thread (the UI thread) for at most the given time, or until
+        /// nothing is queued and done() holds (null: no async void handler is pending).
         /// An exception no handler catches goes to Application.UnhandledException and, unless that
         /// marks it handled, out to the caller (the app dies).
         /// </summary>
-        internal void Run(TimeSpan max, bool untilIdle)
+        internal void Run(TimeSpan max, Func<bool> done = null)
         {
             thread = Thread.CurrentThread;
             var saved = SynchronizationContext.Current;
@@ -122,7 +101,7 @@ namespace System.Windows.Threading
                         continue;
                     }
                     var now = DateTime.UtcNow;
-                    if ((untilIdle && pendingOperations <= 0) || now >= end)
+                    if ((done == null ? pendingOperations <= 0 : done()) || now >= end)
                         return;
                     var wake = end;
                     foreach (var t in timers)
@@ -195,14 +174,12 @@ namespace System.Windows.Threading
 
         public TimeSpan Interval { get; set; }
 
-        public bool IsEnabled { get { return Dispatcher.Ui.timers.Contains(this); } }
-
         public event EventHandler Tick;
 
         public void Start()
         {
             due = DateTime.UtcNow + Interval;
-            if (!IsEnabled)
+            if (!Dispatcher.Ui.timers.Contains(this))
                 Dispatcher.Ui.timers.Add(this);
             Dispatcher.Ui.Wake();
         }

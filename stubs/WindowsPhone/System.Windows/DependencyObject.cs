@@ -71,14 +71,12 @@ namespace System.Windows
     {
         public Visibility Visibility { get { return Get(Visibility.Visible); } set { Set(value); } }
         public double Opacity { get { return Get(1.0); } set { Set(value); } }
-        public bool IsHitTestVisible { get { return Get(true); } set { Set(value); } }
         public Transform RenderTransform { get { return Get<Transform>(); } set { Set(value); } }
         public Projection Projection { get { return Get<Projection>(); } set { Set(value); } }
 
         public event MouseButtonEventHandler MouseLeftButtonDown;
         public event MouseButtonEventHandler MouseLeftButtonUp;
         public event MouseEventHandler MouseEnter;
-        public event MouseEventHandler MouseLeave;
         public event EventHandler<GestureEventArgs> Tap;
         public event EventHandler<GestureEventArgs> Hold;
         public event RoutedEventHandler GotFocus;
@@ -91,10 +89,6 @@ namespace System.Windows
         public void Arrange(Rect finalRect)
         {
         }
-
-        public void UpdateLayout()
-        {
-        }
     }
 
     public class FrameworkElement : UIElement
@@ -104,16 +98,9 @@ namespace System.Windows
         ResourceDictionary resources;
 
         public string Name { get { return Get<string>(); } set { Set(value); } }
-        public object Tag { get { return Get<object>(); } set { Set(value); } }
         public DependencyObject Parent { get; internal set; }
         public double Width { get { return Get(double.NaN); } set { Set(value); } }
         public double Height { get { return Get(double.NaN); } set { Set(value); } }
-        public double MinWidth { get { return Get(0.0); } set { Set(value); } }
-        public double MinHeight { get { return Get(0.0); } set { Set(value); } }
-        public double MaxWidth { get { return Get(double.PositiveInfinity); } set { Set(value); } }
-        public double MaxHeight { get { return Get(double.PositiveInfinity); } set { Set(value); } }
-        public double ActualWidth { get { return double.IsNaN(Width) ? 0 : Width; } }
-        public double ActualHeight { get { return double.IsNaN(Height) ? 0 : Height; } }
         public Thickness Margin { get { return Get<Thickness>(); } set { Set(value); } }
         public HorizontalAlignment HorizontalAlignment { get { return Get(HorizontalAlignment.Stretch); } set { Set(value); } }
         public VerticalAlignment VerticalAlignment { get { return Get(VerticalAlignment.Stretch); } set { Set(value); } }
@@ -159,8 +146,6 @@ namespace System.Windows
         {
             if (name == "DataContext")
                 RefreshBindings(this, true);
-            else if (name == "Style" && value != null)
-                ((Style)value).ApplyTo(this);
         }
 
         internal static void RefreshBindings(FrameworkElement e, bool root)

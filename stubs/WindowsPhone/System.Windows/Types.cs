@@ -240,30 +240,8 @@ namespace System.Windows
     {
     }
 
-    [ContentProperty("Setters")]
     public sealed class Style : DependencyObject
     {
-        public Style()
-        {
-            Setters = new List<Setter>();
-        }
-
-        public Type TargetType { get; set; }
-        public Style BasedOn { get; set; }
-        public IList<Setter> Setters { get; private set; }
-
-        internal void ApplyTo(object element)
-        {
-            BasedOn?.ApplyTo(element);
-            foreach (var s in Setters)
-                XamlLoader.SetProperty(element, s.Property, s.Value);
-        }
-    }
-
-    public sealed class Setter
-    {
-        public string Property { get; set; }
-        public object Value { get; set; }
     }
 
     public sealed class PropertyPath : DependencyObject
