@@ -342,7 +342,10 @@ namespace System.Windows.Controls.Primitives
                         Dispatcher.BeginInvoke(() => { if (IsOpen) child.RaiseLoaded(); });
                 }
                 else
+                {
                     open.Remove(this);
+                    (Child as FrameworkElement)?.Unload();
+                }
             }
         }
 

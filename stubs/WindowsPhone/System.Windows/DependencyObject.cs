@@ -95,6 +95,7 @@ namespace System.Windows
     {
         internal Dictionary<string, object> names;
         internal readonly List<FrameworkElement> kids = new List<FrameworkElement>();
+        bool loaded;
         ResourceDictionary resources;
 
         public string Name { get { return Get<string>(); } set { Set(value); } }
@@ -180,6 +181,7 @@ namespace System.Windows
             {
                 kids.Remove(child);
                 child.Parent = null;
+                child.Unload();
                 if (!child.values.ContainsKey("DataContext"))
                     RefreshBindings(child, false);
             }
@@ -197,11 +199,23 @@ namespace System.Windows
             }
         }
 
+        /// <summary>Loaded, once each time the element comes onto the screen.</summary>
         internal void RaiseLoaded()
         {
-            Loaded?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
+            if (!loaded)
+            {
+                loaded = true;
+                Loaded?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
+            }
             foreach (var k in kids.ToList())
                 k.RaiseLoaded();
+        }
+
+        internal void Unload()
+        {
+            loaded = false;
+            foreach (var k in kids)
+                k.Unload();
         }
     }
 }
