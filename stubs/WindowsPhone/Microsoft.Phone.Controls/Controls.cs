@@ -191,9 +191,17 @@ namespace Microsoft.Phone.Controls
         }
     }
 
+    /// <summary>A picker always shows one of its items: the first until another is chosen.</summary>
     public class ListPicker : Selector
     {
         public object Header { get { return Get<object>(); } set { Set(value); } }
+
+        internal override void OnItemsChanged()
+        {
+            base.OnItemsChanged();
+            if (SelectedIndex < 0 && SelectedItem == null && Items.Count > 0)
+                SelectedIndex = 0;
+        }
     }
 
     public class ToggleSwitch : ContentControl

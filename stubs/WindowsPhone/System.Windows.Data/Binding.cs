@@ -75,7 +75,9 @@ namespace System.Windows.Data
                 u();
             unsubscribe.Clear();
             leafOwner = null;
-            object value = (Target as FrameworkElement)?.DataContext;
+            // a binding of DataContext itself reads the parent's
+            var fe = Target as FrameworkElement;
+            object value = Property.Name == "DataContext" ? (fe?.Parent as FrameworkElement)?.DataContext : fe?.DataContext;
             if (value == null)
                 return;
             foreach (var part in Parts)

@@ -268,17 +268,10 @@ namespace System.Windows.Markup
                     Assign(o, p, children.Count == 1 ? children[0] : string.Concat(children));
             }
 
-            void Assign(object o, PropertyInfo p, object v)
+            static void Assign(object o, PropertyInfo p, object v)
             {
-                if (!p.CanWrite)
-                {
-                    var list = p.GetValue(o) as IList;
-                    if (list != null && v is IEnumerable && !(v is string))
-                        foreach (var item in (IEnumerable)v)
-                            list.Add(item);
-                    return;
-                }
-                p.SetValue(o, ConvertTo(v, p.PropertyType));
+                if (p.CanWrite)
+                    p.SetValue(o, ConvertTo(v, p.PropertyType));
             }
 
             /// <summary>An attribute's value: a markup extension's result, or the text itself.</summary>
@@ -437,17 +430,8 @@ namespace System.Windows.Markup
             {
                 if (v is IConvertible && typeof(IConvertible).IsAssignableFrom(type) && !type.IsEnum)
                     return System.Convert.ChangeType(v, type, CultureInfo.InvariantCulture);
-                if (v is Color && typeof(Brush).IsAssignableFrom(type))
-                    return new SolidColorBrush((Color)v);
                 if (v is Uri && type.IsAssignableFrom(typeof(BitmapImage)))
                     return new BitmapImage((Uri)v);
-                if (v is IEnumerable<Point> && type == typeof(PointCollection))
-                {
-                    var pc = new PointCollection();
-                    foreach (var p in (IEnumerable<Point>)v)
-                        pc.Add(p);
-                    return pc;
-                }
                 s = v.ToString();
             }
             s = s.Trim();
@@ -490,8 +474,6 @@ namespace System.Windows.Markup
             }
             if (type == typeof(Duration))
                 return s == "Automatic" ? Duration.Automatic : new Duration(TimeSpan.Parse(s, CultureInfo.InvariantCulture));
-            if (type == typeof(object))
-                return s;
             return TypeDescriptor.GetConverter(type).ConvertFromInvariantString(s);
         }
 
