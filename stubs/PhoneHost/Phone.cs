@@ -85,6 +85,8 @@ namespace PhoneHost
                     return File.Exists(p) ? context.LoadFromAssemblyPath(p) : null;
                 };
             resolveFrom = Path.GetDirectoryName(appPath);
+            // the app's install folder, where it reads its package files (WMAppManifest.xml)
+            Directory.SetCurrentDirectory(resolveFrom);
             var assemblyName = AssemblyName.GetAssemblyName(appPath).Name;
             app = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == assemblyName)
                 ?? AssemblyLoadContext.Default.LoadFromAssemblyPath(appPath);
@@ -456,10 +458,13 @@ namespace PhoneHost
             }
             if (host != null && !(e is ContextMenu))
             {
-                for (int i = 0; i < host.Containers.Count && i < 30; i++)
+                int top = Math.Min((e as LongListSelector)?.top ?? 0, host.Containers.Count);
+                if (top > 0)
+                    output.WriteLine(indent + "... " + top + " above");
+                for (int i = top; i < host.Containers.Count && i < top + 30; i++)
                     output.WriteLine(indent + "[" + i + "] " + Summary(host.Containers[i]));
-                if (host.Containers.Count > 30)
-                    output.WriteLine(indent + "... " + (host.Containers.Count - 30) + " more");
+                if (host.Containers.Count > top + 30)
+                    output.WriteLine(indent + "... " + (host.Containers.Count - top - 30) + " more");
                 return;
             }
             foreach (var k in Kids(e))

@@ -66,14 +66,14 @@ namespace Weather.Mobile.Controls
         private async void OpenClick(object sender, RoutedEventArgs e)
         {
            ViewModels.ViewModel.GlobalViewModel.Global.StartLoading();
-           Settings.OpenGPSLocateSetting = true;
+           Models.Settings.OpenGPSLocateSetting = true;
            await GpsTipLoaded();
            ViewModels.ViewModel.GlobalViewModel.Global.EndLoading();
         }
 
         private void CloseClick(object sender, RoutedEventArgs e)
         {
-            Settings.OpenGPSLocateSetting = false;
+            Models.Settings.OpenGPSLocateSetting = false;
             SetClose();
         }
     }

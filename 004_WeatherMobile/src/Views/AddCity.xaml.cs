@@ -79,7 +79,7 @@ namespace Weather.Mobile.Views
                 else
                 {
                     // Declining the notice switches GPS locating off in the stored settings.
-                    Settings.OpenGPSLocateSetting = false;
+                    Models.Settings.OpenGPSLocateSetting = false;
                 }
             }
             

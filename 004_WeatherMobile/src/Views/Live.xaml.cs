@@ -16,7 +16,6 @@ using System.Threading;
 using Weather.Mobile.Models;
 using Weather.Mobile.ViewModels.ViewEntity;
 using Weather.Mobile.ViewModels.ViewModel;
-using Weather.Mobile.ViewModels.ViewModel.GlobalViewModel;
 
 namespace Weather.Mobile.Views
 {
@@ -33,7 +32,7 @@ namespace Weather.Mobile.Views
 
         void Live_Loaded(object sender, RoutedEventArgs e)
         {
-            Global.Launching();
+            GlobalViewModel.Global.Launching();
         }
 
         public string CityNum { get; set; }

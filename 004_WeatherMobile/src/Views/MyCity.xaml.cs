@@ -111,7 +111,7 @@ namespace Weather.Mobile.Views
         {
             var button = sender as MenuItem;
             var item = ((Border)(((ContextMenu)button.Parent).Owner)).DataContext as MyCityViewEntity;
-            RequestContext requestContent = RequestContext.CityCollection[item.Id];
+            CityContext requestContent = RequestContext.CityCollection[item.Id];
             var weatherObj = requestContent.WeatherDataObject;
             string displayViewPath = @"/MainPage.xaml?city=" + item.Id;
             var tilehelper = new Tiles.TileToImage();

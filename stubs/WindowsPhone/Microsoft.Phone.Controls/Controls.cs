@@ -86,8 +86,14 @@ namespace Microsoft.Phone.Controls
 
         public IList<FrameworkElement> Containers { get { return containers; } }
 
+        /// <summary>The first item (or group header) on the screen.</summary>
+        internal int top;
+
         public void ScrollTo(object item)
         {
+            int i = containers.FindIndex(c => c.DataContext == item);
+            if (i >= 0)
+                top = i;
         }
 
         internal override void OnValueChanged(string name, object old, object value)
@@ -101,6 +107,7 @@ namespace Microsoft.Phone.Controls
 
         void Generate()
         {
+            top = 0;
             foreach (var c in containers)
                 RemoveLogical(c);
             containers.Clear();

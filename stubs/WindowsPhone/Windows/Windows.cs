@@ -161,7 +161,7 @@ namespace Windows.Phone.Speech.VoiceCommands
                 var m = c.Pattern.Match(words);
                 if (!m.Success)
                     continue;
-                var query = "?voiceCommandName=" + Uri.EscapeDataString(c.Name) + "&reco=" + Uri.EscapeDataString(words);
+                var query = ((c.Target ?? defaultPage).Contains("?") ? "&" : "?") + "voiceCommandName=" + Uri.EscapeDataString(c.Name) + "&reco=" + Uri.EscapeDataString(words);
                 foreach (var g in c.Pattern.GetGroupNames().Where(n => !char.IsDigit(n[0])))
                     query += "&" + Uri.EscapeDataString(g) + "=" + Uri.EscapeDataString(m.Groups[g].Value);
                 return "/" + (c.Target ?? defaultPage).TrimStart('/') + query;

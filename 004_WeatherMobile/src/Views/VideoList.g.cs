@@ -1,0 +1,19 @@
+#pragma warning disable 1591
+
+namespace Weather.Mobile.Views {
+
+    public partial class VideoList : Microsoft.Phone.Controls.PhoneApplicationPage {
+        private bool _contentLoaded;
+
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/Weather.Mobile;component/Views/VideoList.xaml", System.UriKind.Relative));
+        }
+    }
+}
+
+#pragma warning restore 1591
