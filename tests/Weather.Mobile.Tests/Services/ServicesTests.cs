@@ -1,0 +1,148 @@
+using System;
+using System.IO;
+using System.IO.IsolatedStorage;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+using RalneLio;
+using Xunit;
+
+namespace Services.Tests
+{
+    /// <summary>
+    /// The libraries' own tasks against the stand-in server, started on a free loopback port and
+    /// reached as the app reaches it, through the proxy.
+    /// </summary>
+    public class ServicesTests : IDisposable
+    {
+        readonly IWebProxy proxy = WebRequest.DefaultWebProxy;
+        readonly IsolatedStorageSettings settings = IsolatedStorageSettings.ApplicationSettings;
+        readonly string data = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        Server server;
+
+        public ServicesTests()
+        {
+            ClearSettings();
+            Start();
+        }
+
+        public void Dispose()
+        {
+            server.Dispose();
+            WebRequest.DefaultWebProxy = proxy;
+            ClearSettings();
+            MetaData.Update();
+            Directory.Delete(data, true);
+        }
+
+        void Start()
+        {
+            server = new Server(0, data);
+            WebRequest.DefaultWebProxy = new WebProxy(server.Url);
+        }
+
+        void ClearSettings()
+        {
+            foreach (var key in new[] { "user_id", "metaData", "AppKey", "expiration" })
+            {
+                settings.Remove(key);
+            }
+        }
+
+        [Fact]
+        public async Task RegisteredUserLogsInWithItsPasswordOnly()
+        {
+            Assert.Contains("SUCCESS", await new RegisterAsyncTask().Register("小明", "secret", "xm@mail.example"));
+            Assert.Contains("FAILURE", await new RegisterAsyncTask().Register("小明", "other", "other@mail.example"));
+            server.Dispose();
+            Start();
+            Assert.Contains("SUCCESS", await new LoginAsyncTask().Login("xm@mail.example", "secret", UserType.Owner));
+            Assert.Contains("FAILURE", await new LoginAsyncTask().Login("小明", "wrong", UserType.Owner));
+        }
+
+        [Fact]
+        public async Task EachRequestGetsANewDeviceId()
+        {
+            Assert.Equal("", await UUIDAsyncTask.GetUIDFromServer());
+            string first = UUIDUtil.GetUID();
+            await UUIDAsyncTask.GetUIDFromServer();
+            Assert.NotEmpty(first);
+            Assert.NotEqual(first, UUIDUtil.GetUID());
+        }
+
+        /// <summary>
+        /// VersionUpdateAsyncTask reads the software version from the app's WMAppManifest.xml,
+        /// which the app ships; until then its request is posted here as the task fills it.
+        /// </summary>
+        [Fact]
+        public async Task UpgradeIsFoundOnlyForAnOlderVersion()
+        {
+            Assert.Contains("\"UPGRADE\"", await Upgrade("1.0.0.0"));
+            Assert.Contains("\"LATEST\"", await Upgrade("1.1.0.0"));
+        }
+
+        static async Task<string> Upgrade(string softwareVersion)
+        {
+            byte[] request = Encoding.UTF8.GetBytes(Constants.STR_UPGRADE.Replace("#SOFTWAREVERSION", softwareVersion));
+            return Encoding.UTF8.GetString(DecStr.decrypt(await WebHelper.GetData(Constants.HTTP_HOST, DecStr.encrypt(request))));
+        }
+
+        [Fact]
+        public async Task HotCitiesComeFromTheCityTable()
+        {
+            var hot = JsonNode.Parse(await new HotCityAsyncTask().GetHotCity()).AsArray();
+            Assert.Contains(hot, c => (string)c["id"] == "101010100" && (string)c["name"] == "北京");
+            Assert.DoesNotContain(hot, c => (string)c["name"] == "拉萨");
+        }
+
+        [Fact]
+        public async Task MetaDataIsSavedAndReadBack()
+        {
+            Assert.Equal("update completed", await new MetaDataAsyncTask().PostMetaData(CoID.ChinaMobile, "10128"));
+            MetaData.Update();
+            Assert.Equal("广东天气", MetaData.Instance.title);
+            Assert.Equal(180, MetaData.Instance.forecastSpan);
+            // A current version and an unknown province get a notice, which is not stored.
+            Assert.Contains("latest", await new MetaDataAsyncTask().PostMetaData(CoID.ChinaMobile, "10128"));
+            Assert.Contains("未知省份", await new MetaDataAsyncTask().PostMetaData(CoID.ChinaMobile, "99999"));
+            Assert.Contains("广东天气", MetaDataUtil.GetMetaData());
+        }
+
+        /// <summary>
+        /// VeldaNia.UserData.GetInstance reads the app's WMAppManifest.xml, which the app ships;
+        /// until then the record is one read back by 002's own serializer.
+        /// </summary>
+        [Fact]
+        public async Task StatisticsRecordIsStored()
+        {
+            var record = VeldaNia.Util.DataContractJSONSerializationHelper.Deserialize(new MemoryStream(Encoding.UTF8.GetBytes("{\"deviceType\":\"诺基亚\"}")), typeof(VeldaNia.UserData));
+            Assert.Contains("SUCCESS", await new VeldaNia.StatisticAsyncTask().PostUserData((VeldaNia.UserData)record));
+            var stored = JsonNode.Parse(File.ReadAllLines(Path.Combine(data, "statistics.jsonl")).Single());
+            Assert.Equal("诺基亚", (string)stored["deviceType"]);
+        }
+
+        [Fact]
+        public async Task NewsPageTwoAndAnArticle()
+        {
+            var first = JsonNode.Parse(await new NewsListAsyncTask().GetNewsList("news", "1"));
+            var second = JsonNode.Parse(await new NewsListAsyncTask().GetNewsList("news", "2"));
+            Assert.Equal("2", (string)second["l2"]);
+            Assert.Equal(5, first["l1"].AsArray().Count);
+            var item = second["l1"][0];
+            Assert.DoesNotContain(first["l1"].AsArray(), i => (string)i["n1"] == (string)item["n1"]);
+            var article = JsonNode.Parse(await new NewsContentAsyncTask().GetNewsContent("news", (string)item["n1"]));
+            Assert.Equal((string)item["n2"], (string)article["c1"]);
+            Assert.StartsWith("<p>", (string)article["c6"]);
+        }
+
+        [Fact]
+        public async Task WeatherIsNullBecauseTheLicenceIsRefused()
+        {
+            MetaDataUtil.SetAppKey("key");
+            Assert.Null(await new WeatherAsyncTask().GetWeatherData("101010100"));
+            Assert.False(settings.Contains("expiration"));
+        }
+    }
+}
