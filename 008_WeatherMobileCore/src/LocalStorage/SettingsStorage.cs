@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO.IsolatedStorage;
 
-namespace Weather.Mobile.Tiles
+namespace Weather.Mobile.Core.LocalStorage
 {
     /// <summary>
     /// Thin wrapper over the application's isolated storage settings.
     /// </summary>
-    public class StorageHelper
+    public class SettingsStorage
     {
         public static IsolatedStorageSettings Settings
         {
