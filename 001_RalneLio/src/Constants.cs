@@ -28,6 +28,10 @@ namespace RalneLio
         /// </summary>
         public static readonly string Login_URL = "http://api.weather.example/user";
         public static readonly string AUTHORIZE_URL = "http://oauth.weather.example/authorize";
+        /// <summary>
+        /// GET_ALMANAC_URL + "2014/7/1.html"
+        /// </summary>
+        public static readonly string GET_ALMANAC_URL = "http://data.weather.example/almanac/";
         #endregion
 
         #region request

@@ -104,13 +104,13 @@ namespace Weather.Mobile.Models
                     {
                         f.Value.DaytimeTemperature = fDict[f.Key != index - 1
                                                ? fDict.FirstOrDefault(t => t.Key > f.Key && !string.IsNullOrEmpty(t.Value.DaytimeTemperature)).Key
-                                               : f.Key - 1].DaytimeTemperature;
+                                               : f.Key - 1]._daytimeTemperature;
                     }
                     if (string.IsNullOrEmpty(f.Value.NightTemperature))
                     {
                         f.Value.NightTemperature = fDict[f.Key != index - 1
                                                ? fDict.FirstOrDefault(t => t.Key > f.Key && !string.IsNullOrEmpty(t.Value.NightTemperature)).Key
-                                               : f.Key - 1].NightTemperature;
+                                               : f.Key - 1]._nightTemperature;
                     }
                 }
                 var newFdict = from f in fDict

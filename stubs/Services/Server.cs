@@ -49,6 +49,9 @@ namespace Services
             ["api.weather.example/metaData"] = (true, MetaDataService.Document),
             ["data.newsfeed.example/adinews"] = (true, News.ListOrArticle),
             ["stats.example/statistService"] = (false, Statistics.Store),
+            ["api.weather.example/feedback"] = (false, Feedback.Store),
+            ["api.weather.example/geo"] = (false, Geocoding.Address),
+            ["data.weather.example/almanac"] = (true, Almanac.Day),
         };
 
         /// <summary>
