@@ -17,14 +17,14 @@ using System.IO;
 
 namespace Weather.Mobile.Task
 {
-    using Phone = Weather.Mobile.Tiles.Models;
+    using Phone = global::Weather.Mobile.Tiles.Models;
     using System.Net.NetworkInformation;
     using ImageTools.IO;
     using ImageTools.IO.Png;
-    using RalneLioADI;
+    using RalneLio;
     using ImageTools;
     using System.Text.RegularExpressions;
-    using Weather.Mobile.Tiles;
+    using global::Weather.Mobile.Tiles;
 
 
     public class ScheduledAgent : ScheduledTaskAgent
@@ -160,7 +160,8 @@ namespace Weather.Mobile.Task
             {
             }
 
-            NotifyComplete();
+            // Queued behind the tile drawings above, so that they run before the agent ends.
+            Deployment.Current.Dispatcher.BeginInvoke(NotifyComplete);
         }
 
 
@@ -195,8 +196,8 @@ namespace Weather.Mobile.Task
                 return;
             }
             string cityName = w.City.AreaCnName;
-            string temperature = w.Live.Temperatures.FirstOrDefault() + EvritraLib.WeatherLive.TemperatureUnitText;
-            string weatherPromt = Weather.Mobile.NumConverter.ToWeatherPhenomena(w.Live.WeatherPhenomenonNumbers.LastOrDefault());
+            string temperature = w.Live.Temperatures.FirstOrDefault() + WeatherLive.TemperatureUnitText;
+            string weatherPromt = global::Weather.Mobile.NumConverter.ToWeatherPhenomena(w.Live.WeatherPhenomenonNumbers.LastOrDefault());
             string humidity = w.Live.Humidities.LastOrDefault();
             ShellTile tile = ShellTile.ActiveTiles.First();
             StandardTileData tile_data = new StandardTileData();
@@ -247,7 +248,7 @@ namespace Weather.Mobile.Task
         /// <summary>
         /// 生成次级磁贴图片
         /// </summary>
-        public string DynamicCreateTileF(string nav, string cityNum, string cityName, Weather.Mobile.Tiles.Models.Weather w)
+        public string DynamicCreateTileF(string nav, string cityNum, string cityName, global::Weather.Mobile.Tiles.Models.Weather w)
         {
             string weatherProm = w.Live.WeatherPhenomenonNumbers.LastOrDefault();
 
@@ -279,7 +280,7 @@ namespace Weather.Mobile.Task
             {
                 Source = new BitmapImage()
                 {
-                    UriSource = new Uri("/Weather.Mobile;component" + Weather.Mobile.NumConverter.ToTileWeatherPhenomenaImage(weatherProm), UriKind.Relative),
+                    UriSource = new Uri("/Weather.Mobile;component" + global::Weather.Mobile.NumConverter.ToTileWeatherPhenomenaImage(weatherProm), UriKind.Relative),
                     CreateOptions = BitmapCreateOptions.IgnoreImageCache,
                 },
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Right,
@@ -317,14 +318,14 @@ namespace Weather.Mobile.Task
             };
             TextBlock textBlockTemperatureUnitText = new TextBlock()
             {
-                Text = EvritraLib.WeatherLive.TemperatureUnitText,
+                Text = WeatherLive.TemperatureUnitText,
                 FontSize = 20,
                 Margin = new Thickness(temperature.Length > 2 ? 50 : 40, 120, 0, 0),
                 Foreground = blackBrush,
             };
             TextBlock textBlockWeather = new TextBlock()
             {
-                Text = Weather.Mobile.NumConverter.ToWeatherPhenomena(weatherProm),
+                Text = global::Weather.Mobile.NumConverter.ToWeatherPhenomena(weatherProm),
                 FontSize = 15,
                 Margin = new Thickness(temperature.Length > 2 ? 75 : 65, 132, 0, 0),
                 Foreground = blackBrush,
@@ -393,10 +394,10 @@ namespace Weather.Mobile.Task
         /// <summary>
         /// 生成次级磁贴图片
         /// </summary>
-        public string DynamicCreateTileS(string nav, string cityNum, string cityName, Weather.Mobile.Tiles.Models.Weather w)
+        public string DynamicCreateTileS(string nav, string cityNum, string cityName, global::Weather.Mobile.Tiles.Models.Weather w)
         {
             String today = w.Times[0].Week;
-            List<WeatherForecast> forecasts = w.Forecasts;
+            List<Phone.WeatherForecast> forecasts = w.Forecasts;
            
 
             ImageTools.IO.Encoders.AddEncoder<PngEncoder>();
@@ -433,7 +434,7 @@ namespace Weather.Mobile.Task
             {
                 Source = new BitmapImage()
                 {
-                    UriSource = new Uri("/Weather.Mobile;component" + Weather.Mobile.NumConverter.ToTileWeatherPhenomenaImage(forecasts[1].DaytimeWeatherPhenomenonNumber), UriKind.Relative),
+                    UriSource = new Uri("/Weather.Mobile;component" + global::Weather.Mobile.NumConverter.ToTileWeatherPhenomenaImage(forecasts[1].DaytimeWeatherPhenomenonNumber), UriKind.Relative),
                     CreateOptions = BitmapCreateOptions.IgnoreImageCache,
                 },
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Center,
@@ -453,7 +454,7 @@ namespace Weather.Mobile.Task
             };
             TextBlock textBlockTemperature1 = new TextBlock()
             {
-                Text = forecasts[1].DaytimeTemperature + EvritraLib.WeatherLive.TemperatureUnitText + "-" + forecasts[1].NightTemperature + EvritraLib.WeatherLive.TemperatureUnitText,
+                Text = forecasts[1].DaytimeTemperature + WeatherLive.TemperatureUnitText + "-" + forecasts[1].NightTemperature + WeatherLive.TemperatureUnitText,
                 FontSize = 14,
                 Margin = new Thickness(10, 42, 0, 0),
                 Foreground = blackBrush,
@@ -481,7 +482,7 @@ namespace Weather.Mobile.Task
             {
                 Source = new BitmapImage()
                 {
-                    UriSource = new Uri("/Weather.Mobile;component" + Weather.Mobile.NumConverter.ToTileWeatherPhenomenaImage(forecasts[2].DaytimeWeatherPhenomenonNumber), UriKind.Relative),
+                    UriSource = new Uri("/Weather.Mobile;component" + global::Weather.Mobile.NumConverter.ToTileWeatherPhenomenaImage(forecasts[2].DaytimeWeatherPhenomenonNumber), UriKind.Relative),
                     CreateOptions = BitmapCreateOptions.IgnoreImageCache,
                 },
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Center,
@@ -500,7 +501,7 @@ namespace Weather.Mobile.Task
             };
             TextBlock textBlockTemperature2 = new TextBlock()
             {
-                Text = forecasts[2].DaytimeTemperature + EvritraLib.WeatherLive.TemperatureUnitText + "-" + forecasts[2].NightTemperature + EvritraLib.WeatherLive.TemperatureUnitText,
+                Text = forecasts[2].DaytimeTemperature + WeatherLive.TemperatureUnitText + "-" + forecasts[2].NightTemperature + WeatherLive.TemperatureUnitText,
                 FontSize = 14,
                 Margin = new Thickness(10, 122, 0, 0),
                 Foreground = blackBrush,

@@ -25,7 +25,6 @@ using Weather.Mobile.Core.Mvvm;
 using Weather.Mobile.Helpers;
 using Weather.Mobile.Tiles.Models;
 using Weather.Mobile.Tile;
-using Weather.Mobile.Tiles;
 using Weather.Mobile.ViewModels.ViewModel.Share;
 
 

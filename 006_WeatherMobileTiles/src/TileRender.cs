@@ -8,7 +8,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using ImageTools;
-using ImageTools.Utils;
 using System.Runtime.InteropServices;
 using ImageTools.IO.Png;
 using System.IO;
@@ -55,9 +54,9 @@ namespace Weather.Mobile.Tiles
             using (IsolatedStorageFile isf = IsolatedStorageFile.GetUserStoreForApplication())
             {
                 //如果 文件夹不存在 则创建
-                if (!isf.DirectoryExists(tiledirectory))
+                if (!isf.DirectoryExists(string.Format(tiledirectory, "")))
                 {
-                    isf.CreateDirectory(tiledirectory);
+                    isf.CreateDirectory(string.Format(tiledirectory, ""));
                 }
 
                 //文件夹和文件名

@@ -313,7 +313,7 @@ namespace Weather.Mobile.Tile
             var curTile = ShellTile.ActiveTiles.FirstOrDefault(x => x.NavigationUri.ToString().Equals(nav));
             // TileToImage builds the flip data, including its images, from the city number, the
             // name and the converted weather.
-            var tileData = new TileToImage().GetDetialFlipTileData(cityNum, cityName, w);
+            var tileData = new Tiles.TileToImage().GetDetialFlipTileData(cityNum, cityName, w);
 
             // 创建磁贴
             if (curTile == null)

@@ -124,7 +124,7 @@ namespace Weather.Mobile.Views
             else
             {
                 Weather.Mobile.Tiles.Models.Weather weather = TileHelper.MoblieModelsToTileModels(weatherObj);
-                TileHelper.UpdateSingleDetialsTile(displayViewPath, RequestContext.Current.City.CityNum, weatherObj.Weather.City.AreaCnName, weather);
+                TileHelper.UpdateSingleDetialsTile(displayViewPath, item.Id, weatherObj.Weather.City.AreaCnName, weather);
             }
 
         }

@@ -3,7 +3,7 @@ using System.Json;
 using RalneLio;
 using System.Text.RegularExpressions;
 
-namespace Weather.Mobile.Task {
+namespace Weather.Mobile {
     public class NumConverter {
 
         /// <summary>

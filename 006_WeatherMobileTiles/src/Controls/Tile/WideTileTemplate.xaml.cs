@@ -3,23 +3,21 @@
  * temperature labels placed by the width of the temperature, and a wind and humidity line, all in
  * white.
  */
-using Coding4Fun.Phone.Controls;
-using Microsoft.Phone.Shell;
+using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Weather.Mobile.ViewModels;
-using Weather.Mobile.ViewModels.ViewModel;
-using Weather.Mobile.ViewModels.ViewModel.Weather;
 
 
-namespace Weather.Mobile.Controls.Tile
+namespace Weather.Mobile.Tiles.Controls.Tile
 {
     public partial class WideTileTemplate : UserControl
     {
-        public WideTileTemplate(string cityNum, string cityName, ViewModels.ViewModel.Weather.LiveViewModel live)
+        public WideTileTemplate(BaseTileControl tile)
         {
             InitializeComponent();
-            BaseTileControl tile = new BaseTileControl(cityNum, cityName, live);
+            var live = tile.Weather.Live;
+            var temperature = live.Temperatures.LastOrDefault();
 
             var brush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 255, 255));
 
@@ -29,17 +27,21 @@ namespace Weather.Mobile.Controls.Tile
 
             // Three-character temperatures such as -12 move the unit label to 50 and the
             // phenomenon label to 75.
-            textTemperatureUnit.Margin = new Thickness(tile.Lvm.Temperature.Length > 2 ? 50 : 40, 120, 0, 0);
+            textTemperatureUnit.Margin = new Thickness(temperature.Length > 2 ? 50 : 40, 120, 0, 0);
             textTemperatureUnit.Foreground = brush;
-            textWeatherPhenomena.Margin = new Thickness(tile.Lvm.Temperature.Length > 2 ? 75 : 65, 132, 0, 0);
+            textWeatherPhenomena.Margin = new Thickness(temperature.Length > 2 ? 75 : 65, 132, 0, 0);
             textWeatherPhenomena.Foreground = brush;
 
             textTemperature.Foreground = brush;
+            textTemperature.Text = temperature;
+            textTemperatureUnit.Text = Models.Settings.TemperatureUnitText;
+            textWeatherPhenomena.Text = NumConverter.ToWeatherPhenomena(live.WeatherPhenomenonNumbers.LastOrDefault());
+            icon.Source = tile.ForegroundImage;
             // Power 3 and humidity 60 give the direction text followed by 3级  湿度60%.
             textWind.Text = string.Format("{0}{1}级  湿度{2}%",
-                GlobalViewModel.ToWindDirection(tile.Lvm.WindDirection),
-                tile.Lvm.WindPower,
-                tile.Lvm.Humiditiy);
+                NumConverter.ToWindDirection(live.WindDirections.LastOrDefault()),
+                live.WindPowers.LastOrDefault(),
+                live.Humidities.LastOrDefault());
             textWind.Foreground = brush;
         }
     }

@@ -4,22 +4,21 @@
  * live data.
  */
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Weather.Mobile.ViewModels;
-using Weather.Mobile.ViewModels.ViewModel;
-using Weather.Mobile.ViewModels.ViewModel.Weather;
 
 
-namespace Weather.Mobile.Controls.Tile
+namespace Weather.Mobile.Tiles.Controls.Tile
 {
     public partial class MediumTileTemplate : UserControl
     {
-        public MediumTileTemplate(string cityNum, string cityName, ViewModels.ViewModel.Weather.LiveViewModel live)
+        public MediumTileTemplate(BaseTileControl tile)
         {
             InitializeComponent();
+            var live = tile.Weather.Live;
+            var temperature = live.Temperatures.LastOrDefault();
 
-            var tile = new BaseTileControl(cityNum, cityName, live);
 
             var brush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 255, 255));
 
@@ -32,16 +31,20 @@ namespace Weather.Mobile.Controls.Tile
 
             // A temperature text longer than two characters, such as -12, pushes the unit and
             // phenomenon labels 10 pixels right (50 and 75 instead of 40 and 65).
-            textTemperatureUnit.Margin = new Thickness(tile.Lvm.Temperature.Length > 2 ? 50 : 40, 120, 0, 0);
+            textTemperatureUnit.Margin = new Thickness(temperature.Length > 2 ? 50 : 40, 120, 0, 0);
             textTemperatureUnit.Foreground = brush;
-            textWeatherPhenomena.Margin = new Thickness(tile.Lvm.Temperature.Length > 2 ? 75 : 65, 132, 0, 0);
+            textWeatherPhenomena.Margin = new Thickness(temperature.Length > 2 ? 75 : 65, 132, 0, 0);
             textWeatherPhenomena.Foreground = brush;
 
             textTemperature.Foreground = brush;
+            textTemperature.Text = temperature;
+            textTemperatureUnit.Text = Models.Settings.TemperatureUnitText;
+            textWeatherPhenomena.Text = NumConverter.ToWeatherPhenomena(live.WeatherPhenomenonNumbers.LastOrDefault());
+            icon.Source = tile.ForegroundImage;
             textWind.Text = string.Format("{0}{1}级  湿度{2}%",
-                GlobalViewModel.ToWindDirection(tile.Lvm.WindDirection),
-                tile.Lvm.WindPower,
-                tile.Lvm.Humiditiy);
+                NumConverter.ToWindDirection(live.WindDirections.LastOrDefault()),
+                live.WindPowers.LastOrDefault(),
+                live.Humidities.LastOrDefault());
             textWind.Foreground = brush;
         }
     }
