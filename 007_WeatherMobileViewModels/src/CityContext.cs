@@ -8,11 +8,8 @@ namespace Weather.Mobile.ViewModels
     using System.Device.Location;
     using System.Windows;
 
-    using RalneLioADI;
-
     using Weather.Mobile.Core.ViewModel;
 
-    using global::Weather.Mobile.ViewModels.Helper;
     using global::Weather.Mobile.ViewModels.ViewModel;
     using global::Weather.Mobile.ViewModels.ViewModel.Media;
     using global::Weather.Mobile.ViewModels.ViewModel.Weather;

@@ -3,8 +3,6 @@ namespace Weather.Mobile.ViewModels
     using System.Collections.Generic;
     using System.IO.IsolatedStorage;
 
-    using Weather.Mobile.Core.Manager.Serialize;
-
     /// <summary>
     /// Holds a list of city contexts.
     /// </summary>

@@ -2,10 +2,8 @@ namespace Weather.Mobile.ViewModels
 {
     using System.Collections.Generic;
 
-    using Weather.Mobile.Core.Manager.Geo;
     using Weather.Mobile.Core.ViewModel;
 
-    using global::Weather.Mobile.ViewModels.Helper;
     using global::Weather.Mobile.ViewModels.ViewModel.Weather;
 
     /// <summary>

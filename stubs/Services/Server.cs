@@ -30,6 +30,9 @@ namespace Services
         public string[] Path;
         public JsonObject Body;
         public string DataFolder;
+        /// <summary>The query string; Plain: the reply goes out as it is, without the XOR.</summary>
+        public string Query;
+        public bool Plain;
     }
 
     public class Server : IDisposable
@@ -49,6 +52,8 @@ namespace Services
             ["api.weather.example/metaData"] = (true, MetaDataService.Document),
             ["data.newsfeed.example/adinews"] = (true, News.ListOrArticle),
             ["stats.example/statistService"] = (false, Statistics.Store),
+            ["ads.example/app.aspx"] = (false, Ads.Offer),
+            ["ads.example/log.aspx"] = (false, Ads.Report),
         };
 
         /// <summary>
@@ -94,7 +99,7 @@ namespace Services
             var body = new MemoryStream();
             await context.Request.Body.CopyToAsync(body);
             string[] path = context.Request.Path.Value.TrimStart('/').Split('/');
-            var call = new Call { Path = path.Skip(1).ToArray(), DataFolder = dataFolder };
+            var call = new Call { Path = path.Skip(1).ToArray(), DataFolder = dataFolder, Query = context.Request.QueryString.Value };
             try { call.Body = JsonNode.Parse(RalneLio.DecStr.decrypt(body.ToArray())) as JsonObject; } catch (Exception) { }
             string key = context.Request.Host.Host + "/" + path[0];
             string method = (string)call.Body?["method"];
@@ -119,7 +124,7 @@ namespace Services
             Console.WriteLine(seen + ": " + reply.Length + " bytes");
             context.Response.ContentLength = reply.Length;
             context.Response.Headers.CacheControl = "no-cache";
-            await context.Response.Body.WriteAsync(RalneLio.DecStr.encrypt(reply));
+            await context.Response.Body.WriteAsync(call.Plain ? reply : RalneLio.DecStr.encrypt(reply));
         }
 
         /// <summary>

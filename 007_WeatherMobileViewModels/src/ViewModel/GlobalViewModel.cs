@@ -7,12 +7,11 @@ using Weather.Mobile.Core.LocalStorage;
 using Weather.Mobile.Core.ViewModel;
 using Weather.Mobile.Models;
 using Weather.Mobile.ViewModels.ViewEntity;
-using Weather.Mobile.ViewModels.ViewEntity.MyCity;
 using System.Windows.Input;
-using Weather.Mobile.ViewModels.Path_Commands;
 using System.Device.Location;
 using System.Text.RegularExpressions;
 using VeldaNia;
+using UserData = Weather.Mobile.Models.UserData;
 using Weather.Mobile.Core.Helpers;
 
 namespace Weather.Mobile.ViewModels.ViewModel
@@ -98,7 +97,7 @@ namespace Weather.Mobile.ViewModels.ViewModel
         /// </summary>
         public static GlobalViewModel Global { get; set; }
 
-        public string TemperatureUnitText { get { return Settings.TemperatureUnitText; } }
+        public string TemperatureUnitText { get { return Models.Settings.TemperatureUnitText; } }
 
         /// <summary>
         /// 通知属性已经改变
@@ -346,7 +345,7 @@ namespace Weather.Mobile.ViewModels.ViewModel
         public static string ToTileWeatherPhenomenaImage(string num)
         {
             //替换掉前面一位零
-            if (new Regex("0[0-9]$").IsMatch(num))
+            if (new Regex("^0[0-9]$").IsMatch(num))
             {
                 // A code like "07" becomes "7" so it matches the image file names; "10" and "7"
                 // are left as they are.
@@ -367,7 +366,7 @@ namespace Weather.Mobile.ViewModels.ViewModel
         public static string ToWeatherPhenomenaImage(string num)
         {
             //替换掉前面一位零
-            if (new Regex("0[0-9]$").IsMatch(num))
+            if (new Regex("^0[0-9]$").IsMatch(num))
             {
                 num = num.Remove(0, 1);
             }
@@ -385,7 +384,7 @@ namespace Weather.Mobile.ViewModels.ViewModel
         public static string ToDayWeatherPhenomenaImage(string num)
         {
             //替换掉前面一位零
-            if (new Regex("0[0-9]$").IsMatch(num))
+            if (new Regex("^0[0-9]$").IsMatch(num))
             {
                 num = num.Remove(0, 1);
             }
@@ -396,7 +395,7 @@ namespace Weather.Mobile.ViewModels.ViewModel
         public static string ToNightWeatherPhenomenaImage(string num)
         {
             //替换掉前面一位零
-            if (new Regex("0[0-9]$").IsMatch(num))
+            if (new Regex("^0[0-9]$").IsMatch(num))
             {
                 num = num.Remove(0, 1);
             }
@@ -407,7 +406,7 @@ namespace Weather.Mobile.ViewModels.ViewModel
         public static string ToDayWeatherPhenomenaImageSmall(string num)
         {
             //替换掉前面一位零
-            if (new Regex("0[0-9]$").IsMatch(num))
+            if (new Regex("^0[0-9]$").IsMatch(num))
             {
                 num = num.Remove(0, 1);
             }
@@ -418,7 +417,7 @@ namespace Weather.Mobile.ViewModels.ViewModel
         public static string ToNightWeatherPhenomenaImageSmall(string num)
         {
             //替换掉前面一位零
-            if (new Regex("0[0-9]$").IsMatch(num))
+            if (new Regex("^0[0-9]$").IsMatch(num))
             {
                 num = num.Remove(0, 1);
             }

@@ -4,8 +4,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.Ad
     using System.Threading.Tasks;
     using System.Windows;
 
-    using Weather.Mobile.Core.Helpers;
-    using Weather.Mobile.Core.Manager.Serialize;
+    using global::Weather.Mobile.Core.Helpers;
 
     using global::Weather.Mobile.ViewModels.ViewEntity;
 

@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Media;
 using Weather.Mobile.Core.ViewModel;
 using Weather.Mobile.Models;
-using Weather.Mobile.ViewModels.Helper;
 
 namespace Weather.Mobile.ViewModels.ViewModel.Chart {
     /// <summary>

@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Weather.Mobile.Core;
 using Weather.Mobile.Core.ViewModel;
-using Weather.Mobile.Core.WeatherData.Http;
 using Microsoft.Phone.Shell;
 using Weather.Mobile.Models;
 using Weather.Mobile.ViewModels.ViewModel.MyCity;
@@ -126,6 +125,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.MyCity
                     {
                         var result = new MyCityViewEntity()
                             {
+                                Id = item.Id,
                                 AreaName = item.AreaName,
                                 Warnings = new List<WarningViewEntity>() { wItem }
                             };
@@ -156,6 +156,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.MyCity
             {
                 var result = new MyCityViewEntity()
                 {
+                    Id = cityNum,
                     AreaName = context.WeatherDataObject.Live.CityName,
                     Warnings = new List<WarningViewEntity>() { wItem }
                 };

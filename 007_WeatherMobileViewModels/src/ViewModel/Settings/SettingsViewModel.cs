@@ -65,9 +65,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.Settings
             }
             set
             {
-                // The incoming value is ignored: any set, true or false, selects Celsius, so the
-                // binding should only set it on check.
-                global::Weather.Mobile.Models.Settings.TemperatureUnitSetting = "Celsius";
+                global::Weather.Mobile.Models.Settings.TemperatureUnitSetting = value ? "Celsius" : "Fahrenheit";
                 OnPropertyChanged("IsCelsiusUnitSetting");
                 OnPropertyChanged("IsFahrenheitUnitSetting");
                 // The current city's temperatures are converted and the global unit text refreshed
@@ -89,8 +87,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.Settings
             }
             set
             {
-                // The incoming value is ignored here too: any set selects Fahrenheit.
-                global::Weather.Mobile.Models.Settings.TemperatureUnitSetting = "Fahrenheit";
+                global::Weather.Mobile.Models.Settings.TemperatureUnitSetting = value ? "Fahrenheit" : "Celsius";
                 OnPropertyChanged("IsFahrenheitUnitSetting");
                 OnPropertyChanged("IsCelsiusUnitSetting");
                 RequestContext.Current.City.ConvertTemperature();
@@ -109,9 +106,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.Settings
             }
             set
             {
-                // Flips the stored value rather than storing value, so each set must correspond to
-                // exactly one user toggle.
-                global::Weather.Mobile.Models.Settings.OpenNoticeSetting = !global::Weather.Mobile.Models.Settings.OpenNoticeSetting;
+                global::Weather.Mobile.Models.Settings.OpenNoticeSetting = value;
                 OnPropertyChanged("IsAutoWarningSetting");
             }
         }
@@ -126,8 +121,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.Settings
             }
             set
             {
-                // Flips the stored value, the same as IsAutoWarningSetting.
-                global::Weather.Mobile.Models.Settings.OpenGPSLocateSetting = !global::Weather.Mobile.Models.Settings.OpenGPSLocateSetting;
+                global::Weather.Mobile.Models.Settings.OpenGPSLocateSetting = value;
                 OnPropertyChanged("IsAutoLocateSetting");
             }
         }

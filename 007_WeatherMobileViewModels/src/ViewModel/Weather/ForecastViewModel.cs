@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 using System.Windows;
 using Weather.Mobile.Core.LocalStorage;
-using Weather.Mobile.Core.Utils;
 using Weather.Mobile.Core.ViewModel;
 using Weather.Mobile.Models;
 using Weather.Mobile.ViewModels.ViewEntity;
