@@ -5,6 +5,7 @@ using System;
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("PhoneHost")]
+[assembly: InternalsVisibleTo("Weather.Mobile.Tests")]
 
 namespace Microsoft.Phone
 {

@@ -147,8 +147,9 @@ namespace Weather.Mobile.ViewModels.ViewModel.MyCity
             RequestContext.SetCurrentCity(cityNum);
 
             CityContext context = new CityContext(cityNum);
-            // Data is fetched anew here instead of coming from the cache that PropertyChange uses.
-            await context.Update();
+            // Data is fetched anew here instead of coming from the cache that PropertyChange uses;
+            // when the fetch fails, the data the current city already holds is listed.
+            if (!await context.Update()) context = RequestContext.Current.City;
 
             List<MyCityViewEntity> warningList = new List<MyCityViewEntity>();
 
