@@ -54,6 +54,9 @@ namespace Services
             ["stats.example/statistService"] = (false, Statistics.Store),
             ["ads.example/app.aspx"] = (false, Ads.Offer),
             ["ads.example/log.aspx"] = (false, Ads.Report),
+            ["api.weather.example/feedback"] = (false, Feedback.Store),
+            ["api.weather.example/geo"] = (false, Geocoding.Address),
+            ["data.weather.example/almanac"] = (true, Almanac.Day),
         };
 
         /// <summary>
