@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Weather.Mobile.Core;
 using Weather.Mobile.Core.ViewModel;
-using Weather.Mobile.Core.WeatherData.Http;
 using Microsoft.Phone.Shell;
 using Weather.Mobile.Models;
 using Weather.Mobile.ViewModels.ViewModel.MyCity;
@@ -126,6 +125,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.MyCity
                     {
                         var result = new MyCityViewEntity()
                             {
+                                Id = item.Id,
                                 AreaName = item.AreaName,
                                 Warnings = new List<WarningViewEntity>() { wItem }
                             };
@@ -147,8 +147,9 @@ namespace Weather.Mobile.ViewModels.ViewModel.MyCity
             RequestContext.SetCurrentCity(cityNum);
 
             CityContext context = new CityContext(cityNum);
-            // Data is fetched anew here instead of coming from the cache that PropertyChange uses.
-            await context.Update();
+            // Data is fetched anew here instead of coming from the cache that PropertyChange uses;
+            // when the fetch fails, the data the current city already holds is listed.
+            if (!await context.Update()) context = RequestContext.Current.City;
 
             List<MyCityViewEntity> warningList = new List<MyCityViewEntity>();
 
@@ -156,6 +157,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.MyCity
             {
                 var result = new MyCityViewEntity()
                 {
+                    Id = cityNum,
                     AreaName = context.WeatherDataObject.Live.CityName,
                     Warnings = new List<WarningViewEntity>() { wItem }
                 };
