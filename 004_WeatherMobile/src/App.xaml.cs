@@ -12,15 +12,11 @@ using Microsoft.Phone.Notification;
 using Microsoft.Phone.Shell;
 using Weather.Mobile.Common;
 using Weather.Mobile.Core.Helpers;
-using Weather.Mobile.Core.Maps;
-using Weather.Mobile.Resources;
 using Weather.Mobile.Tile;
 using Weather.Mobile.ViewModels;
 using Weather.Mobile.ViewModels.ViewEntity;
-using Weather.Mobile.ViewModels.ViewModel.Global;
 using Weather.Mobile.ViewModels.ViewModel.MetaData;
 using Weather.Mobile.ViewModels.ViewModel.Settings;
-using Weather.Mobile.ViewModels.ViewModel.Web;
 using UserData = Weather.Mobile.Models.UserData;
 
 namespace Weather.Mobile

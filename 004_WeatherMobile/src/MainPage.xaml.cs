@@ -21,8 +21,6 @@ using Windows.Phone.Speech.Synthesis;
 using Weather.Mobile.ViewModels.ViewModel;
 using Weather.Mobile.ViewModels.ViewEntity;
 using Weather.Mobile.Core.Helpers;
-using Weather.Mobile.Core.Mvvm;
-using Weather.Mobile.Helpers;
 using Weather.Mobile.Tiles.Models;
 using Weather.Mobile.Tile;
 using Weather.Mobile.ViewModels.ViewModel.Share;

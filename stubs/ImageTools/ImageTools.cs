@@ -26,6 +26,11 @@ namespace ImageTools
 
         /// <summary>Where the image is loaded from (kept, not loaded here).</summary>
         public Uri UriSource { get; set; }
+
+        public override string ToString()
+        {
+            return UriSource == null ? base.ToString() : UriSource.OriginalString;
+        }
     }
 
     /// <summary>One further frame of an animated image.</summary>

@@ -43,9 +43,12 @@ namespace PhoneHost
         string message;
         bool background;
 
-        public Phone(TextWriter output)
+        /// <summary>input: where the user's answers come from while the app starts (a message box
+        /// on its first page); Run reads on from the reader it is given.</summary>
+        public Phone(TextWriter output, TextReader input = null)
         {
             this.output = output;
+            this.input = input;
             PhoneOutput.Write = output.WriteLine;
             IdleTimeout = TimeSpan.FromSeconds(15);
         }
@@ -113,6 +116,7 @@ namespace PhoneHost
             Popup.open.Clear();
             ContextMenu.open = null;
             Control.focused = null;
+            ShellTile.Forget();
             MessageBox.Ask = Ask;
             ScheduledActionService.RunAgent = RunAgent;
             background = false;
@@ -462,7 +466,7 @@ namespace PhoneHost
                 if (top > 0)
                     output.WriteLine(indent + "... " + top + " above");
                 for (int i = top; i < host.Containers.Count && i < top + 30; i++)
-                    output.WriteLine(indent + "[" + i + "] " + Summary(host.Containers[i]));
+                    output.WriteLine(indent + ((e as Selector)?.SelectedIndex == i ? "*[" : "[") + i + "] " + Summary(host.Containers[i]));
                 if (host.Containers.Count > top + 30)
                     output.WriteLine(indent + "... " + (host.Containers.Count - top - 30) + " more");
                 return;
@@ -502,10 +506,9 @@ namespace PhoneHost
                 return ((MenuItem)e).Header?.ToString();
             if (e is ProgressBar)
                 return ((ProgressBar)e).IsIndeterminate ? "busy" : null;
-            if (e is Image)
-                return ((Image)e).Source?.ToString();
-            if (e is WebBrowser)
-                return ((WebBrowser)e).Source?.ToString();
+            var source = e.GetType().GetProperty("Source");
+            if (source != null)
+                return source.GetValue(e)?.ToString();
             var content = (e as ContentControl)?.Content;
             return content is IConvertible ? content.ToString() : null;
         }

@@ -8,7 +8,7 @@ namespace PhoneHost
     {
         public static int Main(string[] args)
         {
-            var phone = new Phone(Console.Out) { Echo = Console.IsInputRedirected };
+            var phone = new Phone(Console.Out, Console.In) { Echo = Console.IsInputRedirected };
             if (!phone.Start(args.Length > 0 ? args[0] : null))
                 return 1;
             phone.Run(Console.In);

@@ -5,11 +5,8 @@ using System.Text;
 using System.Windows;
 using Weather.Mobile.Core.Helpers;
 using Weather.Mobile.Core.LocalStorage;
-using Weather.Mobile.Core.Maps;
 using Weather.Mobile.Models;
 using Weather.Mobile.ViewModels;
-using Weather.Mobile.ViewModels.ViewModel.Global;
-using Weather.Mobile.ViewModels.ViewModel.Web;
 
 namespace Weather.Mobile.Common
 {

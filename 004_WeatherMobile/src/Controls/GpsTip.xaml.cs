@@ -4,8 +4,6 @@ using System.Windows.Controls;
 using Microsoft.Phone.Controls;
 using Weather.Mobile.Core;
 using Weather.Mobile.Models;
-using Weather.Mobile.ViewModels.ViewModel.Global;
-using Weather.Mobile.ViewModels.ViewModel.Metro;
 
 namespace Weather.Mobile.Controls
 {

@@ -13,7 +13,6 @@ using System.Windows.Controls;
 using Microsoft.Phone.Controls;
 using System.Windows.Shapes;
 using System.Windows.Media;
-using Weather.Mobile.ViewModels.Model.Weather;
 using Weather.Mobile.ViewModels;
 using Weather.Mobile.ViewModels.ViewModel.Chart;
 using Weather.Mobile.Models;

@@ -12,7 +12,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Microsoft.Phone.Controls;
-using Weather.Mobile.ViewModels.Model.Weather;
 using Weather.Mobile.ViewModels;
 using Weather.Mobile.ViewModels.ViewModel.Weather;
 using Weather.Mobile.Core;

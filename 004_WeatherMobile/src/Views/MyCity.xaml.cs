@@ -111,7 +111,7 @@ namespace Weather.Mobile.Views
         {
             var button = sender as MenuItem;
             var item = ((Border)(((ContextMenu)button.Parent).Owner)).DataContext as MyCityViewEntity;
-            CityContext requestContent = RequestContext.CityCollection[item.Id];
+            CityContext requestContent = RequestContext.CityCollection.ContainsKey(item.Id) ? RequestContext.CityCollection[item.Id] : new CityContext(item.Id);
             var weatherObj = requestContent.WeatherDataObject;
             string displayViewPath = @"/MainPage.xaml?city=" + item.Id;
             var tilehelper = new Tiles.TileToImage();

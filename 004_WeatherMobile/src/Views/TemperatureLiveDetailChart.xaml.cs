@@ -14,10 +14,8 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using Microsoft.Phone.Controls;
-using Weather.Mobile.Core.Log;
 using Weather.Mobile.Models;
 using Weather.Mobile.ViewModels;
-using Weather.Mobile.ViewModels.Shell;
 using Weather.Mobile.ViewModels.ViewModel.Chart;
 
 namespace Weather.Mobile.Views
