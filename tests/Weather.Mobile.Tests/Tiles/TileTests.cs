@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.IsolatedStorage;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows;
+using System.Windows.Threading;
+using Microsoft.Phone.Scheduler;
+using Microsoft.Phone.Shell;
+using RalneLio;
+using Weather.Mobile.Tiles.Models;
+using Xunit;
+
+namespace Weather.Mobile.Tiles.Tests
+{
+    public class TileTests : IDisposable
+    {
+        static readonly string[] Cities = { "101010100", "101020100" };
+        readonly IWebProxy proxy = WebRequest.DefaultWebProxy;
+        readonly IsolatedStorageSettings settings = IsolatedStorageSettings.ApplicationSettings;
+        readonly IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication();
+        readonly List<string> requests = new List<string>();
+        readonly TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+
+        public TileTests()
+        {
+            if (Application.Current == null)
+                new Application();
+            Dispose();
+            // The app's requests go to a proxy that notes each request line and answers nothing.
+            server.Start();
+            System.Threading.Tasks.Task.Run(async () =>
+            {
+                while (true)
+                    using (var client = await server.AcceptTcpClientAsync())
+                        lock (requests)
+                            requests.Add(new StreamReader(client.GetStream()).ReadLine());
+            });
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
+            foreach (var city in Cities)
+            {
+                ShellTile.Create(new Uri(Nav(city), UriKind.Relative), new FlipTileData { BackTitle = "旧", BackContent = "旧" }, true);
+                foreach (var face in new[] { "_Medium_Tile.png", "_Wide_Tile.png" })
+                    if (store.FileExists("Shared/ShellContent/tiles/" + city + face))
+                        store.DeleteFile("Shared/ShellContent/tiles/" + city + face);
+            }
+        }
+
+        public void Dispose()
+        {
+            server.Stop();
+            WebRequest.DefaultWebProxy = proxy;
+            foreach (var city in Cities)
+                TileHelper.DeleteSecondaryTile(Nav(city));
+            foreach (var key in new[] { "AppKey", "expiration", "DefaultCity", "TemperatureUnitSetting" })
+                settings.Remove(key);
+        }
+
+        static string Nav(string city)
+        {
+            return "/MainPage.xaml?city=" + city;
+        }
+
+        static Models.Weather CityWeather(string id, string name)
+        {
+            return new Models.Weather
+            {
+                City = new WeatherCity { Id = id, AreaCnName = name },
+                Times = new List<WeatherTime> { new WeatherTime { Week = "星期三" } },
+                Live = new WeatherLive { Temperatures = new[] { "21", "18", "25" }, Humidities = new[] { "60" }, WindDirections = new[] { "1" }, WindPowers = new[] { "1" }, WeatherPhenomenonNumbers = new[] { "01" } },
+                Forecasts = Enumerable.Range(0, 3).Select(i => new WeatherForecast { DaytimeTemperature = (24 + i).ToString(), NightTemperature = (17 + i).ToString(), DaytimeWeatherPhenomenonNumber = "00", DaytimeWindDirectionNumber = "1", DaytimeWindPowerNumber = "1" }).ToList(),
+            };
+        }
+
+        int[] PngSize(string file)
+        {
+            var png = new byte[24];
+            using (var stream = store.OpenFile("Shared/ShellContent/tiles/" + file, FileMode.Open))
+                stream.ReadExactly(png, 0, 24);
+            Assert.Equal(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, png.Take(8));
+            return new[] { 16, 20 }.Select(i => png[i] << 24 | png[i + 1] << 16 | png[i + 2] << 8 | png[i + 3]).ToArray();
+        }
+
+        [Fact]
+        public void AgentStopsAtTheLicenceRefusalLeavesTheTilesAndCompletes()
+        {
+            MetaDataUtil.SetAppKey("key");
+            var before = ShellTile.ActiveTiles.Select(t => t.ToString()).ToList();
+
+            var agent = new Task.ScheduledAgent();
+            Dispatcher.Ui.Post(() => agent.Invoke(new PeriodicTask("PeriodicAgent")));
+            Dispatcher.Ui.Run(TimeSpan.FromSeconds(30), true);
+
+            Assert.True(agent.done);
+            Assert.Equal(before, ShellTile.ActiveTiles.Select(t => t.ToString()));
+            Assert.NotEmpty(requests);
+            Assert.All(requests, r => Assert.StartsWith("POST " + Constants.AUTHORIZE_URL + " ", r));
+            Assert.False(store.FileExists("Shared/ShellContent/tiles/" + Cities[0] + "_Medium_Tile.png"));
+        }
+
+        [Fact]
+        public void CityFlipTileGetsItsImagesAndBackTexts()
+        {
+            new TileToImage().UpdateDetialsTile(Nav(Cities[0]), Cities[0], "北京", CityWeather(Cities[0], "北京"));
+
+            var tile = ShellTile.ActiveTiles.Single(t => t.NavigationUri.OriginalString == Nav(Cities[0]));
+            Assert.Equal("北京", tile.data["BackTitle"]);
+            Assert.Equal("星期四 25°C-18°C\n星期五 26°C-19°C", tile.data["BackContent"]);
+            Assert.Equal("星期四 25°C-18°C 东北风 3-4级\n星期五 26°C-19°C 东北风 3-4级", tile.data["WideBackContent"]);
+            Assert.Equal("isostore:/Shared/ShellContent/tiles/101010100_Medium_Tile.png", tile.data["BackgroundImage"]);
+            Assert.Equal("isostore:/Shared/ShellContent/tiles/101010100_Wide_Tile.png", tile.data["WideBackgroundImage"]);
+            Assert.Equal(new[] { 336, 336 }, PngSize("101010100_Medium_Tile.png"));
+            Assert.Equal(new[] { 691, 336 }, PngSize("101010100_Wide_Tile.png"));
+            Assert.Equal("旧", ShellTile.ActiveTiles.Single(t => t.NavigationUri.OriginalString == Nav(Cities[1])).data["BackContent"]);
+        }
+
+        [Fact]
+        public void TileTemperaturesFollowTheUnitSetting()
+        {
+            settings["TemperatureUnitSetting"] = "Fahrenheit";
+            var tile = new Controls.Tile.BaseTileControl(Cities[0], "北京", CityWeather(Cities[0], "北京"));
+            Assert.Equal("星期四 77°F-64°F\n星期五 78°F-66°F", tile.GetMediumBackContent());
+        }
+
+        [Fact]
+        public void PrimaryTileSummarisesTheDefaultCityOnly()
+        {
+            settings["DefaultCity"] = Cities[0];
+            var primary = ShellTile.ActiveTiles.First();
+            primary.data.Remove("BackContent");
+            var agent = new Task.ScheduledAgent();
+
+            agent.UpdateLockScreen(CityWeather(Cities[0], "北京"));
+            Assert.Equal("北京 21°C 多云 湿度60%", primary.data["BackContent"]);
+            agent.UpdateLockScreen(CityWeather(Cities[1], "上海"));
+            Assert.Equal("北京 21°C 多云 湿度60%", primary.data["BackContent"]);
+        }
+    }
+}
