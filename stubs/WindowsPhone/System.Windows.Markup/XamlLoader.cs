@@ -107,7 +107,16 @@ namespace System.Windows.Markup
                 try
                 {
                     foreach (var a in e.Attributes())
-                        SetAttribute(o, e, a);
+                    {
+                        try
+                        {
+                            SetAttribute(o, e, a);
+                        }
+                        catch (Exception ex) when (!(ex is InvalidOperationException) && !(ex is TargetInvocationException))
+                        {
+                            throw new InvalidOperationException(File + ": " + e.Name.LocalName + " " + a.Name.LocalName + "=\"" + a.Value + "\": " + ex.Message, ex);
+                        }
+                    }
                     var content = new List<object>();
                     foreach (var node in e.Nodes())
                     {
@@ -259,17 +268,10 @@ namespace System.Windows.Markup
                     Assign(o, p, children.Count == 1 ? children[0] : string.Concat(children));
             }
 
-            void Assign(object o, PropertyInfo p, object v)
+            static void Assign(object o, PropertyInfo p, object v)
             {
-                if (!p.CanWrite)
-                {
-                    var list = p.GetValue(o) as IList;
-                    if (list != null && v is IEnumerable && !(v is string))
-                        foreach (var item in (IEnumerable)v)
-                            list.Add(item);
-                    return;
-                }
-                p.SetValue(o, ConvertTo(v, p.PropertyType));
+                if (p.CanWrite)
+                    p.SetValue(o, ConvertTo(v, p.PropertyType));
             }
 
             /// <summary>An attribute's value: a markup extension's result, or the text itself.</summary>
@@ -299,9 +301,6 @@ namespace System.Windows.Markup
                                 case "Mode": b.Mode = (BindingMode)Enum.Parse(typeof(BindingMode), arg.Value); break;
                                 case "Converter": b.Converter = (IValueConverter)Value(arg.Value); break;
                                 case "ConverterParameter": b.ConverterParameter = Value(arg.Value); break;
-                                case "ElementName": b.ElementName = arg.Value; break;
-                                case "StringFormat": b.StringFormat = arg.Value; break;
-                                case "Source": b.Source = Value(arg.Value); break;
                             }
                         }
                         return b;
@@ -345,15 +344,6 @@ namespace System.Windows.Markup
                     throw new InvalidOperationException(File + ": no resource " + key);
                 return theme;
             }
-        }
-
-        /// <summary>Sets a property by name from a style setter (text converted to its type).</summary>
-        internal static void SetProperty(object o, string name, object value)
-        {
-            var p = o.GetType().GetProperty(name);
-            var d = o as DependencyObject;
-            if (p != null && p.CanWrite && (d == null || !d.values.ContainsKey(name)))
-                p.SetValue(o, ConvertTo(value, p.PropertyType));
         }
 
         static PropertyInfo ContentProperty(Type t)
@@ -440,17 +430,8 @@ namespace System.Windows.Markup
             {
                 if (v is IConvertible && typeof(IConvertible).IsAssignableFrom(type) && !type.IsEnum)
                     return System.Convert.ChangeType(v, type, CultureInfo.InvariantCulture);
-                if (v is Color && typeof(Brush).IsAssignableFrom(type))
-                    return new SolidColorBrush((Color)v);
                 if (v is Uri && type.IsAssignableFrom(typeof(BitmapImage)))
                     return new BitmapImage((Uri)v);
-                if (v is IEnumerable<Point> && type == typeof(PointCollection))
-                {
-                    var pc = new PointCollection();
-                    foreach (var p in (IEnumerable<Point>)v)
-                        pc.Add(p);
-                    return pc;
-                }
                 s = v.ToString();
             }
             s = s.Trim();
@@ -493,8 +474,6 @@ namespace System.Windows.Markup
             }
             if (type == typeof(Duration))
                 return s == "Automatic" ? Duration.Automatic : new Duration(TimeSpan.Parse(s, CultureInfo.InvariantCulture));
-            if (type == typeof(object))
-                return s;
             return TypeDescriptor.GetConverter(type).ConvertFromInvariantString(s);
         }
 
