@@ -5,7 +5,6 @@ using System;
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("PhoneHost")]
-[assembly: InternalsVisibleTo("Weather.Mobile.Tests")]
 
 namespace Microsoft.Phone
 {

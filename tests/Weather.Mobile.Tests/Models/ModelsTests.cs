@@ -13,6 +13,8 @@ using Xunit;
 
 namespace Weather.Mobile.Models.Tests
 {
+    using Task = System.Threading.Tasks.Task;
+
     public class ModelsTests : IDisposable
     {
         readonly IsolatedStorageSettings settings = IsolatedStorageSettings.ApplicationSettings;

@@ -9,6 +9,8 @@ using Xunit;
 
 namespace Weather.Mobile.Models.Tests
 {
+    using Task = System.Threading.Tasks.Task;
+
     /// <summary>
     /// The models' jobs that reach a server, against the stand-in server on a free loopback port,
     /// reached through the proxy as the app reaches it.

@@ -91,7 +91,7 @@ namespace Weather.Mobile.Tiles.Tests
 
             var agent = new Task.ScheduledAgent();
             Dispatcher.Ui.Post(() => agent.Invoke(new PeriodicTask("PeriodicAgent")));
-            Dispatcher.Ui.Run(TimeSpan.FromSeconds(30), true);
+            Dispatcher.Ui.Run(TimeSpan.FromSeconds(30), () => agent.done);
 
             Assert.True(agent.done);
             Assert.Equal(before, ShellTile.ActiveTiles.Select(t => t.ToString()));
