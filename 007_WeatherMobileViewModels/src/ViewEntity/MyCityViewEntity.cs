@@ -43,10 +43,8 @@ namespace Weather.Mobile.ViewModels.ViewEntity
             list.Add(cityNum);
             SettingsStorage.Set(AddCityListSettingKey, list);
             //如果用户是第一次添加城市，设置为默认城市
-            if (RequestContext.CityCollection.Count == 0)
+            if (Settings.CityListSetting.Count == 1)
             {
-                // RequestContext.CityCollection is read after the city was added to the lists, so
-                // this only fires when no city has been loaded into that collection yet.
                 SettingsStorage.Set("DefaultCity", cityNum);
             }
         }

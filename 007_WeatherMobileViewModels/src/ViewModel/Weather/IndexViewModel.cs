@@ -11,6 +11,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.Weather
     [DataContract]
     public class IndexViewModel :ViewModelBase
     {
+        [DataMember]
         private readonly List<WeatherIndex> _indexes;
         public int Day;
         private ObservableCollection<IndexViewEntity> _indexList;
