@@ -2,8 +2,8 @@
 // app reaches through the standard http_proxy setting, so its requests keep their own hosts
 // (absolute-form request lines). Replies use the app's wire format: DecStr XOR over the UTF-8
 // text, GZip'd first where the task decompresses (an endpoint may answer plain, as the ad server
-// does). Each endpoint works on the files in Data/
-// beside the program and on the data folder given at the start (users, statistics).
+// does). Each endpoint works on the files in Data/ beside the program and on the data folder
+// given at the start (users, statistics).
 using System;
 using System.Collections.Generic;
 using System.IO;
