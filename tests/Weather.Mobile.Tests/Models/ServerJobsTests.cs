@@ -9,6 +9,9 @@ using Xunit;
 
 namespace Weather.Mobile.Models.Tests
 {
+    // 003's namespace Weather.Mobile.Task would hide the task type here.
+    using Task = System.Threading.Tasks.Task;
+
     /// <summary>
     /// The models' jobs that reach a server, against the stand-in server on a free loopback port,
     /// reached through the proxy as the app reaches it.

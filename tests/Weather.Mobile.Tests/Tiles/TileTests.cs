@@ -4,7 +4,6 @@ using System.IO;
 using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Windows;
 using System.Windows.Threading;
 using Microsoft.Phone.Scheduler;
@@ -21,24 +20,13 @@ namespace Weather.Mobile.Tiles.Tests
         readonly IWebProxy proxy = WebRequest.DefaultWebProxy;
         readonly IsolatedStorageSettings settings = IsolatedStorageSettings.ApplicationSettings;
         readonly IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication();
-        readonly List<string> requests = new List<string>();
-        readonly TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+        readonly string data = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
         public TileTests()
         {
             if (Application.Current == null)
                 new Application();
             Dispose();
-            // The app's requests go to a proxy that notes each request line and answers nothing.
-            server.Start();
-            System.Threading.Tasks.Task.Run(async () =>
-            {
-                while (true)
-                    using (var client = await server.AcceptTcpClientAsync())
-                        lock (requests)
-                            requests.Add(new StreamReader(client.GetStream()).ReadLine());
-            });
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
             foreach (var city in Cities)
             {
                 ShellTile.Create(new Uri(Nav(city), UriKind.Relative), new FlipTileData { BackTitle = "旧", BackContent = "旧" }, true);
@@ -50,8 +38,9 @@ namespace Weather.Mobile.Tiles.Tests
 
         public void Dispose()
         {
-            server.Stop();
             WebRequest.DefaultWebProxy = proxy;
+            if (Directory.Exists(data))
+                Directory.Delete(data, true);
             foreach (var city in Cities)
                 TileHelper.DeleteSecondaryTile(Nav(city));
             foreach (var key in new[] { "AppKey", "expiration", "DefaultCity", "TemperatureUnitSetting" })
@@ -88,15 +77,24 @@ namespace Weather.Mobile.Tiles.Tests
         {
             MetaDataUtil.SetAppKey("key");
             var before = ShellTile.ActiveTiles.Select(t => t.ToString()).ToList();
-
             var agent = new Task.ScheduledAgent();
-            Dispatcher.Ui.Post(() => agent.Invoke(new PeriodicTask("PeriodicAgent")));
-            Dispatcher.Ui.Run(TimeSpan.FromSeconds(30), true);
+            var console = Console.Out;
+            var log = new StringWriter();
+            using (var server = new Services.Server(0, data))
+            {
+                WebRequest.DefaultWebProxy = new WebProxy(server.Url);
+                Console.SetOut(log);
+                Dispatcher.Ui.Post(() => agent.Invoke(new PeriodicTask("PeriodicAgent")));
+                Dispatcher.Ui.Run(TimeSpan.FromSeconds(30), () => agent.done);
+                Console.SetOut(console);
+            }
 
             Assert.True(agent.done);
             Assert.Equal(before, ShellTile.ActiveTiles.Select(t => t.ToString()));
+            // The server saw the licence check alone, which it refuses: no weather was asked for.
+            var requests = log.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Where(l => !l.StartsWith("[")).ToList();
             Assert.NotEmpty(requests);
-            Assert.All(requests, r => Assert.StartsWith("POST " + Constants.AUTHORIZE_URL + " ", r));
+            Assert.All(requests, r => Assert.StartsWith("POST oauth.weather.example/authorize", r));
             Assert.False(store.FileExists("Shared/ShellContent/tiles/" + Cities[0] + "_Medium_Tile.png"));
         }
 
