@@ -32,10 +32,9 @@ namespace Weather.Mobile {
         }
 
         public static string ToTileWeatherPhenomenaImage(string num) {
-            // A code matching "0[0-9]" at the end loses its first character, so "05" becomes "5"
-            // and icon names carry no leading zero. The match is only at the end, so "105" also
-            // becomes "05".
-            if ((new Regex("0[0-9]$")).IsMatch(num)) {                        
+            // A two-digit code with a leading zero loses it, so "05" becomes "5" and icon names
+            // carry no leading zero.
+            if ((new Regex("^0[0-9]$")).IsMatch(num)) {                        
                 num = num.Remove(0, 1);
             }
 
