@@ -55,11 +55,7 @@ namespace Weather.Mobile.Models.Tests
             Assert.DoesNotContain("<", article.PList[0]);
         }
 
-        /// <summary>
-        /// VeldaNia.UserData reads the app's WMAppManifest.xml from the working folder; the app
-        /// (004) ships it.
-        /// </summary>
-        [Fact(Skip = "needs the app's WMAppManifest.xml (004) in the test's working folder")]
+        [Fact]
         public async Task PageViewsReachTheStatisticsService()
         {
             UserData.Clear();
