@@ -38,7 +38,7 @@ namespace Weather.Mobile.Tests.App
             using (var store = IsolatedStorageFile.GetUserStoreForApplication())
                 store.Remove();
             IsolatedStorageSettings.ApplicationSettings.Clear();
-            RequestContext.CityCollection.Clear();
+            RequestContext.CityCollection = new Dictionary<string, CityContext>();
             if (ScheduledActionService.Find("PeriodicAgent") != null)
                 ScheduledActionService.Remove("PeriodicAgent");
             Environment.SetEnvironmentVariable("PHONE_GPS", gps);
@@ -66,6 +66,7 @@ namespace Weather.Mobile.Tests.App
         {
             if (Phone != null && Phone.Running)
                 Phone.Execute("quit");
+            System.Windows.MessageBox.Ask = null;
             server.Dispose();
             WebRequest.DefaultWebProxy = proxy;
             Environment.SetEnvironmentVariable("PHONE_GPS", null);

@@ -68,8 +68,7 @@ namespace Weather.Mobile.Tests.App
             using (var phone = new AppPhone())
             {
                 MyCityViewEntity.AddMyCity(AppPhone.Beijing);
-                phone.Start();
-                var shown = phone.Run("wait 2\nshow");
+                var shown = phone.Start() + phone.Run("wait 2\nshow");
                 Assert.Contains("[toast] 网络连接不可用", shown);
                 Assert.DoesNotContain("[0] 星期", shown);
             }
