@@ -1,7 +1,7 @@
 // Stand-in for the phone that runs the app: loads the app's assembly (resolving its dependencies
 // from the same folder), reads its WMAppManifest.xml, makes the App, raises Launching, navigates
 // to the manifest's start page and runs the UI queue; then takes the user's commands. Tests drive
-// it in-process: new Phone(writer).Start(path), then Run(reader) or Execute(line).
+// it in-process: new Phone(writer, answers).Start(path), then Run(reader) or Execute(line).
 using System;
 using System.Collections.Generic;
 using System.IO;
