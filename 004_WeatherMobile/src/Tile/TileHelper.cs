@@ -185,7 +185,8 @@ namespace Weather.Mobile.Tile
         }
 
         /// <summary>
-        /// Copies a view model into the tile library's Weather model field by field. Forecasts are
+        /// Copies a view model into the tile library's Weather model field by field, temperatures
+        /// raw, since the tile models convert them to the unit when read. Forecasts are
         /// copied as given, while missing live data yields an empty WeatherLive and missing Times
         /// an empty list, so the result never has a null Live or Times.
         /// </summary>
@@ -196,11 +197,11 @@ namespace Weather.Mobile.Tile
             {
                 forecasts.Add(new WeatherForecast
                 {
-                    DaytimeTemperature = item.DaytimeTemperature,
+                    DaytimeTemperature = item._daytimeTemperature,
                     DaytimeWeatherPhenomenonNumber = item.DaytimeWeatherPhenomenonNumber,
                     DaytimeWindDirectionNumber = item.DaytimeWindDirectionNumber,
                     DaytimeWindPowerNumber = item.DaytimeWindPowerNumber,
-                    NightTemperature = item.NightTemperature,
+                    NightTemperature = item._nightTemperature,
                     NightWeatherPhenomenonNumber = item.NightWeatherPhenomenonNumber,
                     NightWindDirectionNumber = item.NightWindDirectionNumber,
                     NightWindPowerNumber = item.NightWindPowerNumber,
@@ -220,7 +221,7 @@ namespace Weather.Mobile.Tile
                     Humidities = l.Humidities,
                     Precipitations = l.Precipitations,
                     ReleaseTime = l.ReleaseTime,
-                    Temperatures = l.Temperatures,
+                    Temperatures = l._temperatures,
                     WeatherPhenomenonNumbers = l.WeatherPhenomenonNumbers,
                     WindDirections = l.WindDirections,
                     WindPowers = l.WindPowers,

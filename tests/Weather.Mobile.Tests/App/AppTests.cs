@@ -172,5 +172,18 @@ namespace Weather.Mobile.Tests.App
                 Assert.Null(ScheduledActionService.Find("PeriodicAgent"));
             }
         }
+
+        [Fact]
+        public void PinnedTileConvertsTemperaturesOnce()
+        {
+            using (var phone = new AppPhone())
+            {
+                MyCityViewEntity.AddMyCity(AppPhone.Beijing);
+                AppPhone.SaveCache();
+                IsolatedStorageSettings.ApplicationSettings["TemperatureUnitSetting"] = "Fahrenheit";
+                phone.Start();
+                Assert.Matches("BackContent=星期. 78°F-60°F", phone.Run("tap 固定到开始屏幕"));
+            }
+        }
     }
 }
