@@ -2,8 +2,7 @@
  * Draws the current city's wind chart: the stored wind points become the polyline, and each point
  * gets a number label and a marker added to the canvas. The constructor raises a flag that the
  * Loaded handler checks, so drawing runs only on the first load after construction. PropertyChange
- * appends children without clearing the canvas, so each extra call would add another set. Image
- * markers get their fill from GetChartWindDirectionImage, which builds a brush from the direction
+ * clears the canvas first, so a redraw replaces the labels and markers. Image markers get their fill from GetChartWindDirectionImage, which builds a brush from the direction
  * code.
  */
 using System;
@@ -45,6 +44,7 @@ namespace Weather.Mobile.Controls
             {
                 return;
             }
+            canvas.Children.Clear();
             PointCollection pal = new PointCollection();
             #region 当日风力
             pal = live.LiveWindPoints;

@@ -25,6 +25,8 @@ namespace Weather.Mobile.Controls
 
             var pt = live.LiveHumidityPoints;
             polyline_Hum.Points = pt;
+            canvas.Children.Clear();
+            canvas.Children.Add(polyline_Hum);
 
             var hums = live.LiveHumidities;
 

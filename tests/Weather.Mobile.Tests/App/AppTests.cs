@@ -185,5 +185,19 @@ namespace Weather.Mobile.Tests.App
                 Assert.Matches("BackContent=星期. 78°F-60°F", phone.Run("tap 固定到开始屏幕"));
             }
         }
+
+        [Fact]
+        public void RefreshRedrawsTheTrendChartsOnce()
+        {
+            using (var phone = new AppPhone())
+            {
+                MyCityViewEntity.AddMyCity(AppPhone.Beijing);
+                AppPhone.SaveCache();
+                phone.Start();
+                var charts = phone.Run("select pivot 2\ntap 刷新\nwait 2\nshow");
+                Assert.Contains("[2] 实况风力 | 0 | 4 | 3 | 2 | 1 | 0\n", charts);
+                Assert.Contains("| 40 | 44 | 48 | 52 | 56 | 60\n", charts);
+            }
+        }
     }
 }
