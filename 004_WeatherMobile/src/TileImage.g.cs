@@ -17,7 +17,7 @@ namespace Weather.Mobile {
                 return;
             }
             _contentLoaded = true;
-            System.Windows.Application.LoadComponent(this, new System.Uri("/Weather.Mobile;component/TileImage.xaml", System.UriKind.Relative));
+            System.Windows.Application.LoadComponent(this, new System.Uri("/Weather.Mobile;component/Tile.xaml", System.UriKind.Relative));
             this.CanvasForTile = ((System.Windows.Controls.Canvas)(this.FindName("CanvasForTile")));
             this.YearAndMonthTextBlock = ((System.Windows.Controls.TextBlock)(this.FindName("YearAndMonthTextBlock")));
             this.DayTextBlock = ((System.Windows.Controls.TextBlock)(this.FindName("DayTextBlock")));

@@ -117,6 +117,7 @@ namespace PhoneHost
             ContextMenu.open = null;
             Control.focused = null;
             ShellTile.Forget();
+            Microsoft.Phone.Notification.HttpNotificationChannel.channels.Clear();
             MessageBox.Ask = Ask;
             ScheduledActionService.RunAgent = RunAgent;
             background = false;
@@ -330,6 +331,7 @@ namespace PhoneHost
             }
             else
             {
+                Events.Bubble(e, "MouseEnter", new MouseEventArgs());
                 Events.Bubble(e, "MouseLeftButtonDown", new MouseButtonEventArgs());
                 Events.Bubble(e, "MouseLeftButtonUp", new MouseButtonEventArgs());
                 for (var x = e; x != null; x = x.Parent as FrameworkElement)
@@ -498,8 +500,11 @@ namespace PhoneHost
                 return "\"" + ((TextBox)e).Text + "\"";
             if (e is ToggleSwitch)
                 return ((ToggleSwitch)e).Header + " " + (((ToggleSwitch)e).IsChecked == true ? "on" : "off");
-            if (e is ListPicker)
-                return ((ListPicker)e).Header + " " + ((ListPicker)e).SelectedItem;
+            if (e is RadioButton)
+                return ((RadioButton)e).Content + " " + (((RadioButton)e).IsChecked == true ? "on" : "off");
+            var picker = e as ListPicker;
+            if (picker != null)
+                return picker.Header + " " + (picker.SelectedIndex < 0 ? picker.SelectedItem : Summary(picker.Containers[picker.SelectedIndex]));
             if (e is PivotItem)
                 return ((PivotItem)e).Header?.ToString();
             if (e is MenuItem)

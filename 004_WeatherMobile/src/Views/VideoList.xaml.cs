@@ -1,11 +1,12 @@
 /*
- * Hosts a full-page WebBrowser declared in XAML; the code only loads that layout.
+ * Hosts a full-page WebBrowser declared in XAML, showing the current city's weather video page.
  */
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Microsoft.Phone.Controls;
+using Weather.Mobile.ViewModels;
 
 namespace Weather.Mobile.Views
 {
@@ -14,6 +15,7 @@ namespace Weather.Mobile.Views
         public VideoList()
         {
             InitializeComponent();
+            DataContext = RequestContext.Current.City.WeatherMediaDataObject;
         }
     }
 }

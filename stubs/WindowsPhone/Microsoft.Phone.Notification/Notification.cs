@@ -40,7 +40,8 @@ namespace Microsoft.Phone.Notification
 
     public class HttpNotificationChannel
     {
-        static readonly List<HttpNotificationChannel> channels = new List<HttpNotificationChannel>();
+        /// <summary>This run's open channels (the phone forgets them when the app starts again).</summary>
+        internal static readonly List<HttpNotificationChannel> channels = new List<HttpNotificationChannel>();
 
         public HttpNotificationChannel(string channelName)
         {

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows.Controls.Primitives;
 using System.Windows.Markup;
 using System.Windows.Media;
@@ -240,6 +241,28 @@ namespace System.Windows.Controls
 
     public class HyperlinkButton : ButtonBase
     {
+    }
+
+    /// <summary>A tap checks it; checking one unchecks the others of its group beside it.</summary>
+    public class RadioButton : ButtonBase
+    {
+        public bool? IsChecked { get { return Get<bool?>(false); } set { Set(value); } }
+        public string GroupName { get { return Get<string>(); } set { Set(value); } }
+
+        internal override void OnClick()
+        {
+            IsChecked = true;
+            base.OnClick();
+        }
+
+        internal override void OnValueChanged(string name, object old, object value)
+        {
+            base.OnValueChanged(name, old, value);
+            var parent = Parent as FrameworkElement;
+            if (name == "IsChecked" && (bool?)value == true && parent != null)
+                foreach (var other in parent.kids.OfType<RadioButton>().Where(r => r != this && r.GroupName == GroupName).ToList())
+                    other.IsChecked = false;
+        }
     }
 
     public sealed class Image : FrameworkElement

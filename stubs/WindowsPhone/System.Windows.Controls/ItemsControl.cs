@@ -1,6 +1,7 @@
 // Stand-in for Silverlight's ItemsControl, Selector and ListBox: items come from Items or
 // ItemsSource (followed when it is an observable collection); each item gets one container, made
-// from ItemTemplate with the item as its DataContext (an element item is its own container).
+// from ItemTemplate with the item as its DataContext (an element item is its own container). A
+// Selector's SelectedValue is the selected item's SelectedValuePath property, and selects by it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -134,6 +135,11 @@ namespace System.Windows.Controls.Primitives
 
         public object SelectedItem { get { return Get<object>(); } set { Select(Items.IndexOf(value), value); } }
 
+        /// <summary>The item's property that SelectedValue gives (and selects by).</summary>
+        public string SelectedValuePath { get { return Get<string>(); } set { Set(value); } }
+
+        public object SelectedValue { get { return Get<object>(); } set { Set(value); } }
+
         public event SelectionChangedEventHandler SelectionChanged;
 
         /// <summary>Selects one item (or none, -1) and raises SelectionChanged when it changes.</summary>
@@ -145,6 +151,8 @@ namespace System.Windows.Controls.Primitives
             int oldIndex = SelectedIndex;
             SetValue("SelectedIndex", index);
             SetValue("SelectedItem", item);
+            if (index >= 0 && SelectedValuePath != null)
+                SetValue("SelectedValue", ValueOf(item));
             if (oldIndex != index || !Equals(old, item))
                 RaiseSelectionChanged(old == null ? new object[0] : new[] { old }, index < 0 ? new object[0] : new[] { item });
         }
@@ -154,12 +162,34 @@ namespace System.Windows.Controls.Primitives
             SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(removed, added) { OriginalSource = this });
         }
 
+        object ValueOf(object item)
+        {
+            return item == null || SelectedValuePath == null ? item : item.GetType().GetProperty(SelectedValuePath)?.GetValue(item);
+        }
+
+        int IndexOfValue(object value)
+        {
+            for (int i = 0; value != null && i < Items.Count; i++)
+                if (Equals(ValueOf(Items[i]), value))
+                    return i;
+            return -1;
+        }
+
+        internal override void OnValueChanged(string name, object old, object value)
+        {
+            base.OnValueChanged(name, old, value);
+            if (name == "SelectedValue" && !Equals(ValueOf(SelectedItem), value) && IndexOfValue(value) >= 0)
+                Select(IndexOfValue(value), null);
+        }
+
         internal override void OnItemsChanged()
         {
             var item = SelectedItem;
             int now = item == null ? -1 : Items.IndexOf(item);
-            if (now != SelectedIndex && (now >= 0 || SelectedIndex >= 0))
-                Select(now, now < 0 ? null : item);
+            if (now < 0)
+                now = IndexOfValue(SelectedValue);
+            if ((now != SelectedIndex || now >= 0 && !Equals(item, Items[now])) && (now >= 0 || SelectedIndex >= 0))
+                Select(now, null);
         }
 
         internal override void Choose(int index)

@@ -3,7 +3,8 @@
 // among the loaded assemblies when A is a phone assembly that does not exist here); attributes
 // converted to the property's type (unknown ones ignored); property elements; content properties;
 // x:Name registered for FindName; x:Key resources; event attributes wired to the component's
-// methods; {StaticResource}, {Binding}, {x:Null}. Templates keep their XAML and are made per item.
+// methods; {StaticResource}, {Binding}, {x:Null}; a sys:String element is its text. Templates keep
+// their XAML and are made per item.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -79,6 +80,8 @@ namespace System.Windows.Markup
                     t.context = new Context { Component = Component, File = File, Scopes = new List<ResourceDictionary>(Scopes) };
                     return t;
                 }
+                if (type == typeof(string))
+                    return e.Value;
                 object o;
                 try
                 {

@@ -66,6 +66,7 @@ namespace Weather.Mobile.Tests.App
         {
             if (Phone != null && Phone.Running)
                 Phone.Execute("quit");
+            System.Windows.MessageBox.Ask = null;
             server.Dispose();
             WebRequest.DefaultWebProxy = proxy;
             Environment.SetEnvironmentVariable("PHONE_GPS", null);
