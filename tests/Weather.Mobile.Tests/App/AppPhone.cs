@@ -38,7 +38,7 @@ namespace Weather.Mobile.Tests.App
             using (var store = IsolatedStorageFile.GetUserStoreForApplication())
                 store.Remove();
             IsolatedStorageSettings.ApplicationSettings.Clear();
-            RequestContext.CityCollection.Clear();
+            RequestContext.CityCollection = new Dictionary<string, CityContext>();
             if (ScheduledActionService.Find("PeriodicAgent") != null)
                 ScheduledActionService.Remove("PeriodicAgent");
             Environment.SetEnvironmentVariable("PHONE_GPS", gps);
