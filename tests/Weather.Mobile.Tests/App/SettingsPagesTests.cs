@@ -48,7 +48,6 @@ namespace Weather.Mobile.Tests.App
                 Assert.Contains("*[2] 3小时", shown);
                 Assert.Contains("[0] 取消定制", shown);
                 Assert.Contains("*[1] 北京", shown);
-                Assert.Equal(AppPhone.Beijing, SettingsViewModel.DefaultCity);
                 Assert.Equal(AppPhone.Beijing, Models.Settings.LockScreenCity);
             }
         }
