@@ -330,6 +330,7 @@ namespace PhoneHost
             }
             else
             {
+                Events.Bubble(e, "MouseEnter", new MouseEventArgs());
                 Events.Bubble(e, "MouseLeftButtonDown", new MouseButtonEventArgs());
                 Events.Bubble(e, "MouseLeftButtonUp", new MouseButtonEventArgs());
                 for (var x = e; x != null; x = x.Parent as FrameworkElement)

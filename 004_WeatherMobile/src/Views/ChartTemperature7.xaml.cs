@@ -3,8 +3,8 @@
  * navigation to a page instance, the forecast chart view model is read from page state or from the
  * current city's weather data, then bound as DataContext. On any navigation away that is not New,
  * it is saved back to state. DrawPoint sets both polylines from the view model's day and night
- * point collections. It overlays every point with a red label built from ForecastPartDays plus
- * "°C", and with a dot: blue for day and dark for night.
+ * point collections. It overlays every point with a red label of its temperature plus "°C",
+ * and with a dot: blue for day and dark for night.
  */
 using System;
 using System.Linq;
@@ -81,12 +81,11 @@ namespace Weather.Mobile.Views
             // The canvas is cleared once, before both loops, so day and night marks appear
             // together while earlier marks from a previous draw are removed.
             canvas.Children.Clear();
-            var detailTemperatures = _detailChartViewModel.ForecastPartDays;
+            var detailTemperatures = _detailChartViewModel.DaytimeTemperatures;
             int i = 0;
             foreach (var point in points)
             {
-                // The index pairs each day point with the value at the same position in
-                // ForecastPartDays.
+                // The index pairs each day point with the temperature at the same position.
                 if (i >= detailTemperatures.Count)
                 {
                     return;
@@ -113,6 +112,7 @@ namespace Weather.Mobile.Views
             var points2 = _detailChartViewModel.NightTemperaturePoints;
             polyline2.Points = points2;
             // The index is reset so that night labels start again from the first value.
+            detailTemperatures = _detailChartViewModel.NightTemperatures;
             i = 0;
             foreach (var point in points2)
             {

@@ -80,6 +80,8 @@ namespace Weather.Mobile.Views
             var points = _detailChartViewModel.LiveDetailWindPoints;
             var powers = _detailChartViewModel.LiveDetailWindPowers;
             var directions = _detailChartViewModel.LiveDetailWindDirections;
+            // Cleared first, so a redraw on a kept instance does not stack a second set.
+            canvas.Children.Clear();
             // Powers and directions are read at each point's index, so both lists must hold at
             // least as many entries as there are points.
             for (var i = 0; i < points.Count(); i++)

@@ -93,6 +93,8 @@ namespace Weather.Mobile.Views
             }
             var temperaturePoints = _detailChartViewModel.LiveDetailTemperaturePoints;
             var temperatures = _detailChartViewModel.LiveDetailTemperatures;
+            // Cleared first, so a redraw on a kept instance does not stack a second set.
+            canvas.Children.Clear();
 
             // Temperatures are indexed by the point index, so the list needs at least as many
             // entries as there are points. A point at (100, 80) gets its label at margin (95, 55),

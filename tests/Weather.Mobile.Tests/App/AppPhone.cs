@@ -86,8 +86,9 @@ namespace Weather.Mobile.Tests.App
                 Times = times,
                 Live = new WeatherLive { Temperatures = hours(24, i => (10 + i / 2).ToString()), Humidities = hours(24, i => (40 + i).ToString()), WindPowers = hours(24, i => (i % 5).ToString()), WindDirections = hours(24, i => (i % 8).ToString()), WeatherPhenomenonNumbers = hours(24, i => "01"), Precipitations = hours(24, i => (i * 0.5).ToString()), ReleaseTime = "14:00" },
                 Forecasts = Enumerable.Range(0, 8).Select(i => new WeatherForecast { DaytimeTemperature = (25 + i).ToString(), NightTemperature = (15 + i).ToString(), DaytimeWeatherPhenomenonNumber = "00", NightWeatherPhenomenonNumber = "01", DaytimeWindDirectionNumber = "1", DaytimeWindPowerNumber = "2" }).ToList(),
-                Indexs = new List<WeatherIndex> { new WeatherIndex { Abbreviation = "ct", Name = "穿衣指数", LevelForToday = "炎热", LevelForTomorrow = "热", LevelForAcquired = "舒适" } },
-                Warnings = new List<WeatherWarning>()
+                Indexs = new List<WeatherIndex> { new WeatherIndex { Abbreviation = "ct", Name = "穿衣指数", LevelForToday = "炎热", DescriptionForToday = "建议着短衫、短裙等清凉夏季服装。", LevelForTomorrow = "热", LevelForAcquired = "舒适" } }
+                    .Concat("uv 紫外线指数,xc 洗车指数,yd 运动指数,gm 感冒指数".Split(',').Select(n => new WeatherIndex { Abbreviation = n.Split(' ')[0], Name = n.Split(' ')[1], LevelForToday = "中等" })).ToList(),
+                Warnings = new List<WeatherWarning> { new WeatherWarning { TypeIcon = "02", LevelIcon = "01", TypeName = "暴雨", LevelName = "蓝色预警", ReleaseTime = DateTime.Today.ToString("yyyy-MM-dd 10:00"), ReleaseContent = "北京市气象台发布暴雨蓝色预警信号" } }
             };
             var weather = new WeatherViewModel
             {
