@@ -21,16 +21,28 @@ namespace Weather.Mobile.Tests.App
             return phone;
         }
 
+        /// <summary>Runs the commands, then lets the app run until the screen shows the text (10 s at most).</summary>
+        static string ShowWhen(AppPhone phone, string commands, string text)
+        {
+            var shown = phone.Run(commands + "\nshow");
+            for (int i = 0; i < 50 && !shown.Contains(text); i++)
+                shown = phone.Run("wait 0.2\nshow");
+            return shown;
+        }
+
         [Fact]
         public void IndexDetailShowsTheTappedIndexAndReportsItsAd()
         {
             using (var phone = Started())
             {
-                var shown = phone.Run("select pivot 1\ntap allIndexList[0]\nwait 1\nshow");
+                var shown = ShowWhen(phone, "select pivot 1\ntap allIndexList[0]", "AdImage: http");
                 Assert.Contains("screen /Views/IndexDetail.xaml\n  TextBlock: 穿衣指数\n  TextBlock: 炎热\n  TextBlock: 建议着短衫", shown);
                 Assert.Contains("Image AdImage: http://ads.example/material/3021.png", shown);
-                Assert.Contains("[browser] http://ads.example/click/3021", phone.Run("tap AdImage\nwait 1"));
-                var reports = File.ReadAllLines(Path.Combine(phone.Data, "ads.log"));
+                Assert.Contains("[browser] http://ads.example/click/3021", phone.Run("tap AdImage"));
+                var log = Path.Combine(phone.Data, "ads.log");
+                for (int i = 0; i < 50 && !(File.Exists(log) && File.ReadAllLines(log).Length == 2); i++)
+                    phone.Run("wait 0.2");
+                var reports = File.ReadAllLines(log);
                 Assert.Equal(new[] { "Type=1", "Type=3" }, reports.Select(r => Regex.Match(r, "Type=\\d").Value));
             }
         }
@@ -78,7 +90,7 @@ namespace Weather.Mobile.Tests.App
             using (var phone = Started())
             {
                 Assert.Contains("[0] ../Assets/Warning/0000.png | 北京 | 暴雨蓝色预警", phone.Run("tap 预警信息\nshow"));
-                var shown = phone.Run("tap ContentList[0]\nwait 1\nshow");
+                var shown = ShowWhen(phone, "tap ContentList[0]", "AdImage: http");
                 Assert.Contains("暴雨蓝色预警 | " + System.DateTime.Today.ToString("yyyy-MM-dd") + " 10:00 | 北京市气象台发布暴雨蓝色预警信号", shown);
                 Assert.Contains("Image AdImage: http://ads.example/material/3021.png", shown);
                 Assert.Contains("0201", Models.UserData.PreviewEarlyWaringIds);
@@ -90,7 +102,8 @@ namespace Weather.Mobile.Tests.App
         {
             using (var phone = Started())
             {
-                var shown = phone.Run("select pivot 5\ntap 更多\nwait 1\ntap lbNews[1]\nwait 1\nshow");
+                ShowWhen(phone, "select pivot 5\ntap 更多", "[1] 长江中下游入梅");
+                var shown = ShowWhen(phone, "tap lbNews[1]", "AdImage: http");
                 Assert.Contains("screen /Views/NewsDetail.xaml?id=20140706", shown);
                 Assert.Contains("TextBlock PageTitle: 长江中下游入梅", shown);
                 Assert.Contains("[1] 天气闷热潮湿，注意食品防霉。", shown);
