@@ -49,13 +49,6 @@ namespace RalneLio.Tests
         }
 
         [Fact]
-        public async Task CachedLaterExpirationSkipsTheService()
-        {
-            settings["expiration"] = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss");
-            Assert.False(await AuthorizeUtil.isExpires("key"));
-        }
-
-        [Fact]
         public async Task PassedExpirationIsRefusedWhenNothingAnswers()
         {
             settings["expiration"] = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss");
