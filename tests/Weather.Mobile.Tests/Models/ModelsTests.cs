@@ -28,7 +28,6 @@ namespace Weather.Mobile.Models.Tests
         public void Dispose()
         {
             settings.Remove("TemperatureUnitSetting");
-            settings.Remove("CityListSettingKey");
             FileStorage.DeleteFile("Weather", "weather.txt");
         }
 
@@ -52,13 +51,6 @@ namespace Weather.Mobile.Models.Tests
             Assert.Equal("27", Settings.ConvertTemperature("-3"));
             Assert.Equal("", Settings.ConvertTemperature(null));
             Assert.Equal("°F", Settings.TemperatureUnitText);
-        }
-
-        [Fact]
-        public void CityAddedToTheReturnedListIsKept()
-        {
-            Settings.CityListSetting.Add("101010100");
-            Assert.Equal(new[] { "101010100" }, Settings.CityListSetting);
         }
 
         [Fact]

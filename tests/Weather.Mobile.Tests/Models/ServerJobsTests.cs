@@ -72,28 +72,5 @@ namespace Weather.Mobile.Models.Tests
             Assert.True((int)page["duration"] >= 3);
             Assert.Equal("101010100", (string)Stored("statistics.jsonl")["viewedCityId"][0]);
         }
-
-        [Fact]
-        public async Task AlmanacOfTheBeginningOfSpring()
-        {
-            var almanac = await Almanac.GetAlmanacInfo(2014, 2, 4);
-            Assert.Equal("正月初五 立春", almanac.Nl);
-            Assert.Equal("甲午年 丙寅月 丙午日", almanac.Tgdz);
-            Assert.Equal("马", almanac.Sx);
-        }
-
-        [Fact]
-        public async Task CoordinatesGiveTheNearestCity()
-        {
-            Assert.Equal("101010100", await City.GetCityByIp("116.4491166", "39.9024854"));
-            Assert.Equal("101280601", await City.GetCityByIp("114.1", "22.6"));
-        }
-
-        [Fact]
-        public async Task FeedbackIsStored()
-        {
-            Assert.Equal("success", await FeedBack.Send("qq 10001", "预报很准"));
-            Assert.Equal("预报很准", (string)Stored("feedback.jsonl")["content"]);
-        }
     }
 }

@@ -19,14 +19,12 @@ namespace RalneLio.Tests
         {
             WebRequest.DefaultWebProxy = Loopback.Closed();
             settings.Remove("expiration");
-            settings.Remove("AppKey");
         }
 
         public void Dispose()
         {
             WebRequest.DefaultWebProxy = proxy;
             settings.Remove("expiration");
-            settings.Remove("AppKey");
         }
 
         [Fact]
@@ -55,11 +53,5 @@ namespace RalneLio.Tests
             Assert.True(await AuthorizeUtil.isExpires("key"));
         }
 
-        [Fact]
-        public async Task WeatherIsNullAfterRefusal()
-        {
-            MetaDataUtil.SetAppKey("key");
-            Assert.Null(await new WeatherAsyncTask().GetWeatherData("101010100"));
-        }
     }
 }

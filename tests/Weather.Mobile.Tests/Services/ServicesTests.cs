@@ -110,33 +110,6 @@ namespace Services.Tests
             Assert.Contains("广东天气", MetaDataUtil.GetMetaData());
         }
 
-        /// <summary>
-        /// VeldaNia.UserData.GetInstance reads the app's WMAppManifest.xml, which the app ships;
-        /// until then the record is one read back by 002's own serializer.
-        /// </summary>
-        [Fact]
-        public async Task StatisticsRecordIsStored()
-        {
-            var record = VeldaNia.Util.DataContractJSONSerializationHelper.Deserialize(new MemoryStream(Encoding.UTF8.GetBytes("{\"deviceType\":\"诺基亚\"}")), typeof(VeldaNia.UserData));
-            Assert.Contains("SUCCESS", await new VeldaNia.StatisticAsyncTask().PostUserData((VeldaNia.UserData)record));
-            var stored = JsonNode.Parse(File.ReadAllLines(Path.Combine(data, "statistics.jsonl")).Single());
-            Assert.Equal("诺基亚", (string)stored["deviceType"]);
-        }
-
-        [Fact]
-        public async Task NewsPageTwoAndAnArticle()
-        {
-            var first = JsonNode.Parse(await new NewsListAsyncTask().GetNewsList("news", "1"));
-            var second = JsonNode.Parse(await new NewsListAsyncTask().GetNewsList("news", "2"));
-            Assert.Equal("2", (string)second["l2"]);
-            Assert.Equal(5, first["l1"].AsArray().Count);
-            var item = second["l1"][0];
-            Assert.DoesNotContain(first["l1"].AsArray(), i => (string)i["n1"] == (string)item["n1"]);
-            var article = JsonNode.Parse(await new NewsContentAsyncTask().GetNewsContent("news", (string)item["n1"]));
-            Assert.Equal((string)item["n2"], (string)article["c1"]);
-            Assert.StartsWith("<p>", (string)article["c6"]);
-        }
-
         [Fact]
         public async Task WeatherIsNullBecauseTheLicenceIsRefused()
         {

@@ -65,6 +65,7 @@ namespace ViewModels.Tests
         {
             var almanac = OnUi(() => new CalendarViewModel().GetAlmanac(new DateTime(2014, 2, 4, 18, 0, 0)));
             Assert.Equal("正月初五 立春", almanac.Nl);
+            Assert.Equal("甲午年 丙寅月 丙午日", almanac.Tgdz);
             Assert.Equal("马", almanac.Sx);
             Assert.Equal("success", OnUi(() => FeedBackViewModel.Send("qq 10001", "预报很准")));
             Assert.Contains("预报很准", File.ReadAllText(Path.Combine(Data, "feedback.jsonl")));
