@@ -73,13 +73,13 @@ namespace Services.Tests
         }
 
         /// <summary>
-        /// VersionUpdateAsyncTask reads the software version from the app's WMAppManifest.xml,
-        /// which the app ships; until then its request is posted here as the task fills it.
+        /// VersionUpdateAsyncTask posts the version of the app's WMAppManifest.xml (1.0.0.0); the
+        /// newest version is posted as the task fills its request.
         /// </summary>
         [Fact]
         public async Task UpgradeIsFoundOnlyForAnOlderVersion()
         {
-            Assert.Contains("\"UPGRADE\"", await Upgrade("1.0.0.0"));
+            Assert.Contains("\"UPGRADE\"", await new VersionUpdateAsyncTask().VersionUpdateAsync("0"));
             Assert.Contains("\"LATEST\"", await Upgrade("1.1.0.0"));
         }
 
