@@ -46,6 +46,17 @@ namespace Weather.Mobile.Tests.App
             WebRequest.DefaultWebProxy = new WebProxy(server.Url);
         }
 
+        /// <summary>The name the app gives itself, as it describes the scheduled task it registers
+        /// at start ("&lt;name&gt;磁贴更新计划"); the tests do not write the product's name.</summary>
+        public static string AppName
+        {
+            get
+            {
+                var description = ((ScheduledTask)ScheduledActionService.Find("PeriodicAgent")).Description;
+                return description.Substring(0, description.IndexOf("磁贴更新计划"));
+            }
+        }
+
         /// <summary>Starts the app; answers are the user's replies to message boxes on its first page.</summary>
         public string Start(string answers = "")
         {

@@ -96,7 +96,7 @@ namespace Weather.Mobile.Tests.App
 
                 var done = phone.Run("tap 刷新\nwait 2\nselect pivot 0\ntap 语音\ntap 固定到开始屏幕\ntap 设置为锁屏");
                 Assert.Contains("[toast] 网络连接不可用", done);
-                Assert.Contains("[speech] 中国天气通,为您播报,,北京,,21°C,,多云,,湿度63%", done);
+                Assert.Contains("[speech] " + AppPhone.AppName + ",为您播报,,北京,,21°C,,多云,,湿度63%", done);
                 Assert.Contains("[tile] pinned /MainPage.xaml?city=" + AppPhone.Beijing, done);
                 Assert.Contains("[tile] updated / BackContent=北京 21°C 多云 湿度63%", done);
                 Assert.Contains("[launcher] ms-settings-lock:", done);

@@ -149,7 +149,7 @@ namespace Weather.Mobile.Tests.App
             {
                 Assert.Contains("screen /WeiboSdk;component/PageViews/AuthenticationView.xaml", phone.Run("tap 分享\ntap 新浪微博\nshow"));
                 var shared = phone.Run("tap 登录\nok\nshow");
-                Assert.Matches(@"\[weibo\] 北京,.*\(@中国天气通\) \[screen\.jpg\]", shared);
+                Assert.Matches(@"\[weibo\] 北京,.*\(@" + Regex.Escape(AppPhone.AppName) + @"\) \[screen\.jpg\]", shared);
                 Assert.Contains("[message] 发送成功", shared);
                 Assert.Contains("screen /Views/Share.xaml", shared);
                 Assert.False(string.IsNullOrEmpty(SettingsViewModel.SinaWeiboAccessToken));
