@@ -1,7 +1,7 @@
 /*
  * Service addresses, request templates and code tables of the library. Requests are JSON
  * templates whose #TOKENS the callers replace; "method" tells apart requests posted to one URL.
- * The tables map China Meteorological Administration codes to names, keyed by language.
+ * The tables map the weather service's codes to names, keyed by language.
  */
 namespace RalneLio
 {

@@ -1,5 +1,5 @@
 // Stand-in for the city service at data.weather.example: the server's own city table
-// (Data/cities.csv: China Meteorological Administration id, name, province, longitude, latitude,
+// (Data/cities.csv: city id, name, province, longitude, latitude,
 // and 1 for a hot city), and the hot-city list drawn from it.
 using System.Collections.Generic;
 using System.Globalization;

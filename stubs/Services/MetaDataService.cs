@@ -1,8 +1,8 @@
 // Stand-in for the metadata (app configuration) service at api.weather.example/metaData: answers
-// the document in Data/metadata.json for the posted province (a province name or its
-// China Meteorological Administration code, the first five digits of its city ids, as in
-// Data/cities.csv). The document holds no "type": the app treats a reply with "type" as a notice
-// and does not store it, which is how this server says "no newer version" or "unknown province".
+// the document in Data/metadata.json for the posted province (a province name or its code,
+// the first five digits of its city ids, as in Data/cities.csv). The document holds no "type":
+// the app treats a reply with "type" as a notice and does not store it, which is how this server
+// says "no newer version" or "unknown province".
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
