@@ -104,9 +104,6 @@ namespace System.Windows.Markup
                     Scopes.Insert(0, fe.Resources);
                 if (o is Application)
                     Scopes.Insert(0, ((Application)o).Resources);
-                var sb = o as Media.Animation.Storyboard;
-                if (sb != null)
-                    sb.scope = Component as FrameworkElement;
                 try
                 {
                     foreach (var a in e.Attributes())
