@@ -321,7 +321,6 @@ namespace PhoneHost
             }
             else if (verb == "hold")
             {
-                Events.Bubble(e, "Hold", new GestureEventArgs());
                 for (var x = e; x != null; x = x.Parent as FrameworkElement)
                     if (ContextMenuService.GetContextMenu(x) != null)
                     {
@@ -332,7 +331,6 @@ namespace PhoneHost
             else
             {
                 Events.Bubble(e, "MouseEnter", new MouseEventArgs());
-                Events.Bubble(e, "MouseLeftButtonDown", new MouseButtonEventArgs());
                 Events.Bubble(e, "MouseLeftButtonUp", new MouseButtonEventArgs());
                 for (var x = e; x != null; x = x.Parent as FrameworkElement)
                 {

@@ -19,25 +19,15 @@ namespace WPControls
 
     public class MonthChangedEventArgs : EventArgs
     {
-        public MonthChangedEventArgs(DateTime oldDate, DateTime newDate)
-        {
-            OldDate = oldDate;
-            NewDate = newDate;
-        }
-
-        public DateTime OldDate { get; private set; }
-        public DateTime NewDate { get; private set; }
     }
 
     public class SelectionChangedEventArgs : EventArgs
     {
-        public SelectionChangedEventArgs(DateTime oldDate, DateTime selectedDate)
+        public SelectionChangedEventArgs(DateTime selectedDate)
         {
-            OldDate = oldDate;
             SelectedDate = selectedDate;
         }
 
-        public DateTime OldDate { get; private set; }
         public DateTime SelectedDate { get; private set; }
     }
 
@@ -78,15 +68,13 @@ namespace WPControls
             var old = SelectedDate;
             SelectedDate = date;
             if (old != date)
-                SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(old, date));
+                SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(date));
         }
 
         void Show(DateTime day)
         {
-            var old = month;
-            var next = new DateTime(day.Year, day.Month, 1);
-            MonthChanging?.Invoke(this, new MonthChangedEventArgs(old, next));
-            month = next;
+            MonthChanging?.Invoke(this, new MonthChangedEventArgs());
+            month = new DateTime(day.Year, day.Month, 1);
             Items.Clear();
             for (var d = month; d.Month == month.Month; d = d.AddDays(1))
             {
@@ -94,13 +82,12 @@ namespace WPControls
                 var button = new Button { Content = date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) };
                 button.Click += (s, e) =>
                 {
-                    var was = SelectedDate;
                     Select(date);
-                    ItemMouseLeftButtonUp?.Invoke(this, new SelectionChangedEventArgs(was, date));
+                    ItemMouseLeftButtonUp?.Invoke(this, new SelectionChangedEventArgs(date));
                 };
                 Items.Add(button);
             }
-            MonthChanged?.Invoke(this, new MonthChangedEventArgs(old, next));
+            MonthChanged?.Invoke(this, new MonthChangedEventArgs());
         }
     }
 }

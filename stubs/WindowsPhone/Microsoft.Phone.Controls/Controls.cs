@@ -51,7 +51,7 @@ namespace Microsoft.Phone.Controls
                 if (SelectedIndex < 0)
                     SelectedIndex = 0;
                 else
-                    RaiseSelectionChanged(new object[0], new[] { SelectedItem });
+                    RaiseSelectionChanged();
             };
             SelectionChanged += (s, e) => announced = true;
         }
@@ -100,7 +100,7 @@ namespace Microsoft.Phone.Controls
         {
             base.OnValueChanged(name, old, value);
             if (name == "SelectedItem")
-                SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(old == null ? new object[0] : new[] { old }, value == null ? new object[0] : new[] { value }) { OriginalSource = this });
+                SelectionChanged?.Invoke(this, new SelectionChangedEventArgs { OriginalSource = this });
             else if (name == "ItemsSource" || name == "ItemTemplate" || name == "IsGroupingEnabled" || name == "GroupHeaderTemplate")
                 Generate();
         }
@@ -116,13 +116,13 @@ namespace Microsoft.Phone.Controls
             {
                 if (!IsGroupingEnabled)
                 {
-                    Add(item, ItemsControl.Container(this, item, ItemTemplate, null));
+                    Add(item, ItemsControl.Container(this, item, ItemTemplate));
                     continue;
                 }
                 if (GroupHeaderTemplate != null)
-                    Add(null, ItemsControl.Container(this, item, GroupHeaderTemplate, null));
+                    Add(null, ItemsControl.Container(this, item, GroupHeaderTemplate));
                 foreach (var inner in (IEnumerable)item)
-                    Add(inner, ItemsControl.Container(this, inner, ItemTemplate, null));
+                    Add(inner, ItemsControl.Container(this, inner, ItemTemplate));
             }
         }
 

@@ -26,13 +26,11 @@ namespace System.Device.Location
 
     public class GeoPosition<T>
     {
-        public GeoPosition(DateTimeOffset timestamp, T position)
+        public GeoPosition(T position)
         {
-            Timestamp = timestamp;
             Location = position;
         }
 
-        public DateTimeOffset Timestamp { get; private set; }
         public T Location { get; private set; }
     }
 
@@ -41,7 +39,7 @@ namespace System.Device.Location
         public GeoCoordinateWatcher(GeoPositionAccuracy desiredAccuracy)
         {
             Status = GeoPositionStatus.NoData;
-            Position = new GeoPosition<GeoCoordinate>(DateTimeOffset.MinValue, GeoCoordinate.Unknown);
+            Position = new GeoPosition<GeoCoordinate>(GeoCoordinate.Unknown);
         }
 
         public GeoPositionStatus Status { get; private set; }
@@ -57,7 +55,7 @@ namespace System.Device.Location
             if (parts.Length != 2 || !double.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out lat)
                 || !double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out lon))
                 return false;
-            Position = new GeoPosition<GeoCoordinate>(DateTimeOffset.Now, new GeoCoordinate(lat, lon));
+            Position = new GeoPosition<GeoCoordinate>(new GeoCoordinate(lat, lon));
             Status = GeoPositionStatus.Ready;
             return true;
         }

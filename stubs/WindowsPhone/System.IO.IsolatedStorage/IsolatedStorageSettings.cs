@@ -32,10 +32,6 @@ namespace System.IO.IsolatedStorage
             set { values[key] = value; }
         }
 
-        public int Count { get { return values.Count; } }
-
-        public ICollection<string> Keys { get { return values.Keys; } }
-
         public void Add(string key, object value)
         {
             values.Add(key, value);

@@ -59,14 +59,6 @@ namespace System.Windows.Controls
 
     public class SelectionChangedEventArgs : RoutedEventArgs
     {
-        public SelectionChangedEventArgs(System.Collections.IList removedItems, System.Collections.IList addedItems)
-        {
-            RemovedItems = removedItems;
-            AddedItems = addedItems;
-        }
-
-        public System.Collections.IList AddedItems { get; private set; }
-        public System.Collections.IList RemovedItems { get; private set; }
     }
 
     public sealed class TextChangedEventArgs : RoutedEventArgs

@@ -40,7 +40,6 @@ namespace System.Windows.Controls
         public IEnumerable ItemsSource { get { return Get<IEnumerable>(); } set { Set(value); } }
         public DataTemplate ItemTemplate { get { return Get<DataTemplate>(); } set { Set(value); } }
         public ItemsPanelTemplate ItemsPanel { get { return Get<ItemsPanelTemplate>(); } set { Set(value); } }
-        public string DisplayMemberPath { get { return Get<string>(); } set { Set(value); } }
 
         public IList<FrameworkElement> Containers { get { return containers; } }
 
@@ -86,23 +85,20 @@ namespace System.Windows.Controls
                 RemoveLogical(c);
             containers.Clear();
             foreach (var item in items)
-                containers.Add(Container(this, item, ItemTemplate, DisplayMemberPath));
+                containers.Add(Container(this, item, ItemTemplate));
             foreach (var c in containers)
                 AddLogical(c);
             OnItemsChanged();
         }
 
-        internal static FrameworkElement Container(FrameworkElement owner, object item, DataTemplate template, string displayMemberPath)
+        internal static FrameworkElement Container(FrameworkElement owner, object item, DataTemplate template)
         {
             var fe = item as FrameworkElement;
             if (fe != null)
                 return fe;
             fe = template?.LoadContent() as FrameworkElement;
             if (fe == null)
-            {
-                var text = displayMemberPath == null || item == null ? item : item.GetType().GetProperty(displayMemberPath)?.GetValue(item);
-                fe = new TextBlock { Text = text?.ToString() };
-            }
+                fe = new TextBlock { Text = item?.ToString() };
             fe.DataContext = item;
             return fe;
         }
@@ -154,12 +150,12 @@ namespace System.Windows.Controls.Primitives
             if (index >= 0 && SelectedValuePath != null)
                 SetValue("SelectedValue", ValueOf(item));
             if (oldIndex != index || !Equals(old, item))
-                RaiseSelectionChanged(old == null ? new object[0] : new[] { old }, index < 0 ? new object[0] : new[] { item });
+                RaiseSelectionChanged();
         }
 
-        internal void RaiseSelectionChanged(IList removed, IList added)
+        internal void RaiseSelectionChanged()
         {
-            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(removed, added) { OriginalSource = this });
+            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs { OriginalSource = this });
         }
 
         object ValueOf(object item)

@@ -32,7 +32,7 @@ namespace System.Windows
             string name = assembly.GetManifestResourceNames()
                 .FirstOrDefault(n => string.Equals(n, path, StringComparison.OrdinalIgnoreCase));
             Stream stream = name == null ? null : assembly.GetManifestResourceStream(name);
-            return stream == null ? null : new StreamResourceInfo(stream, null);
+            return stream == null ? null : new StreamResourceInfo(stream);
         }
 
         internal static Assembly FindAssembly(string name)
@@ -59,14 +59,11 @@ namespace System.Windows.Resources
 {
     public class StreamResourceInfo
     {
-        public StreamResourceInfo(Stream stream, string contentType)
+        public StreamResourceInfo(Stream stream)
         {
             Stream = stream;
-            ContentType = contentType;
         }
 
         public Stream Stream { get; private set; }
-
-        public string ContentType { get; private set; }
     }
 }

@@ -74,11 +74,9 @@ namespace System.Windows
         public Transform RenderTransform { get { return Get<Transform>(); } set { Set(value); } }
         public Projection Projection { get { return Get<Projection>(); } set { Set(value); } }
 
-        public event MouseButtonEventHandler MouseLeftButtonDown;
         public event MouseButtonEventHandler MouseLeftButtonUp;
         public event MouseEventHandler MouseEnter;
         public event EventHandler<GestureEventArgs> Tap;
-        public event EventHandler<GestureEventArgs> Hold;
         public event RoutedEventHandler GotFocus;
         public event RoutedEventHandler LostFocus;
 

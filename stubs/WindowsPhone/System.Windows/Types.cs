@@ -110,12 +110,7 @@ namespace System.Windows
     {
         public Duration(TimeSpan timeSpan) : this()
         {
-            TimeSpan = timeSpan;
-            HasTimeSpan = true;
         }
-
-        public TimeSpan TimeSpan { get; private set; }
-        public bool HasTimeSpan { get; private set; }
 
         public static Duration Automatic { get { return new Duration(); } }
     }
