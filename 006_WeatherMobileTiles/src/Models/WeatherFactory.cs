@@ -82,13 +82,13 @@ namespace Weather.Mobile.Tiles.Models
                     // entries keep an empty daytime value.
                     if (c.Key > 1 && string.IsNullOrEmpty(c.Value.DaytimeTemperature))
                     {
-                        c.Value.DaytimeTemperature = fDict[c.Key != index - 1 ? fDict.FirstOrDefault(f => f.Key > c.Key && !string.IsNullOrEmpty(f.Value.DaytimeTemperature)).Key : c.Key - 1].DaytimeTemperature;
+                        c.Value.DaytimeTemperature = fDict[c.Key != index - 1 ? fDict.FirstOrDefault(f => f.Key > c.Key && !string.IsNullOrEmpty(f.Value.DaytimeTemperature)).Key : c.Key - 1]._daytimeTemperature;
                     }
 
                     if (string.IsNullOrEmpty(c.Value.NightTemperature))
                     {
                         // Night gaps are filled for every entry, including the first two.
-                        c.Value.NightTemperature = fDict[c.Key != index - 1 ? fDict.FirstOrDefault(f => f.Key > c.Key && !string.IsNullOrEmpty(f.Value.NightTemperature)).Key : c.Key - 1].NightTemperature;
+                        c.Value.NightTemperature = fDict[c.Key != index - 1 ? fDict.FirstOrDefault(f => f.Key > c.Key && !string.IsNullOrEmpty(f.Value.NightTemperature)).Key : c.Key - 1]._nightTemperature;
                     }
 
                     return c.Value;

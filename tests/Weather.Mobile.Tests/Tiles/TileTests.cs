@@ -123,6 +123,17 @@ namespace Weather.Mobile.Tiles.Tests
         }
 
         [Fact]
+        public void AFilledForecastGapIsConvertedOnlyOnReadInFahrenheit()
+        {
+            settings["TemperatureUnitSetting"] = "Fahrenheit";
+            var forecastInfo = System.Json.JsonValue.Parse("[" + string.Join(",", new[] { "20", "?", "21" }.Select(night =>
+                "{\"fa\":\"00\",\"fb\":\"01\",\"fc\":\"30\",\"fd\":\"" + night + "\",\"fe\":\"1\",\"ff\":\"1\",\"fg\":\"1\",\"fh\":\"1\",\"fi\":\"04:50|19:46\"}")) + "]");
+            var forecasts = (List<WeatherForecast>)typeof(WeatherFactory).GetMethod("CreateForecasts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .Invoke(null, new object[] { forecastInfo });
+            Assert.Equal(new[] { "68", "69", "69" }, forecasts.Select(f => f.NightTemperature));
+        }
+
+        [Fact]
         public void PrimaryTileSummarisesTheDefaultCityOnly()
         {
             settings["DefaultCity"] = Cities[0];
