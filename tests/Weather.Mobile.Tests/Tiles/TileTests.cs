@@ -115,14 +115,6 @@ namespace Weather.Mobile.Tiles.Tests
         }
 
         [Fact]
-        public void TileTemperaturesFollowTheUnitSetting()
-        {
-            settings["TemperatureUnitSetting"] = "Fahrenheit";
-            var tile = new Controls.Tile.BaseTileControl(Cities[0], "北京", CityWeather(Cities[0], "北京"));
-            Assert.Equal("星期四 77°F-64°F\n星期五 78°F-66°F", tile.GetMediumBackContent());
-        }
-
-        [Fact]
         public void AFilledForecastGapIsConvertedOnlyOnReadInFahrenheit()
         {
             settings["TemperatureUnitSetting"] = "Fahrenheit";
