@@ -52,6 +52,5 @@ namespace RalneLio.Tests
             settings["expiration"] = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss");
             Assert.True(await AuthorizeUtil.isExpires("key"));
         }
-
     }
 }
