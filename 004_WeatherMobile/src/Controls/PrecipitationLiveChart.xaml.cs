@@ -30,23 +30,7 @@ namespace Weather.Mobile.Controls
             polyline1.Points = pt;
             canvas.Children.Clear();
 
-            var precipitations = live.LivePrecipitations;
-            for (var i = 0; i < pt.Count; i++)
-            {
-                var tb = new TextBlock();
-                tb.Text = precipitations[i].ToString();
-                tb.FontSize = 16;
-                tb.Foreground = new SolidColorBrush(Color.FromArgb(255, 0, 102, 168));
-                tb.Margin = new Thickness(pt[i].X - 5, pt[i].Y - 25, 0, 0);
-                canvas.Children.Add(tb);
-
-                var dot = new System.Windows.Shapes.Ellipse();
-                dot.Fill = new SolidColorBrush(Color.FromArgb(255, 62, 194, 243));
-                dot.Width = 10;
-                dot.Height = 10;
-                dot.Margin = new Thickness(pt[i].X - 5, pt[i].Y - 5, 0, 0);
-                canvas.Children.Add(dot);
-            }
+            ChartPoints.Draw(canvas, pt, live.LivePrecipitations, 25, Color.FromArgb(255, 62, 194, 243));
         }
 
         private void PrecipitationLiveChart_Loaded(object sender, RoutedEventArgs e)
