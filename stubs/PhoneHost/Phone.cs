@@ -14,6 +14,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using System.Windows.Markup;
 using System.Windows.Navigation;
 using System.Windows.Threading;
 using System.Xml.Linq;
@@ -28,8 +29,8 @@ namespace PhoneHost
     /// <summary>
     /// The phone. Commands: show; tap, hold &lt;name | shown text | list[i]&gt;; type &lt;name&gt;
     /// &lt;text&gt;; select &lt;name&gt; &lt;index&gt;; back; ok, cancel (a message box); nav &lt;uri&gt;
-    /// (a tile tap); say &lt;words&gt; (a voice command); wait &lt;seconds&gt;; tiles; agent;
-    /// deactivate; activate [tombstoned]; close; quit.
+    /// (a tile tap); say &lt;words&gt; (a voice command), both a new start of a closed or background
+    /// app; wait &lt;seconds&gt;; tiles; agent; deactivate; activate [tombstoned]; close; quit.
     /// </summary>
     public sealed class Phone
     {
@@ -37,6 +38,7 @@ namespace PhoneHost
         public const string DefaultApp = "004_WeatherMobile/bin/Debug/net10.0/Weather.Mobile.dll";
         static string resolveFrom;
         readonly TextWriter output;
+        string appPath;
         TextReader input;
         Assembly app;
         XElement manifest;
@@ -91,8 +93,9 @@ namespace PhoneHost
             // the app's install folder, where it reads its package files (WMAppManifest.xml)
             Directory.SetCurrentDirectory(resolveFrom);
             var assemblyName = AssemblyName.GetAssemblyName(appPath).Name;
-            app = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == assemblyName)
+            app = AssemblyLoadContext.Default.Assemblies.FirstOrDefault(a => a.GetName().Name == assemblyName)
                 ?? AssemblyLoadContext.Default.LoadFromAssemblyPath(appPath);
+            this.appPath = appPath;
             var resource = app.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith("WMAppManifest.xml", StringComparison.OrdinalIgnoreCase));
             var file = new[] { "WMAppManifest.xml", "Properties/WMAppManifest.xml" }.Select(f => Path.Combine(resolveFrom, f)).FirstOrDefault(File.Exists);
             if (resource != null)
@@ -118,6 +121,7 @@ namespace PhoneHost
             Control.focused = null;
             ShellTile.Forget();
             Microsoft.Phone.Notification.HttpNotificationChannel.channels.Clear();
+            XamlLoader.types.Clear();
             MessageBox.Ask = Ask;
             ScheduledActionService.RunAgent = RunAgent;
             background = false;
@@ -141,6 +145,17 @@ namespace PhoneHost
             if (Running)
                 PhoneOutput.Print("phone", Manifest("App", "Title") + " " + Manifest("App", "Version") + " started: " + Frame.CurrentSource);
             return Running;
+        }
+
+        /// <summary>A new instance of the app: its assemblies and libraries loaded afresh from its
+        /// folder, so that nothing but what is stored is kept; the phone's platform stays.</summary>
+        sealed class AppInstance : AssemblyLoadContext
+        {
+            protected override Assembly Load(AssemblyName name)
+            {
+                var path = Path.Combine(resolveFrom, name.Name + ".dll");
+                return name.Name == typeof(Application).Assembly.GetName().Name || !File.Exists(path) ? null : LoadFromAssemblyPath(path);
+            }
         }
 
         /// <summary>Runs an action on the UI queue, then the queue until idle; false if the app crashed.</summary>
@@ -215,13 +230,14 @@ namespace PhoneHost
                     var uri = verb == "nav" ? arg : VoiceCommandService.Match(arg, Manifest("DefaultTask", "NavigationPage") ?? "MainPage.xaml");
                     if (uri == null)
                         PhoneOutput.Print("voice", "no voice command of the app matches: " + arg);
-                    else if (!Running)
-                        Launch(uri);
-                    else
+                    else if (!Running || background)
                     {
-                        background = false;
-                        OnUi(() => Frame.Navigate(new Uri(uri, UriKind.RelativeOrAbsolute)));
+                        // a tile or voice command starts a closed or background app anew
+                        app = new AppInstance().LoadFromAssemblyPath(appPath);
+                        Launch(uri);
                     }
+                    else
+                        OnUi(() => Frame.Navigate(new Uri(uri, UriKind.RelativeOrAbsolute)));
                     return true;
             }
             if (!Running)

@@ -1,9 +1,10 @@
 // Stand-in for the almanac service at data.weather.example/almanac/<year>/<month>/<day>.html: the
 // Chinese calendar of the date under the keys "a"-"l" that the app reads. .NET's
-// ChineseLunisolarCalendar gives the lunar date, the year's stem and branch and its zodiac; the
-// day's stem and branch count from 1949-10-01, a 甲子 day; the month's follow the solar terms,
-// dated by the 21st-century formula (day = [Y*0.2422+C] - [L/4]). The keys the calendar cannot
-// work out (d-l: auspicious and inauspicious activities, deities, lunar mansion) are empty.
+// ChineseLunisolarCalendar gives the lunar date and the lunar year's zodiac; the day's stem and
+// branch count from 1949-10-01, a 甲子 day; the month's and the year's follow the solar terms (the
+// year begins at 立春), dated by the 21st-century formula (day = [Y*0.2422+C] - [L/4]). The keys
+// the calendar cannot work out (d-l: auspicious and inauspicious activities, deities, lunar
+// mansion) are empty.
 using System;
 using System.Globalization;
 using System.Text.Json.Nodes;
@@ -42,12 +43,12 @@ namespace Services
             int sexagenary = calendar.GetSexagenaryYear(date);
             int yearBranch = calendar.GetTerrestrialBranch(sexagenary) - 1;
             // The month's branch changes on the first term of each month (寅 from 立春); its stem
-            // follows the stem of the solar year, which begins at 立春.
+            // and the year's stem and branch follow the solar year, which begins at 立春.
             int monthBranch = (date.Day >= TermDay(date.Year, first) ? date.Month : date.Month - 1) % 12;
             int solarYear = date.Month > 2 || date.Month == 2 && date.Day >= TermDay(date.Year, 2) ? date.Year : date.Year - 1;
             int monthStem = ((solarYear - 4) % 10 % 5 * 2 + 2 + (monthBranch + 10) % 12) % 10;
             int days = ((int)(date - new DateTime(1949, 10, 1)).TotalDays % 60 + 60) % 60;
-            string stemBranch = Stems[calendar.GetCelestialStem(sexagenary) - 1] + "" + Branches[yearBranch] + "年 "
+            string stemBranch = Stems[(solarYear - 4) % 10] + "" + Branches[(solarYear - 4) % 12] + "年 "
                 + Stems[monthStem] + Branches[monthBranch] + "月 " + Stems[days % 10] + Branches[days % 12] + "日";
 
             var almanac = new JsonObject { ["a"] = lunar, ["b"] = stemBranch, ["c"] = Zodiac[yearBranch].ToString() };

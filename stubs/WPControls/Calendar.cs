@@ -1,7 +1,7 @@
 // Stand-in for the WPControls calendar library the app's calendar page uses: a month of days, one
 // button each (its date as text); a tap on a day selects it (SelectionChanged, then
 // ItemMouseLeftButtonUp); previous, next and today change the month (MonthChanging, MonthChanged).
-// ChineseCalendar gives a day's lunar date and weekday through .NET's ChineseLunisolarCalendar.
+// ChineseCalendar gives a day's date (2013.8.29) and its weekday in Chinese.
 using System;
 using System.Globalization;
 using System.Windows;
@@ -94,24 +94,12 @@ namespace WPControls
 
 namespace WPControls.ExpertLib.ChinaSpecial
 {
-    /// <summary>A day's lunar date (stem-branch year, month, day) and its weekday, in Chinese.</summary>
+    /// <summary>A day's date, as 2013.8.29, and its weekday, in Chinese.</summary>
     public class ChineseCalendar
     {
-        static readonly ChineseLunisolarCalendar Lunar = new ChineseLunisolarCalendar();
-        const string Stems = "甲乙丙丁戊己庚辛壬癸", Branches = "子丑寅卯辰巳午未申酉戌亥", Digits = "一二三四五六七八九十";
-        static readonly string[] Months = { "正", "二", "三", "四", "五", "六", "七", "八", "九", "十", "冬", "腊" };
-
         public ChineseCalendar(DateTime date)
         {
-            int year = Lunar.GetYear(date), month = Lunar.GetMonth(date), day = Lunar.GetDayOfMonth(date);
-            int leap = Lunar.GetLeapMonth(year);
-            bool isLeap = leap > 0 && month == leap;
-            if (leap > 0 && month >= leap)
-                month--;
-            int cycle = Lunar.GetSexagenaryYear(date);
-            DateString = Stems[Lunar.GetCelestialStem(cycle) - 1] + "" + Branches[Lunar.GetTerrestrialBranch(cycle) - 1] + "年"
-                + (isLeap ? "闰" : "") + Months[month - 1] + "月"
-                + (day % 10 == 0 ? (day == 10 ? "初十" : day == 20 ? "二十" : "三十") : "初十廿三"[day / 10] + "" + Digits[day % 10 - 1]);
+            DateString = date.ToString("yyyy.M.d", CultureInfo.InvariantCulture);
             WeekDayStr = "星期" + "日一二三四五六"[(int)date.DayOfWeek];
         }
 

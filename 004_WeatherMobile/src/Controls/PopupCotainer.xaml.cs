@@ -1,8 +1,8 @@
 /*
  * A popup over its host page: Show puts the content into contentArea and opens the control in a
- * Popup until Close. A single popup (IsSingle) is one of SingleList, which callers fill under the
- * lock loc; showing one closes the other single popups still open, so only the last one added
- * stays on the screen.
+ * Popup until Close, or until the host page is left. A single popup (IsSingle) is one of
+ * SingleList, which callers fill under the lock loc; showing one closes the other single popups
+ * still open, so only the last one added stays on the screen.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -24,6 +24,8 @@ namespace Weather.Mobile.Controls
         public PopupCotainer(PhoneApplicationPage host)
         {
             InitializeComponent();
+            // The popup is not part of its host page, so it closes when the page is left.
+            host.Unloaded += (sender, e) => Close();
         }
 
         public void Show(UIElement content)

@@ -29,7 +29,8 @@ namespace System.Windows.Markup
             "System.Windows.Media", "System.Windows.Media.Animation", "System.Windows.Media.Imaging", "System.Windows.Data",
             "System.Windows.Navigation",
         };
-        static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+        /// <summary>Element types by XML name; the phone forgets them when it starts an app instance.</summary>
+        internal static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
         internal static void Load(object component, Uri uri)
         {

@@ -227,7 +227,7 @@ namespace System.Windows.Controls
             string cls;
             using (info.Stream)
                 cls = (string)XElement.Load(info.Stream).Attribute(XName.Get("Class", "http://schemas.microsoft.com/winfx/2006/xaml"));
-            var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(cls ?? "")).FirstOrDefault(t => t != null);
+            var type = Application.LoadContext.Assemblies.Concat(AppDomain.CurrentDomain.GetAssemblies()).Select(a => a.GetType(cls ?? "")).FirstOrDefault(t => t != null);
             if (type == null)
                 throw new InvalidOperationException(path + ": no class " + cls);
             try

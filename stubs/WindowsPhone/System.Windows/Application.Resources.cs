@@ -5,6 +5,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Loader;
 using System.Windows.Resources;
 
 namespace System.Windows
@@ -35,9 +36,15 @@ namespace System.Windows
             return stream == null ? null : new StreamResourceInfo(stream);
         }
 
+        /// <summary>Where the running app's assemblies are loaded (each new instance has its own).</summary>
+        internal static AssemblyLoadContext LoadContext
+        {
+            get { return AssemblyLoadContext.GetLoadContext((Current != null ? Current.GetType() : typeof(Application)).Assembly); }
+        }
+
         internal static Assembly FindAssembly(string name)
         {
-            var loaded = AppDomain.CurrentDomain.GetAssemblies()
+            var loaded = LoadContext.Assemblies
                 .FirstOrDefault(a => string.Equals(a.GetName().Name, name, StringComparison.OrdinalIgnoreCase));
             if (loaded != null)
             {
@@ -45,7 +52,7 @@ namespace System.Windows
             }
             try
             {
-                return Assembly.Load(new AssemblyName(name));
+                return LoadContext.LoadFromAssemblyName(new AssemblyName(name));
             }
             catch (IOException)
             {

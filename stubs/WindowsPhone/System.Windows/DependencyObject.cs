@@ -126,6 +126,7 @@ namespace System.Windows
         }
 
         public event RoutedEventHandler Loaded;
+        public event RoutedEventHandler Unloaded;
 
         public object FindName(string name)
         {
@@ -209,10 +210,15 @@ namespace System.Windows
                 k.RaiseLoaded();
         }
 
+        /// <summary>Unloaded, once each time the element leaves the screen.</summary>
         internal void Unload()
         {
-            loaded = false;
-            foreach (var k in kids)
+            if (loaded)
+            {
+                loaded = false;
+                Unloaded?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
+            }
+            foreach (var k in kids.ToList())
                 k.Unload();
         }
     }

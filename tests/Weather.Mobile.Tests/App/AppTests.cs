@@ -147,14 +147,24 @@ namespace Weather.Mobile.Tests.App
         }
 
         [Fact]
-        public void VoiceCommandOpensItsPivotPage()
+        public void VoiceCommandOpensItsPivotPageAndStartsTheClosedOrBackgroundAppAnew()
         {
             using (var phone = new AppPhone())
             {
                 MyCityViewEntity.AddMyCity(AppPhone.Beijing);
+                AppPhone.SaveCache();
                 phone.Start();
                 Assert.Contains("*趋势", phone.Run("say 天气 打开 趋势\nshow"));
                 Assert.Contains("*资讯", phone.Run("say 资讯\nshow"));
+
+                var trend = phone.Run("close\nsay 天气 趋势\nshow");
+                Assert.Contains("started: /MainPage.xaml?index=2", trend);
+                Assert.Contains("*趋势", trend);
+                Assert.Contains("实况气温 | 10 | 12 | 14", trend);
+                var tile = phone.Run("deactivate\nnav /MainPage.xaml?city=" + AppPhone.Beijing + "\nshow");
+                Assert.Contains("started: /MainPage.xaml?city=" + AppPhone.Beijing, tile);
+                Assert.Contains("TextBlock: 21\n", tile);
+                Assert.DoesNotContain("[crash]", trend + tile);
             }
         }
 

@@ -124,8 +124,12 @@ namespace Weather.Mobile.Tests.App
 
                 var popup = phone.Run("tap Cal[3]\nwait 1\nshow");
                 popup = popup.Substring(popup.IndexOf("popup:"));
+                Assert.Contains("TextBlock: " + first.AddDays(3).ToString("yyyy.M.d") + "\n", popup);
                 Assert.Contains("TextBlock: 星期" + "日一二三四五六"[(int)first.AddDays(3).DayOfWeek] + "\n", popup);
                 Assert.Matches(@"TextBlock: \S\S年 \S\S月 \S\S日\n", popup);
+                var left = phone.Run("back\nshow");
+                Assert.Contains("screen /MainPage.xaml", left);
+                Assert.DoesNotContain("popup:", left);
             }
         }
 
