@@ -88,7 +88,7 @@ namespace Weather.Mobile.Task
                         {
                             // The first city with live data also gets an immediate main-tile
                             // update. UpdateLockScreen ignores it unless that city is the stored
-                            // default.
+                            // lock-screen (else default) city.
                             if (i == 0)
                             {
                                 this.UpdateLockScreen(w);
@@ -144,10 +144,10 @@ namespace Weather.Mobile.Task
                         }
                     }
                     // With no pinned city tiles, only the main tile is refreshed, and only when a
-                    // default city has been stored.
+                    // lock-screen or default city has been stored.
                     if (currentTiles.Count == 0)
                     {
-                        string cityNum = this.GetDefaultCity();
+                        string cityNum = this.GetLockScreenCity();
                         if (!string.IsNullOrEmpty(cityNum))
                         {
                             Phone.Weather w = await Phone.WeatherFactory.CreateWeather(cityNum);
@@ -184,13 +184,23 @@ namespace Weather.Mobile.Task
 
 
         /// <summary>
-        /// Writes the back text of the main tile, but only for the default city. The first active
+        /// Returns the stored "LockScreenCityKey" setting, or the default city when it is empty.
+        /// </summary>
+        private string GetLockScreenCity()
+        {
+            IsolatedStorageSettings c = IsolatedStorageSettings.ApplicationSettings;
+            string lockScreenCity = c.Contains("LockScreenCityKey") ? c["LockScreenCityKey"].ToString() : "";
+            return lockScreenCity != "" ? lockScreenCity : GetDefaultCity();
+        }
+
+        /// <summary>
+        /// Writes the back text of the main tile, but only for the lock-screen city. The first active
         /// tile is taken as the main tile. The text is built from the first temperature and the
         /// last phenomenon and humidity readings, for example "name 20°C phenomenon 湿度65%".
         /// </summary>
         public void UpdateLockScreen(Phone.Weather w)
         {
-            string locationCityId = GetDefaultCity();
+            string locationCityId = GetLockScreenCity();
             if (w.City.Id != locationCityId)
             {
                 return;

@@ -17,6 +17,7 @@ using Weather.Mobile.ViewModels;
 using Weather.Mobile.ViewModels.ViewEntity;
 using Weather.Mobile.ViewModels.ViewModel.MetaData;
 using Weather.Mobile.ViewModels.ViewModel.Settings;
+using Weather.Mobile.ViewModels.ViewModel.Tile;
 using UserData = Weather.Mobile.Models.UserData;
 
 namespace Weather.Mobile
@@ -56,7 +57,7 @@ namespace Weather.Mobile
 
             _g.SetSinaWeibo();
             
-            new TileSchedule().StartPeriodicAgent();//启动Agent
+            new TileScheduleViewModel().StartPeriodicAgent();//启动Agent
             UserData.Clear();
         }
 
@@ -120,7 +121,7 @@ namespace Weather.Mobile
                 UserData.PostUserData(true); //关闭App时，发送已经缓存的UserData
 
                 TileHelper.UpdateTiles();
-                new TileSchedule().StartPeriodicAgent();
+                new TileScheduleViewModel().StartPeriodicAgent();
             }
             catch (Exception)
             {

@@ -120,7 +120,7 @@ namespace Weather.Mobile.Models
         }
 
         /// <summary>
-        /// 发送统计数据；isExit 为 true 时先记下退出时间
+        /// 发送统计数据（带上推送通道地址）；isExit 为 true 时先记下退出时间
         /// </summary>
         public static async Task<string> PostUserData(bool isExit = false)
         {
@@ -129,6 +129,7 @@ namespace Weather.Mobile.Models
             {
                 data.SetAppStatus(Constants.AppStatus.EXIT);
             }
+            data.PushAdd = Settings.ChannelUri;
             if (PreviewEarlyWaringIds.Count > 0)
             {
                 data.WarningInfo.ViewedWarning = true;

@@ -1,9 +1,9 @@
 /*
  * Pushes weather text and images to the phone's Start tiles. SetApplicationTile picks a city from
- * RequestContext.CityCollection using the default-city setting and writes one summary line to the
- * application tile. The Flip methods wrap their arguments in FlipTileData for the primary tile,
- * for a tile found by URI, or for a tile the caller supplies. UpdateTiles walks every pinned tile
- * whose URI carries a city number and converts that city's view model with
+ * RequestContext.CityCollection (the lock-screen city, else the default city) and writes one
+ * summary line to the application tile. The Flip methods wrap their arguments in FlipTileData for
+ * the primary tile, for a tile found by URI, or for a tile the caller supplies. UpdateTiles walks
+ * every pinned tile whose URI carries a city number and converts that city's view model with
  * MoblieModelsToTileModels. It then hands the result to UpdateSingleDetialsTile, which renders
  * flip data and creates or updates the tile. All state read here is static and lives in
  * RequestContext, SettingsViewModel and GlobalViewModel.
@@ -36,7 +36,8 @@ namespace Weather.Mobile.Tile
             // city stays null unless one of the two branches below finds it, and a null city ends
             // the method without touching the tile.
             CityContext city = null;
-            var baseCityNumber = SettingsViewModel.DefaultCity;
+            // The lock screen shows this text, so a lock-screen city, where one is set, comes first.
+            var baseCityNumber = string.IsNullOrEmpty(Models.Settings.LockScreenCity) ? SettingsViewModel.DefaultCity : Models.Settings.LockScreenCity;
             
             // A default city that is set but absent from the collection falls through both
             // branches, so city stays null and no update happens.

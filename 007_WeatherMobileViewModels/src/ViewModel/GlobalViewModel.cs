@@ -156,8 +156,8 @@ namespace Weather.Mobile.ViewModels.ViewModel
         public void Launching()
         {
             // The static flag makes the first call the only one that starts a location lookup for
-            // the life of the process.
-            if (!IsStarted)
+            // the life of the process; it runs only while automatic location is on.
+            if (!IsStarted && Models.Settings.OpenGPSLocateSetting)
             {
 
                 // The lookup is queued on the UI dispatcher and its task is not awaited, so

@@ -46,13 +46,15 @@ namespace Weather.Mobile.Tests.App
             WebRequest.DefaultWebProxy = new WebProxy(server.Url);
         }
 
-        /// <summary>The name the app gives itself, as it describes the scheduled task it registers
-        /// at start ("&lt;name&gt;磁贴更新计划"); the tests do not write the product's name.</summary>
+        /// <summary>The name the app gives itself, as its TileSchedule describes the scheduled task
+        /// ("&lt;name&gt;磁贴更新计划"), which is removed again; the tests do not write the product's name.</summary>
         public static string AppName
         {
             get
             {
+                new Tile.TileSchedule().StartPeriodicAgent();
                 var description = ((ScheduledTask)ScheduledActionService.Find("PeriodicAgent")).Description;
+                ScheduledActionService.Remove("PeriodicAgent");
                 return description.Substring(0, description.IndexOf("磁贴更新计划"));
             }
         }

@@ -4,10 +4,10 @@ using System.IO.IsolatedStorage;
 using System.Linq;
 using Microsoft.Phone.Scheduler;
 using Weather.Mobile.Core.LocalStorage;
-using Weather.Mobile.Tile;
 using Weather.Mobile.ViewModels;
 using Weather.Mobile.ViewModels.ViewEntity;
 using Weather.Mobile.ViewModels.ViewModel.Settings;
+using Weather.Mobile.ViewModels.ViewModel.Tile;
 using Xunit;
 
 namespace Weather.Mobile.Tests.App
@@ -25,7 +25,7 @@ namespace Weather.Mobile.Tests.App
                 Assert.Contains("started: /Views/AddCity.xaml", shown);
                 Assert.Equal("YOUR_APP_KEY", IsolatedStorageSettings.ApplicationSettings["AppKey"]);
                 Assert.Equal("YOUR_WEIBO_APP_KEY", WeiboSdk.SdkData.AppKey);
-                Assert.NotNull(ScheduledActionService.Find("PeriodicAgent"));
+                Assert.Null(ScheduledActionService.Find("PeriodicAgent"));
                 Assert.False(Models.Settings.OpenGPSLocateSetting);
             }
         }
@@ -140,7 +140,6 @@ namespace Weather.Mobile.Tests.App
                 FileStorage.DeleteFile("Weather", "weather.txt");
                 var closed = phone.Run("tap 固定到开始屏幕\nclose\nwait 2");
                 Assert.Contains("[tile] updated /MainPage.xaml?city=" + AppPhone.Beijing, closed);
-                Assert.Contains("[scheduler] PeriodicTask 'PeriodicAgent' scheduled", closed);
                 Assert.True(FileStorage.FileExists("Weather", "weather.txt"));
                 Assert.Equal(2, File.ReadAllLines(Path.Combine(phone.Data, "statistics.jsonl")).Length);
             }
@@ -169,16 +168,19 @@ namespace Weather.Mobile.Tests.App
         }
 
         [Fact]
-        public void PeriodicAgentIsRegisteredOnceAndRenewed()
+        public void PeriodicAgentIsRenewedAndRemovedWithoutAnUpdateInterval()
         {
             using (new AppPhone())
             {
-                new TileSchedule().StartPeriodicAgent();
+                Models.Settings.UpdateIntervalSetting = 2;
+                new TileScheduleViewModel().StartPeriodicAgent();
                 var first = ScheduledActionService.Find("PeriodicAgent");
-                new TileSchedule().StartPeriodicAgent();
+                new TileScheduleViewModel().StartPeriodicAgent();
                 var renewed = ScheduledActionService.Find("PeriodicAgent");
+                Assert.NotNull(renewed);
                 Assert.NotSame(first, renewed);
-                ScheduledActionService.Remove("PeriodicAgent");
+                Models.Settings.UpdateIntervalSetting = 0;
+                new TileScheduleViewModel().StartPeriodicAgent();
                 Assert.Null(ScheduledActionService.Find("PeriodicAgent"));
             }
         }

@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.IO.IsolatedStorage;
 using System.Linq;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
+using Microsoft.Phone.Scheduler;
 using Microsoft.Phone.Shell;
 using Weather.Mobile.ViewModels;
 using Weather.Mobile.ViewModels.ViewEntity;
@@ -64,6 +66,30 @@ namespace Weather.Mobile.Tests.App
                 var uri = Regex.Match(closed, @"\[push\] channel WeatherChannel opened: (\S+)").Groups[1].Value;
                 Assert.StartsWith("http://push.example/channel/WeatherChannel/", uri);
                 Assert.Equal(uri, Models.Settings.ChannelUri);
+            }
+        }
+
+        [Fact]
+        public void SettingsActOnTheAgentTheLocationTheLockScreenAndThePushAddress()
+        {
+            using (var phone = new AppPhone("39.9,116.4"))
+            {
+                MyCityViewEntity.AddMyCity(AppPhone.Shanghai);
+                MyCityViewEntity.AddMyCity(AppPhone.Beijing);
+                AppPhone.SaveCache();
+                phone.Start();
+                Assert.Null(ScheduledActionService.Find("PeriodicAgent"));
+                var closed = phone.Run("tap 设置\nselect updateInterval 2\ntap 预警推送\ntap lockScreenCity[2]\nback\ntap 设置为锁屏\nclose\nwait 1");
+                Assert.Contains("[tile] updated / BackContent=北京 21°C 多云 湿度63%", closed);
+                Assert.Contains("[scheduler] PeriodicTask 'PeriodicAgent' scheduled", closed);
+                var uri = Regex.Match(closed, @"\[push\] channel WeatherChannel opened: (\S+)").Groups[1].Value;
+
+                Func<JsonNode> posted = () => JsonNode.Parse(File.ReadAllLines(Path.Combine(phone.Data, "statistics.jsonl")).Last());
+                phone.Run("nav /MainPage.xaml\nclose\nwait 1");
+                Assert.Equal(uri, (string)posted()["pushAdd"]);
+                Assert.Equal("", (string)posted()["location"]["countyId"]);
+                phone.Run("nav /MainPage.xaml\ntap 设置\ntap 自动定位\nclose\nnav /MainPage.xaml\nwait 1\nclose\nwait 1");
+                Assert.Equal(AppPhone.Beijing, (string)posted()["location"]["countyId"]);
             }
         }
 

@@ -43,7 +43,7 @@ namespace Weather.Mobile.Tiles.Tests
                 Directory.Delete(data, true);
             foreach (var city in Cities)
                 TileHelper.DeleteSecondaryTile(Nav(city));
-            foreach (var key in new[] { "AppKey", "expiration", "DefaultCity", "TemperatureUnitSetting" })
+            foreach (var key in new[] { "AppKey", "expiration", "DefaultCity", "LockScreenCityKey", "TemperatureUnitSetting" })
                 settings.Remove(key);
         }
 
@@ -126,7 +126,7 @@ namespace Weather.Mobile.Tiles.Tests
         }
 
         [Fact]
-        public void PrimaryTileSummarisesTheDefaultCityOnly()
+        public void PrimaryTileSummarisesTheLockScreenCityElseTheDefaultCityOnly()
         {
             settings["DefaultCity"] = Cities[0];
             var primary = ShellTile.ActiveTiles.First();
@@ -137,6 +137,12 @@ namespace Weather.Mobile.Tiles.Tests
             Assert.Equal("北京 21°C 多云 湿度60%", primary.data["BackContent"]);
             agent.UpdateLockScreen(CityWeather(Cities[1], "上海"));
             Assert.Equal("北京 21°C 多云 湿度60%", primary.data["BackContent"]);
+
+            settings["LockScreenCityKey"] = Cities[1];
+            agent.UpdateLockScreen(CityWeather(Cities[1], "上海"));
+            Assert.Equal("上海 21°C 多云 湿度60%", primary.data["BackContent"]);
+            agent.UpdateLockScreen(CityWeather(Cities[0], "北京"));
+            Assert.Equal("上海 21°C 多云 湿度60%", primary.data["BackContent"]);
         }
     }
 }
