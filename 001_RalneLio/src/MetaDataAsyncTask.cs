@@ -35,7 +35,7 @@ namespace RalneLio
                             fristMetaData = JsonValue.Parse(Constants.METADATA_JSON);
                         }
                         
-                        data.version = fristMetaData["profile"]["version"].ToString();
+                        data.version = (string)fristMetaData["profile"]["version"];
                         data.softwareVersion = (string)fristMetaData["profile"]["softwareVersion"];
                         data.osVersion = (string)fristMetaData["profile"]["osVersion"];
                     }

@@ -21,6 +21,7 @@ namespace RalneLio
             var info = Application.GetResourceStream(uri);
             //XML读取
             System.Xml.Linq.XElement root = XElement.Load(info.Stream);
+            info.Stream.Dispose();
             var warnings = root.Elements("signal");
             var VCount = warnings.Count();
             // No match gives null. Two signal elements with the same id make SingleOrDefault

@@ -261,11 +261,12 @@ namespace VeldaNia
             if (this.BookedInfo == null || this.BookedInfo.BookedCityId == null ||
                 this.BookedInfo.BookedCityId.Count() == 0)
             {
-                this.ViewedUnbookedCityId = this.ViewedCityId;
+                this.ViewedUnbookedCityId = new List<string>(this.ViewedCityId);
                 return; 
             }
 
             bool isEqual = false;
+            this.ViewedUnbookedCityId.Clear();
             foreach (var viewCityIdElement in this.ViewedCityId)
             {
                 isEqual = false;

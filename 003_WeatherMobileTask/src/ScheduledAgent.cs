@@ -241,10 +241,10 @@ namespace Weather.Mobile.Task
             var sbTitle = new StandardTileData
             {
                 Title = ftitle,
-                BackgroundImage = new Uri(sImage, UriKind.Absolute),
+                BackgroundImage = new Uri(fImage, UriKind.RelativeOrAbsolute),
                 Count = 0,
                 BackTitle = sTitle,
-                BackBackgroundImage = new Uri(fImage, UriKind.RelativeOrAbsolute),
+                BackBackgroundImage = new Uri(sImage, UriKind.RelativeOrAbsolute),
             　　BackContent = sContent,
             };
             
@@ -381,9 +381,8 @@ namespace Weather.Mobile.Task
                 {
                     isostore.CreateDirectory(RelativePath);
                 }
-                // OpenOrCreate does not truncate the file, so a shorter PNG leaves trailing bytes
-                // from the previous image in the file.
-                using (IsolatedStorageFileStream stream = isostore.OpenFile(file, FileMode.OpenOrCreate))
+                // Create truncates the file, so a shorter PNG leaves no bytes of the previous image.
+                using (IsolatedStorageFileStream stream = isostore.OpenFile(file, FileMode.Create))
                 {
                     src.WriteToStream(stream, file);
                 }
@@ -551,7 +550,7 @@ namespace Weather.Mobile.Task
                 {
                     isostore.CreateDirectory(RelativePath);
                 }
-                using (IsolatedStorageFileStream stream = isostore.OpenFile(file, FileMode.OpenOrCreate))
+                using (IsolatedStorageFileStream stream = isostore.OpenFile(file, FileMode.Create))
                 {
                     src.WriteToStream(stream, file);
                 }

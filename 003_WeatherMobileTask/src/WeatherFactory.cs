@@ -190,8 +190,8 @@ namespace Weather.Mobile.Task
                                    DescriptionForToday = value["i5"],
                                    LevelForTomorrow = value["i6"],
                                    DescriptionForTomorrow = value["i7"],
-                                   LevelForAcquired = value["i8"] == null ? "" : (string)value["i8"],
-                                   DescriptionForAcquired = value["i9"] == null ? "" : (string)value["i9"]
+                                   LevelForAcquired = !value.ContainsKey("i8") || value["i8"] == null ? "" : (string)value["i8"],
+                                   DescriptionForAcquired = !value.ContainsKey("i9") || value["i9"] == null ? "" : (string)value["i9"]
                                });
             }
 

@@ -45,9 +45,9 @@ namespace Weather.Mobile.Task
             var iCel = int.Parse(celsius);
             var cur = Get(TemperatureUnitSettingKey, TemperatureUnitSettingDefault).ToString();
             bool isCel = cur == TemperatureUnitSettingDefault;
-            // Integer arithmetic truncates toward zero: 21 gives 21*9/5 = 37, then 69; -3 gives
-            // -27/5 = -5, then 27. Non-numeric input throws at int.Parse above.
-            return isCel ? celsius : ((iCel * 9 / 5) + 32).ToString();
+            // Rounded to the nearest degree: 21 gives 69.8, shown as 70; -3 gives 26.6, shown as
+            // 27. Non-numeric input throws at int.Parse above.
+            return isCel ? celsius : ((int)Math.Round(iCel * 9 / 5.0 + 32)).ToString();
         }
         
         /// <summary>

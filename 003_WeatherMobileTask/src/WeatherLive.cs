@@ -51,9 +51,9 @@ namespace Weather.Mobile.Task
             var iCel = int.Parse(celsius);
             var cur = Get(TemperatureUnitSettingKey, TemperatureUnitSettingDefault).ToString();
             bool isCel = cur == TemperatureUnitSettingDefault;
-            // Same truncating formula as in WeatherForecast, so 21 °C shows as 69 °F in both
+            // Same rounding formula as in WeatherForecast, so 21 °C shows as 70 °F in both
             // places.
-            return isCel ? celsius : ((iCel * 9 / 5) + 32).ToString();
+            return isCel ? celsius : ((int)Math.Round(iCel * 9 / 5.0 + 32)).ToString();
         }
         /// <summary>
         /// Temperatures

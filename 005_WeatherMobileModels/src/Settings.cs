@@ -47,8 +47,9 @@ namespace Weather.Mobile.Models
         /// <summary>
         /// Returns "" for null or empty input. Otherwise the input must be an integer string,
         /// because it is parsed before the unit check. When the unit is "Celsius" the input comes
-        /// back unchanged; any other unit value gets integer Fahrenheit arithmetic that truncates
-        /// toward zero. Examples: 25 gives 25*9/5+32 = 77, and -3 gives -27/5 = -5, plus 32 = 27.
+        /// back unchanged; any other unit value gets Fahrenheit rounded to the nearest degree.
+        /// Examples: 25 gives 25*9/5+32 = 77, 21 gives 69.8, shown as 70, and -3 gives 26.6,
+        /// shown as 27.
         /// </summary>
         public static string ConvertTemperature(string celsius)
         {
@@ -61,7 +62,7 @@ namespace Weather.Mobile.Models
             {
                 return celsius;
             }
-            return (value * 9 / 5 + 32).ToString();
+            return ((int)Math.Round(value * 9 / 5.0 + 32)).ToString();
         }
 
         /// <summary>

@@ -55,7 +55,7 @@ namespace Weather.Mobile.Models
         /// A blank entry before the end takes the first non-blank value after it, and a blank last
         /// entry takes the entry just before it. Values are read from the unmodified dictionary, so
         /// a filled value never feeds another fill. Example: ["", "12", "", "15", ""] becomes
-        /// ["12", "12", "15", "15", "15"].
+        /// ["12", "12", "15", "15", "15"]. A lone blank entry keeps its own blank value.
         /// </summary>
         private static string[] FilterLiveData(string[] temperatures)
         {
@@ -72,7 +72,7 @@ namespace Weather.Mobile.Models
                                    ? tDict[
                                        temperature.Key != index - 1
                                            ? tDict.FirstOrDefault(t => t.Key > temperature.Key && !string.IsNullOrEmpty(t.Value)).Key
-                                           : temperature.Key - 1]
+                                           : Math.Max(temperature.Key - 1, 0)]
                                    : temperature.Value;
                 return newData.ToArray();
             }
@@ -110,7 +110,7 @@ namespace Weather.Mobile.Models
                     {
                         f.Value.NightTemperature = fDict[f.Key != index - 1
                                                ? fDict.FirstOrDefault(t => t.Key > f.Key && !string.IsNullOrEmpty(t.Value.NightTemperature)).Key
-                                               : f.Key - 1]._nightTemperature;
+                                               : Math.Max(f.Key - 1, 0)]._nightTemperature;
                     }
                 }
                 var newFdict = from f in fDict
@@ -240,7 +240,7 @@ namespace Weather.Mobile.Models
         }
 
         /// <summary>
-        /// Only i8 and i9 are null-checked; a null value becomes "", so those two properties always
+        /// Only i8 and i9 may be missing or null; either becomes "", so those two properties always
         /// hold a string after this step.
         /// </summary>
         internal static List<WeatherIndex> CreateIndexs(JsonArray indexInfo)
@@ -260,8 +260,8 @@ namespace Weather.Mobile.Models
                     DescriptionForToday = jsonValue["i5"],
                     LevelForTomorrow = jsonValue["i6"],
                     DescriptionForTomorrow = jsonValue["i7"],
-                    LevelForAcquired = (object)jsonValue["i8"] == null ? "" : (string)jsonValue["i8"],
-                    DescriptionForAcquired = (object)jsonValue["i9"] == null? "" : (string)jsonValue["i9"]
+                    LevelForAcquired = !jsonValue.ContainsKey("i8") || (object)jsonValue["i8"] == null ? "" : (string)jsonValue["i8"],
+                    DescriptionForAcquired = !jsonValue.ContainsKey("i9") || (object)jsonValue["i9"] == null? "" : (string)jsonValue["i9"]
                 });
             }
 

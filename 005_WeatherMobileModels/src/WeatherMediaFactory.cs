@@ -120,7 +120,7 @@ namespace Weather.Mobile.Models
 
             // Takes the first image URL found in the body HTML; an empty string when no img tag
             // with an http src matches.
-            string pic = System.Text.RegularExpressions.Regex.Match((string)val["c6"], "<IMG.*src=\"(?<img>http://.+?)\">", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Groups["img"].Value;
+            string pic = System.Text.RegularExpressions.Regex.Match((string)val["c6"], "<IMG[^>]*?src=\"(?<img>http://[^\"]+)\"", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Groups["img"].Value;
             string content = (string)val["c6"];
             var plist = new List<string>();
             // Each non-greedy p match becomes one paragraph; paragraph text spanning a line break
@@ -129,15 +129,15 @@ namespace Weather.Mobile.Models
             foreach (System.Text.RegularExpressions.Match match in matchs)
             {
                 string nstr = match.Groups["p"].Value;
-                // When the paragraph is wrapped in a single element with a matching closing tag,
-                // only the inner text of that element is kept.
-                if (System.Text.RegularExpressions.Regex.IsMatch(nstr, "<(.+)\\s*.*>(?<p>.+)</\\1>", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+                // When the whole paragraph is wrapped in a single element with a matching closing
+                // tag, only the inner text of that element is kept.
+                if (System.Text.RegularExpressions.Regex.IsMatch(nstr, "^<([^\\s>]+)[^>]*>(?<p>.+)</\\1>$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
                 {
-                    nstr = System.Text.RegularExpressions.Regex.Match(nstr, "<(.+)\\s*.*>(?<p>.+)</\\1>", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Groups["p"].Value;
+                    nstr = System.Text.RegularExpressions.Regex.Match(nstr, "^<([^\\s>]+)[^>]*>(?<p>.+)</\\1>$", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Groups["p"].Value;
                 }
-                // Greedy "<.+>" removes everything from the first "<" to the last ">" on the line,
-                // including text between two tags.
-                nstr = System.Text.RegularExpressions.Regex.Replace(nstr, "<.+>", "");
+                // Lazy "<.+?>" removes each remaining tag on its own and keeps the text between
+                // tags.
+                nstr = System.Text.RegularExpressions.Regex.Replace(nstr, "<.+?>", "");
                 plist.Add(nstr.Replace("&nbsp;", " "));
             }
 

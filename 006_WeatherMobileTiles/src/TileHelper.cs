@@ -62,10 +62,10 @@ namespace Weather.Mobile.Tiles
                 StandardTileData tileData = new StandardTileData()
                 {                  
                     Title = ftitle,
-                    BackgroundImage = new Uri( sImage,UriKind.Absolute),
+                    BackgroundImage = new Uri( fImage,UriKind.RelativeOrAbsolute),
                     Count=0,
                     BackTitle = sTitle,
-                    BackBackgroundImage =  new Uri(fImage,UriKind.RelativeOrAbsolute),
+                    BackBackgroundImage =  new Uri(sImage,UriKind.RelativeOrAbsolute),
                     BackContent = sContent
                 };
                 if (tile == null)

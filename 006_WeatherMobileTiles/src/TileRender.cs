@@ -60,7 +60,7 @@ namespace Weather.Mobile.Tiles
                 }
 
                 //文件夹和文件名
-                using (var image = isf.OpenFile(string.Format(tiledirectory, filename), FileMode.OpenOrCreate))
+                using (var image = isf.OpenFile(string.Format(tiledirectory, filename), FileMode.Create))
                 {
                     ImageTools.ExtendedImage eimage = template.ToImage();
                     eimage.WriteToStream(image, string.Format(tiledirectory, filename));

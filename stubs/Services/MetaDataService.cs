@@ -20,8 +20,7 @@ namespace Services
                 return Server.Json(new JsonObject { ["type"] = "error", ["message"] = "未知省份" });
             }
             var document = JsonNode.Parse(File.ReadAllText(Path.Combine(Server.DataFiles, "metadata.json")));
-            // The app posts the version it stored as JSON text, quotes included.
-            if (((string)call.Body["version"] ?? "").Trim('"') == (string)document["profile"]["version"])
+            if ((string)call.Body["version"] == (string)document["profile"]["version"])
             {
                 return Server.Json(new JsonObject { ["type"] = "latest", ["version"] = (string)document["profile"]["version"] });
             }

@@ -79,9 +79,9 @@ namespace Weather.Mobile.Controls
                     el.Width = 20;
                     el.Height = 20;
                 }
-                // Shifted by 10 on both axes, which centres the 20-pixel image marker on its
-                // point: at (100, 60) it spans 90 to 110 across.
-                el.Margin = new Thickness(pal[i].X - 10, pal[i].Y - 10, 0, 0);
+                // Shifted by half its size on both axes, which centres either marker on its
+                // point: at (100, 60) the 20-pixel image spans 90 to 110 across.
+                el.Margin = new Thickness(pal[i].X - el.Width / 2, pal[i].Y - el.Height / 2, 0, 0);
                 canvas.Children.Add(el);
             }
             #endregion

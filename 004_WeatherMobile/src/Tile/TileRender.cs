@@ -48,8 +48,10 @@ namespace Weather.Mobile.Tile
 
             var encoder = new PngEncoder();
 
-            // FileMode.Create overwrites an earlier image with the same name, so the returned URI
-            // points at the latest render.
+            // The tiles folder is made on the first render. FileMode.Create overwrites an earlier
+            // image with the same name, so the returned URI points at the latest render.
+            var folder = Path.GetDirectoryName(string.Format(tiledirectory, filename));
+            if (!isoStore.DirectoryExists(folder)) isoStore.CreateDirectory(folder);
             using (var tilefile = new IsolatedStorageFileStream(string.Format(tiledirectory, filename), FileMode.Create, isoStore))
             {
 

@@ -160,9 +160,9 @@ namespace Weather.Mobile.Tile
                 // step.
                 if (!store.DirectoryExists(saveFolder)) store.CreateDirectory(saveFolder);
 
-                // OpenOrCreate reuses the city's existing file instead of failing when it is
-                // already there.
-                using (var storeFile = store.OpenFile(tileBgImageUri, System.IO.FileMode.OpenOrCreate))
+                // Create replaces the city's existing file, so no bytes of an earlier, longer
+                // image are left after the new one.
+                using (var storeFile = store.OpenFile(tileBgImageUri, System.IO.FileMode.Create))
                 {
                     // The using blocks close the stream and the store before the path is returned.
                     image.WriteToStream(storeFile, tileBgImageUri);
@@ -340,7 +340,7 @@ namespace Weather.Mobile.Tile
             {
                 if (!store.DirectoryExists(saveFolder)) store.CreateDirectory(saveFolder);
 
-                using (var storeFile = store.OpenFile(tileBgImageUri, System.IO.FileMode.OpenOrCreate))
+                using (var storeFile = store.OpenFile(tileBgImageUri, System.IO.FileMode.Create))
                 {
                     // Written with the PNG encoder registered at the top of this method.
                     image.WriteToStream(storeFile, tileBgImageUri);

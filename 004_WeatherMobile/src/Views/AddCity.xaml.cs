@@ -131,14 +131,15 @@ namespace Weather.Mobile.Views
                     else
                     {
                         var itemViewEntity = cityLongList.ItemsSource as ItemsViewEntity;
-                        // Each group is scanned for its first city whose name starts with the
-                        // input, and the list scrolls to that city when one is found.
+                        // The groups are scanned in order for the first city whose name starts with
+                        // the input, and the list scrolls to that city.
                         foreach (var cityItemInGroupViewEntity in itemViewEntity)
                         {
                             var cityViewEntity = cityItemInGroupViewEntity.FirstOrDefault(c => c.Name.StartsWith(input));
                             if (cityViewEntity != null)
                             {
                                 cityLongList.ScrollTo(cityViewEntity);
+                                break;
                             }
                         }
                     }

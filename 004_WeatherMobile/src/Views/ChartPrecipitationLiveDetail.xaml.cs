@@ -3,7 +3,7 @@
  * detail view model is taken from page state, or else built from the current city's live weather
  * and switched to its precipitation series. It is then bound as DataContext, and DrawPoint runs on
  * every navigation. DrawPoint draws the line with a value label and a dot at each point, or shows
- * a no-precipitation image when no value is above zero. Any navigation away that is not New saves
+ * a no-precipitation image when no value is above zero. Any navigation away that is not Back saves
  * the view model to page state, and UserData is notified on every entry and exit.
  */
 using System;
@@ -65,7 +65,7 @@ namespace Weather.Mobile.Views
 
         protected override void OnNavigatedFrom(System.Windows.Navigation.NavigationEventArgs e)
         {
-            if (e.NavigationMode != System.Windows.Navigation.NavigationMode.New)
+            if (e.NavigationMode != System.Windows.Navigation.NavigationMode.Back)
             {
                 State["LiveDetailChartViewModel"] = _detailChartViewModel;
             }
@@ -122,6 +122,7 @@ namespace Weather.Mobile.Views
             else 
             {
                 polyline.Points = null;
+                canvas.Children.Clear();
                 var image = new Image();
                 // A fixed canvas position is used, because no point coordinates apply when there
                 // is nothing to plot.

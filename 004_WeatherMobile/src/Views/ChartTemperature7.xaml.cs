@@ -1,7 +1,7 @@
 /*
  * Shows the week's temperature chart, with one line for day and one for night. On the first
  * navigation to a page instance, the forecast chart view model is read from page state or from the
- * current city's weather data, then bound as DataContext. On any navigation away that is not New,
+ * current city's weather data, then bound as DataContext. On any navigation away that is not Back,
  * it is saved back to state. DrawPoint sets both polylines from the view model's day and night
  * point collections. It overlays every point with a red label of its temperature plus "°C",
  * and with a dot: blue for day and dark for night.
@@ -60,7 +60,7 @@ namespace Weather.Mobile.Views
 
         protected override void OnNavigatedFrom(System.Windows.Navigation.NavigationEventArgs e)
         {
-            if (e.NavigationMode != System.Windows.Navigation.NavigationMode.New)
+            if (e.NavigationMode != System.Windows.Navigation.NavigationMode.Back)
             {
                 // Stores the view model under the key that OnNavigatedTo reads when State is not
                 // empty.
@@ -88,7 +88,7 @@ namespace Weather.Mobile.Views
                 // The index pairs each day point with the temperature at the same position.
                 if (i >= detailTemperatures.Count)
                 {
-                    return;
+                    break;
                 }
                 TextBlock textBlock = new TextBlock();
                 textBlock.Text = detailTemperatures[i] + "°C";

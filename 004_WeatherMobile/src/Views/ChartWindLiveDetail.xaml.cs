@@ -2,7 +2,7 @@
  * Shows the current wind chart. It has the same life cycle as the precipitation page: the shared
  * live detail view model is restored from page state or built from the city's live weather,
  * switched to its wind series, bound and drawn. It is saved back to state on any navigation away
- * that is not New. For each wind point, DrawPoint adds the wind power as a label and a marker. The
+ * that is not Back. For each wind point, DrawPoint adds the wind power as a label and a marker. The
  * marker is a small plain dot when there is no direction, or a larger circle painted with a
  * direction image that GetChartWindDirectionImage obtains from GlobalViewModel.
  */
@@ -63,7 +63,7 @@ namespace Weather.Mobile.Views
 
         protected override void OnNavigatedFrom(System.Windows.Navigation.NavigationEventArgs e)
         {
-            if (e.NavigationMode != System.Windows.Navigation.NavigationMode.New)
+            if (e.NavigationMode != System.Windows.Navigation.NavigationMode.Back)
             {
                 State["LiveDetailChartViewModel"] = _detailChartViewModel;
             }

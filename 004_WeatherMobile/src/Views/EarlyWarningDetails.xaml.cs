@@ -70,6 +70,7 @@ namespace Weather.Mobile.Views
             {
                 AdImage.Source = new BitmapImage(new Uri(UriEntry.PicPath, UriEntry.LinkUriKind));
 
+                AdImage.ImageOpened -= BImageImageOpened;
                 if (UriEntry.LinkUriKind == UriKind.Absolute)
                     AdImage.ImageOpened += BImageImageOpened;
             }
@@ -82,6 +83,7 @@ namespace Weather.Mobile.Views
         {
             // The touch handler is attached only here, after a successful load, so a blank ad
             // cannot open a link. Report "1" follows.
+            AdImage.MouseEnter -= ImageAdMouseEnter;
             AdImage.MouseEnter += ImageAdMouseEnter;
             await AdService.ReportLog("1");
         }

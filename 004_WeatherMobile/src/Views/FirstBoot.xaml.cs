@@ -40,11 +40,13 @@ namespace Weather.Mobile.Views
                 txtCityName.Text = currentCity.AreaName;
             }
 
-            base.OnNavigatedFrom(e);
+            base.OnNavigatedTo(e);
         }
 
         private void btnYes_Click(object sender, RoutedEventArgs e)
         {
+            // Until the lookup has found a city there is nothing to save, and yes does nothing.
+            if (currentCity == null) return;
             MyCityViewEntity.AddMyCity(currentCity.Id);
             PhoneApplicationFrame rootFrame = Application.Current.RootVisual as PhoneApplicationFrame;
             rootFrame.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));

@@ -60,6 +60,7 @@ namespace Weather.Mobile.Views
                 AdImage.Source = new BitmapImage(new Uri(UriEntry.PicPath, UriEntry.LinkUriKind));
                 // Relative paths never get the load handler, so their images are neither logged
                 // nor clickable.
+                AdImage.ImageOpened -= BImageImageOpened;
                 if (UriEntry.LinkUriKind == UriKind.Absolute)
                 {
                     AdImage.ImageOpened += BImageImageOpened;
@@ -69,6 +70,7 @@ namespace Weather.Mobile.Views
 
         private async void BImageImageOpened(object sender, RoutedEventArgs e)
         {
+            AdImage.MouseEnter -= ImageAdMouseEnter;
             AdImage.MouseEnter += ImageAdMouseEnter;
             await AdService.ReportLog("1");
         }

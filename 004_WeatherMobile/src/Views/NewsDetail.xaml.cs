@@ -60,6 +60,7 @@ namespace Weather.Mobile.Views
         {
             // MouseEnter is hooked only after the image has opened, so UriEntry is already set
             // when ImageAdMouseEnter runs.
+            AdImage.MouseEnter -= ImageAdMouseEnter;
             AdImage.MouseEnter += ImageAdMouseEnter;
             await AdService.ReportLog("1");
         }
@@ -85,6 +86,7 @@ namespace Weather.Mobile.Views
                 AdImage.Source = new BitmapImage(new Uri(UriEntry.PicPath, UriEntry.LinkUriKind));
                 // An image with a relative URI is shown but never hooked, so it is neither logged
                 // nor clickable.
+                AdImage.ImageOpened -= BImageImageOpened;
                 if (UriEntry.LinkUriKind == UriKind.Absolute)
                 {
                     AdImage.ImageOpened += BImageImageOpened;

@@ -65,6 +65,7 @@ namespace Weather.Mobile.Views
                 AdImage.Source = new BitmapImage(new Uri(UriEntry.PicPath, UriEntry.LinkUriKind));
                 // Relative pictures never attach ImageOpened, so they produce no log entries and
                 // no link handler.
+                AdImage.ImageOpened -= BImageImageOpened;
                 if(UriEntry.LinkUriKind==UriKind.Absolute)
                     AdImage.ImageOpened += BImageImageOpened;
             }
@@ -76,6 +77,7 @@ namespace Weather.Mobile.Views
         {
             // The link handler is attached only after the picture has loaded, so an image that
             // fails to open never launches the browser.
+            AdImage.MouseEnter -= ImageAdMouseEnter;
             AdImage.MouseEnter += ImageAdMouseEnter;
             await AdService.ReportLog("1");
         }

@@ -2,7 +2,7 @@
  * Shows hourly temperatures as a chart. On arrival the page gets a chart view model: it restores
  * one from page State after the page was rebuilt, or builds one from the current city's live
  * weather. It binds the view model as DataContext, fills the hour strip and draws a value label
- * and a dot over the polyline bound in XAML. On leaving by any mode other than New it saves the
+ * and a dot over the polyline bound in XAML. On leaving by any mode other than Back it saves the
  * view model to State under the key OnNavigatedTo reads, so the two keys must stay the same.
  */
 using System;
@@ -70,8 +70,8 @@ namespace Weather.Mobile.Views
 
         protected override void OnNavigatedFrom(System.Windows.Navigation.NavigationEventArgs e)
         {
-            // Any mode but New stores the view model; a New navigation clears DataContext instead.
-            if (e.NavigationMode != System.Windows.Navigation.NavigationMode.New)
+            // Any mode but Back stores the view model; going back clears DataContext instead.
+            if (e.NavigationMode != System.Windows.Navigation.NavigationMode.Back)
             {
                 State["LiveDetailChartViewModel"] = _detailChartViewModel;
             }

@@ -21,8 +21,8 @@ namespace Weather.Mobile.Tiles.Models
         }
 
         /// <summary>
-        /// "" for an empty value; otherwise the Celsius integer as is, or in integer Fahrenheit
-        /// (25 gives 77) for any other unit.
+        /// "" for an empty value; otherwise the Celsius integer as is, or in Fahrenheit rounded to
+        /// the nearest degree (25 gives 77, 21 gives 70) for any other unit.
         /// </summary>
         public static string ConvertTemperature(string celsius)
         {
@@ -31,7 +31,7 @@ namespace Weather.Mobile.Tiles.Models
                 return "";
             }
             int value = int.Parse(celsius);
-            return IsCelsius ? celsius : (value * 9 / 5 + 32).ToString();
+            return IsCelsius ? celsius : ((int)System.Math.Round(value * 9 / 5.0 + 32)).ToString();
         }
 
         public static string TemperatureUnitText

@@ -59,8 +59,8 @@ namespace Weather.Mobile.Tiles.Models
             var tDict = temperatures.Select(t => new { index = index++, t = t }).ToDictionary(c => c.index, c => c.t);
             // Example: ["", "5", "", "8"] becomes ["5", "5", "8", "8"]. If no non-empty value
             // follows, FirstOrDefault yields key 0. Fills read the original values, so a last slot
-            // after an empty one stays empty.
-            var items = tDict.Select(c => string.IsNullOrEmpty(c.Value) ? tDict[c.Key != index - 1 ? tDict.FirstOrDefault(t => t.Key > c.Key && !string.IsNullOrEmpty(t.Value)).Key : c.Key - 1] : c.Value);
+            // after an empty one stays empty, and a lone empty slot reads itself.
+            var items = tDict.Select(c => string.IsNullOrEmpty(c.Value) ? tDict[c.Key != index - 1 ? tDict.FirstOrDefault(t => t.Key > c.Key && !string.IsNullOrEmpty(t.Value)).Key : Math.Max(c.Key - 1, 0)] : c.Value);
             return items.ToArray();
         }
 
@@ -87,8 +87,9 @@ namespace Weather.Mobile.Tiles.Models
 
                     if (string.IsNullOrEmpty(c.Value.NightTemperature))
                     {
-                        // Night gaps are filled for every entry, including the first two.
-                        c.Value.NightTemperature = fDict[c.Key != index - 1 ? fDict.FirstOrDefault(f => f.Key > c.Key && !string.IsNullOrEmpty(f.Value.NightTemperature)).Key : c.Key - 1]._nightTemperature;
+                        // Night gaps are filled for every entry, including the first two; a lone
+                        // entry reads itself.
+                        c.Value.NightTemperature = fDict[c.Key != index - 1 ? fDict.FirstOrDefault(f => f.Key > c.Key && !string.IsNullOrEmpty(f.Value.NightTemperature)).Key : Math.Max(c.Key - 1, 0)]._nightTemperature;
                     }
 
                     return c.Value;
@@ -246,8 +247,8 @@ namespace Weather.Mobile.Tiles.Models
                     DescriptionForToday = (String)item["i5"],
                     LevelForTomorrow = (String)item["i6"],
                     DescriptionForTomorrow = (String)item["i7"],
-                    LevelForAcquired = item["i8"] == null ? "" : (string)item["i8"],
-                    DescriptionForAcquired = item["i9"] == null ? "" : (string)item["i9"],
+                    LevelForAcquired = !item.ContainsKey("i8") || item["i8"] == null ? "" : (string)item["i8"],
+                    DescriptionForAcquired = !item.ContainsKey("i9") || item["i9"] == null ? "" : (string)item["i9"],
                 });
             }
 

@@ -32,9 +32,10 @@ namespace Weather.Mobile.ViewModels.ViewEntity
         public static CityItemViewEntity GetFirstItemBySearch(string input)
         {
             // Matching is case-sensitive on pinyin or name, and the earliest match by pinyin wins.
-            // When nothing matches, firstCity is null and the next line throws.
+            // When nothing matches, there is no item.
             City firstCity = City.Cities.Where(c => c.AreaPinyin.StartsWith(input) || c.AreaName.StartsWith(input))
                 .OrderBy(c => c.AreaPinyin).FirstOrDefault();
+            if (firstCity == null) return null;
             CityItemViewEntity firstItem = new CityItemViewEntity
             {
                 Id = firstCity.Id,

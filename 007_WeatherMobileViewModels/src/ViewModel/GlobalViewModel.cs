@@ -215,9 +215,11 @@ namespace Weather.Mobile.ViewModels.ViewModel
         public static bool IsEnableGPS()
         {
             var watcher = new GeoCoordinateWatcher(GeoPositionAccuracy.High);
-            // This returns false only when a freshly created watcher reports Ready, and true for
-            // every other status.
-            return watcher.Status == GeoPositionStatus.Ready ? false : true;
+            // A watcher reports its status only once started: GPS counts as on when it starts
+            // within half a second, as in GetCityByCurrentGPS, and it is stopped again.
+            bool started = watcher.TryStart(false, TimeSpan.FromSeconds(0.5));
+            watcher.Stop();
+            return started;
         }
 
         public static async Task<City> GetCityByCurrentGPS()
@@ -256,6 +258,7 @@ namespace Weather.Mobile.ViewModels.ViewModel
                     }
                 }
             }
+            watcher.Stop();
             return loadResult;
         }
 

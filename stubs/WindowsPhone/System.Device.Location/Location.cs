@@ -60,5 +60,11 @@ namespace System.Device.Location
             return true;
         }
 
+        /// <summary>Stops the GPS; the watcher reports Disabled until started again.</summary>
+        public void Stop()
+        {
+            Status = GeoPositionStatus.Disabled;
+        }
+
     }
 }

@@ -47,6 +47,7 @@ namespace System.Windows.Data
         readonly List<Action> unsubscribe = new List<Action>();
         object leafOwner;
         string leafName;
+        bool applied;
 
         internal BindingExpression(DependencyObject target, PropertyInfo property, Binding binding)
         {
@@ -79,7 +80,18 @@ namespace System.Windows.Data
             var fe = Target as FrameworkElement;
             object value = Property.Name == "DataContext" ? (fe?.Parent as FrameworkElement)?.DataContext : fe?.DataContext;
             if (value == null)
+            {
+                // a binding that loses its source (DataContext set to null) leaves the property at
+                // its default, as Silverlight's does
+                if (applied && !Property.PropertyType.IsValueType)
+                {
+                    Target.updatingFrom = this;
+                    Property.SetValue(Target, null);
+                    Target.updatingFrom = null;
+                }
+                applied = false;
                 return;
+            }
             foreach (var part in Parts)
             {
                 if (value == null)
@@ -98,6 +110,7 @@ namespace System.Windows.Data
             {
                 Target.updatingFrom = this;
                 Property.SetValue(Target, XamlLoader.ConvertTo(value, Property.PropertyType));
+                applied = true;
             }
             catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidCastException)
             {

@@ -194,7 +194,7 @@ namespace Weather.Mobile.Tests.App
                 AppPhone.SaveCache();
                 IsolatedStorageSettings.ApplicationSettings["TemperatureUnitSetting"] = "Fahrenheit";
                 phone.Start();
-                Assert.Matches("BackContent=星期. 78°F-60°F", phone.Run("tap 固定到开始屏幕"));
+                Assert.Matches("BackContent=星期. 79°F-61°F", phone.Run("tap 固定到开始屏幕"));
             }
         }
 

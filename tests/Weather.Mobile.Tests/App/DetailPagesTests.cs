@@ -44,6 +44,12 @@ namespace Weather.Mobile.Tests.App
                     phone.Run("wait 0.2");
                 var reports = File.ReadAllLines(log);
                 Assert.Equal(new[] { "Type=1", "Type=3" }, reports.Select(r => Regex.Match(r, "Type=\\d").Value));
+
+                // Back from the browser the ad is shown again, and a tap opens it once.
+                phone.Run("deactivate\nactivate");
+                for (int i = 0; i < 50 && File.ReadAllLines(log).Length < 3; i++)
+                    phone.Run("wait 0.2");
+                Assert.Single(Regex.Matches(phone.Run("tap AdImage"), @"\[browser\]"));
             }
         }
 
@@ -77,6 +83,8 @@ namespace Weather.Mobile.Tests.App
 
                 phone.Run("select lbChart 2\ndeactivate\nactivate");
                 Assert.Equal(23, Regex.Matches(phone.Run("show"), @"TextBlock: \d+\n").Count);
+                // The page keeps its view model when the app is left, so its hours are still bound.
+                Assert.Contains("[23] 14:00", phone.Run("back\nselect lbChart 3\ndeactivate\nactivate\nshow"));
 
                 var week = phone.Run("nav /Views/ChartTemperature7.xaml\nshow");
                 Assert.Contains("TextBlock: 25°C\n    TextBlock: 26°C", week);

@@ -41,7 +41,7 @@ namespace Weather.Mobile.Tests.App
             using (var phone = Started())
             {
                 phone.Run("tap 设置\ntap 华氏度\ntap 自动定位\nselect updateInterval 2\ntap lockScreenCity[1]");
-                Assert.Contains("TextBlock: 69\n", phone.Run("back\nshow"));
+                Assert.Contains("TextBlock: 70\n", phone.Run("back\nshow"));
                 phone.Run("close");
                 Restart(phone);
                 var shown = phone.Run("tap 设置\nshow");
@@ -195,6 +195,10 @@ namespace Weather.Mobile.Tests.App
                 RequestContext.Current.City.WeatherMediaDataObject.VideoPageUri = "http://videos.example/forecast/";
                 Assert.Contains("WebBrowser bro: http://videos.example/forecast/", phone.Run("nav /Views/VideoList.xaml\nshow"));
                 Assert.Contains("screen /Views/Forecast.xaml", phone.Run("nav /Views/Forecast.xaml\nshow"));
+                // With no city found, yes keeps the page.
+                Environment.SetEnvironmentVariable("PHONE_GPS", null);
+                Assert.Contains("screen /Views/FirstBoot.xaml", phone.Run("nav /Views/FirstBoot.xaml\nwait 1\ntap 是\nshow"));
+                Environment.SetEnvironmentVariable("PHONE_GPS", "31.2,121.5");
                 Assert.Contains("TextBlock txtCityName: 上海", phone.Run("nav /Views/FirstBoot.xaml\nwait 1\nshow"));
                 Assert.Contains("*设置 | 意见反馈 | 关于\n      Setting setting", phone.Run("nav /Settings.xaml\nshow"));
 

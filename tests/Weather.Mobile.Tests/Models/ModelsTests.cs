@@ -91,7 +91,7 @@ namespace Weather.Mobile.Models.Tests
         static readonly JsonValue Live = Section(@"{""l1"":""?|21|?|24|?"",""l2"":""?|60"",""l3"":""1|?"",""l4"":""2|3"",""l5"":""?|01"",""l6"":""0|?"",""l7"":""08:00""}", Keys("l", 7));
         static readonly JsonValue Forecasts = Section(@"[{""fc"":""?"",""fd"":""20"",""fi"":""04:50|19:46""}, {""fc"":""30"",""fd"":""?"",""fi"":""04:51|19:46""},
             {""fc"":""?"",""fd"":""21"",""fi"":""04:51|19:45""}, {""fc"":""10"",""fd"":""?"",""fi"":""04:52|19:45""}]", "abcdefgh".Select(c => "f" + c));
-        static readonly JsonValue Indexes = Section(@"[{""i2"":""穿衣指数"",""i8"":null}]", Keys("i", 9));
+        static readonly JsonValue Indexes = Section(@"[{""i2"":""穿衣指数"",""i8"":null}]", Keys("i", 7));
         static readonly JsonValue Warnings = Section(@"[{""w1"":""北京"",""w10"":""201407010800""}]", Keys("w", 10));
 
         /// <summary>
@@ -113,14 +113,18 @@ namespace Weather.Mobile.Models.Tests
             var live = Map<WeatherLive>("CreateLive", Live);
             Assert.Equal(new[] { "21", "21", "24", "24", "24" }, live.Temperatures);
             Assert.Equal(new[] { "50", "60" }, live.Humidities);
+            Assert.Equal(new[] { "" }, Map<WeatherLive>("CreateLive", Section(@"{""l1"":""?""}", Keys("l", 7))).Temperatures);
             Assert.Equal(new[] { "00", "01" }, live.WeatherPhenomenonNumbers);
 
             var forecasts = Map<List<WeatherForecast>>("CreateForecasts", Forecasts);
             Assert.Equal(new[] { "", "30", "10", "10" }, forecasts.Select(f => f.DaytimeTemperature));
             Assert.Equal(new[] { "20", "21", "21", "21" }, forecasts.Select(f => f.NightTemperature));
             Assert.Equal("19:46", forecasts[0].SunsetTime);
+            var lone = Section(@"[{""fc"":""30"",""fd"":""?"",""fi"":""04:50|19:46""}]", "abcdefgh".Select(c => "f" + c));
+            Assert.Equal("", Map<List<WeatherForecast>>("CreateForecasts", lone).Single().NightTemperature);
 
-            Assert.Equal("", Map<List<WeatherIndex>>("CreateIndexs", Indexes).Single().LevelForAcquired);
+            var index = Map<List<WeatherIndex>>("CreateIndexs", Indexes).Single();
+            Assert.Equal(new[] { "", "" }, new[] { index.LevelForAcquired, index.DescriptionForAcquired });
             Assert.Equal("201407010800", Map<List<WeatherWarning>>("CreateWarning", Warnings).Single().Identity);
         }
 
@@ -131,7 +135,7 @@ namespace Weather.Mobile.Models.Tests
             var forecasts = Map<List<WeatherForecast>>("CreateForecasts", Forecasts);
             Assert.Equal(new[] { "", "86", "50", "50" }, forecasts.Select(f => f.DaytimeTemperature));
             Assert.Equal("10", forecasts[2]._daytimeTemperature);
-            Assert.Equal(new[] { "68", "69", "69", "69" }, forecasts.Select(f => f.NightTemperature));
+            Assert.Equal(new[] { "68", "70", "70", "70" }, forecasts.Select(f => f.NightTemperature));
         }
     }
 }

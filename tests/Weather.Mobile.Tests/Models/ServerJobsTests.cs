@@ -64,6 +64,13 @@ namespace Weather.Mobile.Models.Tests
             UserData.StcStartTime.Push(DateTime.Now.AddSeconds(-3));
             UserData.LeavePage("MainPage");
             UserData.BrowseCityIds.Add("101010100");
+            UserData.BrowseCityIds.Add("101020100");
+            // The viewed cities not booked, worked out again once a city is booked.
+            var data = VeldaNia.UserData.GetInstance();
+            data.SetViewedUnbookedCityId();
+            UserData.AddMyAddCityList("101020100");
+            data.SetViewedUnbookedCityId();
+            data.SetViewedUnbookedCityId();
             Assert.Contains("SUCCESS", await UserData.PostUserData(true));
 
             var page = Stored("statistics.jsonl")["pageViewInfo"].AsArray().Single();
@@ -71,6 +78,7 @@ namespace Weather.Mobile.Models.Tests
             Assert.Equal(2, (int)page["count"]);
             Assert.True((int)page["duration"] >= 3);
             Assert.Equal("101010100", (string)Stored("statistics.jsonl")["viewedCityId"][0]);
+            Assert.Equal("[\"101010100\"]", Stored("statistics.jsonl")["viewedUnbookedCityId"].ToJsonString());
         }
     }
 }

@@ -66,9 +66,16 @@ namespace Weather.Mobile.Tiles.Tests
         int[] PngSize(string file)
         {
             var png = new byte[24];
+            var end = new byte[8];
             using (var stream = store.OpenFile("Shared/ShellContent/tiles/" + file, FileMode.Open))
+            {
                 stream.ReadExactly(png, 0, 24);
+                stream.Seek(-8, SeekOrigin.End);
+                stream.ReadExactly(end, 0, 8);
+            }
             Assert.Equal(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, png.Take(8));
+            // The file ends with the image's last chunk, IEND: nothing of an earlier file is left.
+            Assert.Equal("IEND", System.Text.Encoding.ASCII.GetString(end, 0, 4));
             return new[] { 16, 20 }.Select(i => png[i] << 24 | png[i + 1] << 16 | png[i + 2] << 8 | png[i + 3]).ToArray();
         }
 
@@ -101,6 +108,9 @@ namespace Weather.Mobile.Tiles.Tests
         [Fact]
         public void CityFlipTileGetsItsImagesAndBackTexts()
         {
+            store.CreateDirectory("Shared/ShellContent/tiles");
+            using (var earlier = store.CreateFile("Shared/ShellContent/tiles/101010100_Medium_Tile.png"))
+                earlier.Write(new byte[1 << 20]);
             new TileToImage().UpdateDetialsTile(Nav(Cities[0]), Cities[0], "北京", CityWeather(Cities[0], "北京"));
 
             var tile = ShellTile.ActiveTiles.Single(t => t.NavigationUri.OriginalString == Nav(Cities[0]));
@@ -122,7 +132,32 @@ namespace Weather.Mobile.Tiles.Tests
                 "{\"fa\":\"00\",\"fb\":\"01\",\"fc\":\"30\",\"fd\":\"" + night + "\",\"fe\":\"1\",\"ff\":\"1\",\"fg\":\"1\",\"fh\":\"1\",\"fi\":\"04:50|19:46\"}")) + "]");
             var forecasts = (List<WeatherForecast>)typeof(WeatherFactory).GetMethod("CreateForecasts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
                 .Invoke(null, new object[] { forecastInfo });
-            Assert.Equal(new[] { "68", "69", "69" }, forecasts.Select(f => f.NightTemperature));
+            Assert.Equal(new[] { "68", "70", "70" }, forecasts.Select(f => f.NightTemperature));
+        }
+
+        [Fact]
+        public void ALoneGapOrAMissingIndexLevelStillGivesTheWeather()
+        {
+            Func<Type, string, string, object> create = (factory, section, json) => factory.GetMethod(section, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .Invoke(null, new object[] { System.Json.JsonValue.Parse(json) });
+            var live = (WeatherLive)create(typeof(WeatherFactory), "CreateLive", "{\"l1\":\"?\",\"l2\":\"60\",\"l3\":\"1\",\"l4\":\"1\",\"l5\":\"01\",\"l6\":\"0\",\"l7\":\"08:00\"}");
+            Assert.Equal(new[] { "" }, live.Temperatures);
+            var forecasts = (List<WeatherForecast>)create(typeof(WeatherFactory), "CreateForecasts",
+                "[{\"fa\":\"00\",\"fb\":\"01\",\"fc\":\"30\",\"fd\":\"?\",\"fe\":\"1\",\"ff\":\"1\",\"fg\":\"1\",\"fh\":\"1\",\"fi\":\"04:50|19:46\"}]");
+            Assert.Equal("", forecasts.Single().NightTemperature);
+            var index = "[{" + string.Join(",", Enumerable.Range(1, 7).Select(i => "\"i" + i + "\":\"中等\"")) + "}]";
+            Assert.Equal("", ((List<WeatherIndex>)create(typeof(WeatherFactory), "CreateIndexs", index)).Single().DescriptionForAcquired);
+            Assert.Equal("", ((List<Task.WeatherIndex>)create(typeof(Task.WeatherFactory), "CreateIndexs", index)).Single().LevelForAcquired);
+        }
+
+        [Fact]
+        public void APinnedCityTileTakesTheFrontAndBackImagesGiven()
+        {
+            TileHelper.UpdateSecondaryTile(Nav(Cities[0]), "北京", "/Assets/Tiles/front.png", "北京", "晴", "/Assets/Tiles/back.png");
+            Task.ScheduledAgent.UpdateSecondaryTile(Nav(Cities[1]), "上海", "isostore:/Shared/ShellContent/tiles/front.png", "上海", "晴", "/Assets/Tiles/back.png");
+            var tiles = Cities.Select(city => ShellTile.ActiveTiles.Single(t => t.NavigationUri.OriginalString == Nav(city)).data).ToList();
+            Assert.Equal(new[] { "/Assets/Tiles/front.png", "/Assets/Tiles/back.png" }, new[] { tiles[0]["BackgroundImage"], tiles[0]["BackBackgroundImage"] });
+            Assert.Equal(new[] { "isostore:/Shared/ShellContent/tiles/front.png", "/Assets/Tiles/back.png" }, new[] { tiles[1]["BackgroundImage"], tiles[1]["BackBackgroundImage"] });
         }
 
         [Fact]

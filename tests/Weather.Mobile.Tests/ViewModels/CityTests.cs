@@ -102,6 +102,7 @@ namespace ViewModels.Tests
             Assert.Equal("#ABCDEFGHIJKLMNOPQRSTUVWXYZ", string.Concat(picker.Cities.Select(g => g.Key)));
             Assert.Equal(City.Cities.Count, picker.Cities.Sum(g => g.Count));
             Assert.Contains(picker.Cities.Single(g => g.Key == "B"), c => c.Name == "北京");
+            Assert.Null(CityItemViewEntity.GetFirstItemBySearch("zzz"));
             Assert.All(picker.Cities.Where(g => g.HasItems).Skip(1), g => Assert.All(g, c => Assert.Equal(g.Key, c.Pinyin.Substring(0, 1).ToUpper())));
 
             MyCityViewEntity.AddMyCity(Beijing);

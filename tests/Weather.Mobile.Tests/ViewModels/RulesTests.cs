@@ -84,6 +84,11 @@ namespace ViewModels.Tests
             MyCityViewEntity.DeleteMyCity(Shanghai);
             Assert.Empty(MyCityViewEntity.GetMyCity());
             Assert.Null(SettingsViewModel.DefaultCity);
+
+            // A city kept while no default is set is deleted all the same.
+            Settings.CityListSetting = new List<string> { Beijing };
+            MyCityViewEntity.DeleteMyCity(Beijing);
+            Assert.Empty(MyCityViewEntity.GetMyCity());
         }
     }
 }

@@ -75,7 +75,9 @@ namespace ViewModels.Tests
         public void GpsCityIsTheNearestOneAndNoneWithoutAFix()
         {
             Assert.Null(OnUi(() => GlobalViewModel.GetCityByCurrentGPS()));
+            Assert.False(GlobalViewModel.IsEnableGPS());
             Environment.SetEnvironmentVariable("PHONE_GPS", "31.2,121.5");
+            Assert.True(GlobalViewModel.IsEnableGPS());
             Assert.Equal("上海", OnUi(() => GlobalViewModel.GetCityByCurrentGPS()).AreaName);
             Environment.SetEnvironmentVariable("PHONE_GPS", "39.9,116.4");
             Assert.Equal(Beijing, OnUi(() => GlobalViewModel.GetCityByCurrentGPS()).Id);

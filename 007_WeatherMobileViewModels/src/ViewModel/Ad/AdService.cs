@@ -34,9 +34,9 @@ namespace Weather.Mobile.ViewModels.ViewModel.Ad
 
             e = ad;
 
-            // With no ad, the packaged picture is cached, so later calls also skip the network and
-            // keep the fallback.
-            if (e == null || e.AdV == null)
+            // With no ad, or an ad without a picture, the packaged picture is cached, so later
+            // calls also skip the network and keep the fallback.
+            if (e == null || e.AdV == null || string.IsNullOrEmpty(e.AdV.PicPath))
             {
                 AdService._adVe = new AdViewEntry()
                                       {
@@ -48,8 +48,6 @@ namespace Weather.Mobile.ViewModels.ViewModel.Ad
                 return AdService._adVe;
             }
 
-            // If an ad exists but has no picture path, nothing is cached and the cache stays null,
-            // so the next call fetches again.
             if (!string.IsNullOrEmpty(e.AdV.PicPath))
             {
                 AdService._adVe = e.AdV;

@@ -147,9 +147,8 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart {
             // LiveTime must parse as a date, or DateTime.Parse throws.
             var publishTime = DateTime.Parse(this.LiveTime);
             var dates = new List<string>();
-            // One label per forecast entry, counted before the Take(5) cut, so there can be more
-            // day labels than plotted points.
-            for (int i = 0; i < daytimeTemperature.Count; i++) {
+            // One label per plotted day, so the labels line up with the points.
+            for (int i = 0; i < this.DaytimeTemperatures.Count; i++) {
                 dates.Add(publishTime.ToString());
                 publishTime = publishTime.AddDays(1.0);
             }

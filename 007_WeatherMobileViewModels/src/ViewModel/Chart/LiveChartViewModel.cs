@@ -43,9 +43,9 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart {
 		private DateTime PublishHourlyTime {
             get {
                 var date = DateTime.Parse(Live.ReleaseTime);
-                // Drops the minutes but keeps seconds; for a release time of 14:37:20 this gives
-                // 14:00:20.
-                return date.AddMinutes(-date.Minute);
+                // Drops the minutes and seconds; for a release time of 14:37:20 this gives
+                // 14:00:00.
+                return date.Date.AddHours(date.Hour);
             } 
         }
 

@@ -87,9 +87,9 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
             get
             {
                 var publishTime = DateTime.Parse(_live.ReleaseTime);
-                // Subtracting the minute count drops the minutes, so a release at 14:37:00 gives
-                // 14:00:00.
-                return publishTime.AddMinutes(-publishTime.Minute);
+                // The date plus the hour drops the minutes and seconds, so a release at 14:37:25
+                // gives 14:00:00.
+                return publishTime.Date.AddHours(publishTime.Hour);
             }
         }
 
@@ -199,8 +199,9 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
             LiveDetailWindPowers = livePowerDetailList.Select(int.Parse).ToList();
             //风向
             var livDirectionDetail = _live.WindDirections.ToList();
-            // Directions are copied in full without dropping the last entry, so they hold one item
-            // more than LiveDetailWindPowers when both source lists have the same length.
+            // The last entry is dropped as for the powers, so each hour has one power and one
+            // direction.
+            livDirectionDetail.RemoveAt(livDirectionDetail.Count - 1);
             LiveDetailWindDirections = livDirectionDetail.ToList();
 
             var time = PublishHourlyTime.AddHours(-23);

@@ -31,8 +31,9 @@ namespace Weather.Mobile.ViewModels.ViewModel.MyCity
         public async void PropertyChange()
         {
             // The collection is replaced before any await, so a view bound to MyCities sees an
-            // empty list at once and it fills only after every city has been loaded.
-            MyCities = new ObservableCollection<MyCityViewEntity>();
+            // empty list at once and it fills only after every city has been loaded. This run
+            // fills its own collection, so a run started later is not added to.
+            var myCities = MyCities = new ObservableCollection<MyCityViewEntity>();
 
             var results = MyCityViewEntity.GetMyCity();//读取Setting存储数据
 
@@ -45,9 +46,9 @@ namespace Weather.Mobile.ViewModels.ViewModel.MyCity
 
                 foreach (var num in results)
                 {
-                    // A plain substring test, so a tile for a city number that begins with num
-                    // (for example "city=1012" when num is "101") also marks this city as tiled.
-                    bool isTiling = tiles.Any(c => c.Contains("city=" + num));
+                    // The link must end in this city number, so a tile for a longer number that
+                    // begins with num (for example "city=1012" when num is "101") does not count.
+                    bool isTiling = tiles.Any(c => c.EndsWith("city=" + num));
 
                     // Cities are loaded one after another; each await must finish before the next
                     // city starts.
@@ -98,7 +99,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.MyCity
                 // bound collection never shows a partly built list.
                 foreach (MyCityViewEntity r in results2)
                 {
-                    MyCities.Add(r);
+                    myCities.Add(r);
                 }
             }
         }
