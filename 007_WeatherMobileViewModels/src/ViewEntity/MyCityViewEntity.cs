@@ -80,7 +80,7 @@ namespace Weather.Mobile.ViewModels.ViewEntity
                 list.Remove(cityNum);
                 Settings.CityListSetting = list;
                 //如果删除了默认城市，那么就将第一个添加进来的转变为默认城市
-                if ((string)SettingsStorage.Get("DefaultCity", null) == cityNum)
+                if (Settings.DefaultCity == cityNum)
                 {
                     // With the list now empty, FirstOrDefault gives null and the default becomes
                     // null.
@@ -105,8 +105,8 @@ namespace Weather.Mobile.ViewModels.ViewEntity
                 UserData.DeleteCityList.Add(result);
                 Settings.CityListSetting = list;
                 // As in the other overload, a deleted default city hands the default on.
-                if ((string)SettingsStorage.Get("DefaultCity", null) == result)
-                    SettingsStorage.Set("DefaultCity", list.FirstOrDefault());
+                if (Settings.DefaultCity == result)
+                    Settings.DefaultCity = list.FirstOrDefault();
             }
         }
         /// <summary>

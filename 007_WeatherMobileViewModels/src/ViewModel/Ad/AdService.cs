@@ -48,12 +48,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.Ad
                 return AdService._adVe;
             }
 
-            if (!string.IsNullOrEmpty(e.AdV.PicPath))
-            {
-                AdService._adVe = e.AdV;
-
-                return AdService._adVe;
-            }
+            AdService._adVe = e.AdV;
 
             return AdService._adVe;
         }
