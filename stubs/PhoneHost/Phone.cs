@@ -35,7 +35,7 @@ namespace PhoneHost
     public sealed class Phone
     {
         /// <summary>The app's build output, looked for from the working folder and this program's.</summary>
-        public const string DefaultApp = "004_WeatherMobile/bin/Debug/net10.0/Weather.Mobile.dll";
+        public const string DefaultApp = "Weather.Mobile/bin/Debug/net10.0/Weather.Mobile.dll";
         static string resolveFrom;
         readonly TextWriter output;
         string appPath;

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Weather.Mobile.Models.Tests
 {
-    // 003's namespace Weather.Mobile.Task would hide the task type here.
+    // The agent's namespace Weather.Mobile.Task would hide the task type here.
     using Task = System.Threading.Tasks.Task;
 
     /// <summary>
