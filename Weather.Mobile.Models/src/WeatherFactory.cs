@@ -31,7 +31,7 @@ namespace Weather.Mobile.Models
         /// </summary>
         public static async Task<Weather> CreateWeather(string cityId)
         {
-            RalneLio.Weather weather = await new WeatherAsyncTask().GetWeatherData(cityId, default(Language));
+            RalneLio.Weather weather = await new WeatherAsyncTask().GetWeatherData(cityId, Language.ZH_CN);
 
             JsonArray timeInfo = weather.timeInfo;
             JsonArray forecastInfo = weather.weatherForecastInfo;
