@@ -88,7 +88,7 @@ namespace Weather.Mobile.Models
                     return null;
 
                 // DateString and Week are not filled here and stay null unless set by the caller.
-                Almanac almanac = new Almanac
+                return new Almanac
                 {
                     Nl = (string)val["a"],
                     Tgdz = (string)val["b"],
@@ -103,7 +103,6 @@ namespace Weather.Mobile.Models
                     XxName = (string)val["k"],
                     XxDescription = (string)val["l"]
                 };
-                return almanac;
             }
             catch (Exception)
             {

@@ -121,8 +121,7 @@ namespace Weather.Mobile.Models
         {
             // An unmatched or null province yields the default pair, so the result is null rather
             // than a region code.
-            var c = RegionProvince.FirstOrDefault(d => d.Value.Contains(provinceName));
-            return c.Key;
+            return RegionProvince.FirstOrDefault(d => d.Value.Contains(provinceName)).Key;
         }
 
         public static async Task<string> GetCityByIp(string longitude, string latitude)

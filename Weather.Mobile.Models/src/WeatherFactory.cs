@@ -33,19 +33,13 @@ namespace Weather.Mobile.Models
         {
             RalneLio.Weather weather = await new WeatherAsyncTask().GetWeatherData(cityId, Language.ZH_CN);
 
-            JsonArray timeInfo = weather.timeInfo;
-            JsonArray forecastInfo = weather.weatherForecastInfo;
-            JsonObject cityInfo = weather.cityInfo;
-            JsonObject liveInfo = weather.weatherFactInfo;
-            JsonArray indexInfo = weather.indexInfo;
-            JsonArray warningInfo = weather.warningInfo;
             Weather w = new Weather();
-            w.Times = CreateTimes(timeInfo);
-            w.Forecasts = CreateForecasts(forecastInfo);
-            w.City = CreateCity(cityInfo);
-            w.Live = CreateLive(liveInfo);
-            w.Indexs = CreateIndexs(indexInfo);
-            w.Warnings = CreateWarning(warningInfo);
+            w.Times = CreateTimes(weather.timeInfo);
+            w.Forecasts = CreateForecasts(weather.weatherForecastInfo);
+            w.City = CreateCity(weather.cityInfo);
+            w.Live = CreateLive(weather.weatherFactInfo);
+            w.Indexs = CreateIndexs(weather.indexInfo);
+            w.Warnings = CreateWarning(weather.warningInfo);
 
             return w;
         }
@@ -97,9 +91,8 @@ namespace Weather.Mobile.Models
                 int index = 0;
                 Dictionary<int, WeatherForecast> fDict = forecasts.Select(c => new { index = index++, f = c })
                                                                   .ToDictionary(c => c.index, c => c.f);
-                foreach (var forecast in fDict)
+                foreach (var f in fDict)
                 {
-                    var f = forecast;
                     if (f.Key > 1 && string.IsNullOrEmpty(f.Value.DaytimeTemperature))
                     {
                         f.Value.DaytimeTemperature = fDict[f.Key != index - 1

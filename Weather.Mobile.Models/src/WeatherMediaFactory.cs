@@ -26,18 +26,12 @@ namespace Weather.Mobile.Models
             // caller.
             RalneLio.WeatherMedia weatherMedia = await new WeatherMediaAsyncTask().GetWeatherMedia(cityId, Language.ZH_CN);
 
-            JsonObject cityInfo = weatherMedia.cityInfo;
-            JsonObject radarInfo = weatherMedia.radarInfo;
-            JsonObject satelliteImageryInfo = weatherMedia.satelliteImageryInfo;
-
             // City is built first from the city block; radar and cloud lists may come back null
             // when their blocks are missing or empty.
-            WeatherCity city = WeatherFactory.CreateCity(cityInfo);
-
             WeatherMedia obj = new WeatherMedia();
-            obj.City = city;
-            obj.WeatherCityRadarPictures = CreateRadarPicture(radarInfo, FileSize.M);
-            obj.WeatherCloudPictures = CreateCloudPicture(satelliteImageryInfo, FileSize.M);
+            obj.City = WeatherFactory.CreateCity(weatherMedia.cityInfo);
+            obj.WeatherCityRadarPictures = CreateRadarPicture(weatherMedia.radarInfo, FileSize.M);
+            obj.WeatherCloudPictures = CreateCloudPicture(weatherMedia.satelliteImageryInfo, FileSize.M);
             // Only the first news page is loaded with the media; later pages come through
             // CreateNews with a higher page number.
             obj.News = await CreateNews(cityId, 1);
@@ -141,7 +135,7 @@ namespace Weather.Mobile.Models
                 plist.Add(nstr.Replace("&nbsp;", " "));
             }
 
-            NewsDetail newsDetail = new NewsDetail
+            return new NewsDetail
             {
                 Id = id,
                 Title = (string)val["c1"],
@@ -155,8 +149,6 @@ namespace Weather.Mobile.Models
                 Summary = (string)val["c5"],
                 Time = (string)val["c4"]
             };
-
-            return newsDetail;
         }
 
 
