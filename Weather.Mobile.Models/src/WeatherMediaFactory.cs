@@ -271,7 +271,7 @@ namespace Weather.Mobile.Models
 
             // Each v7 entry is a category: "va" name, "vb" URL key, "vc" list of [name, id, time]
             // arrays.
-            foreach (JsonValue item in (JsonValue)videoInfo["v7"])
+            foreach (JsonValue item in videoInfo["v7"])
             {
                 string categoryName = (string) item["va"];
                 string urlKey = (string) item["vb"];
