@@ -82,8 +82,8 @@ namespace Weather.Mobile.Models
             var task = new AlmanacAsyncTask();
             try
             {
-                String ds = await task.GetAlmanac(year.ToString(), monnth.ToString(), day.ToString());
-                JsonValue val = JsonValue.Parse(ds);
+                String response = await task.GetAlmanac(year.ToString(), monnth.ToString(), day.ToString());
+                JsonValue val = JsonValue.Parse(response);
                 if (val == null)
                     return null;
 

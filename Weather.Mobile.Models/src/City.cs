@@ -97,22 +97,22 @@ namespace Weather.Mobile.Models
             {
                 // Every space and double quote is stripped before splitting, so quoted fields
                 // cannot hold commas and names lose inner spaces.
-                var rs = row.Replace(" ", "").Replace("\"", "").Split(',');
+                var fields = row.Replace(" ", "").Replace("\"", "").Split(',');
                 // Each row needs at least eleven fields; a shorter row throws and the static
                 // constructor fails, leaving the type unusable.
                 Cities.Add(new City
                 {
-                    Id = rs[0],
-                    AreaPinyin = rs[1],
-                    AreaName = rs[2],
-                    CityPinyin = rs[3],
-                    CityName = rs[4],
-                    ProvincePinyin = rs[5],
-                    ProvinceName = rs[6],
-                    AreaCode = rs[7],
-                    ZipCode = rs[8],
-                    WeatherCode = rs[9],
-                    Spell = rs[10]
+                    Id = fields[0],
+                    AreaPinyin = fields[1],
+                    AreaName = fields[2],
+                    CityPinyin = fields[3],
+                    CityName = fields[4],
+                    ProvincePinyin = fields[5],
+                    ProvinceName = fields[6],
+                    AreaCode = fields[7],
+                    ZipCode = fields[8],
+                    WeatherCode = fields[9],
+                    Spell = fields[10]
                 });
             }
         }

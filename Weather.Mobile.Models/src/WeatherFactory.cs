@@ -106,9 +106,9 @@ namespace Weather.Mobile.Models
                                                : Math.Max(f.Key - 1, 0)]._nightTemperature;
                     }
                 }
-                var newFdict = from f in fDict
+                var newForecasts = from f in fDict
                               select f.Value;
-                return newFdict.ToList();
+                return newForecasts.ToList();
             }
             else
             {

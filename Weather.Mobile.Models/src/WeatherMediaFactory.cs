@@ -28,16 +28,16 @@ namespace Weather.Mobile.Models
 
             // City is built first from the city block; radar and cloud lists may come back null
             // when their blocks are missing or empty.
-            WeatherMedia obj = new WeatherMedia();
-            obj.City = WeatherFactory.CreateCity(weatherMedia.cityInfo);
-            obj.WeatherCityRadarPictures = CreateRadarPicture(weatherMedia.radarInfo, FileSize.M);
-            obj.WeatherCloudPictures = CreateCloudPicture(weatherMedia.satelliteImageryInfo, FileSize.M);
+            WeatherMedia media = new WeatherMedia();
+            media.City = WeatherFactory.CreateCity(weatherMedia.cityInfo);
+            media.WeatherCityRadarPictures = CreateRadarPicture(weatherMedia.radarInfo, FileSize.M);
+            media.WeatherCloudPictures = CreateCloudPicture(weatherMedia.satelliteImageryInfo, FileSize.M);
             // Only the first news page is loaded with the media; later pages come through
             // CreateNews with a higher page number.
-            obj.News = await CreateNews(cityId, 1);
-            obj.VideoPageUri = "http://videos.example/forecast/";
+            media.News = await CreateNews(cityId, 1);
+            media.VideoPageUri = "http://videos.example/forecast/";
 
-            return obj;
+            return media;
         }
 
         /// <summary>
@@ -60,10 +60,10 @@ namespace Weather.Mobile.Models
             {
                 JsonArray l1 = (JsonArray)val["l1"];
 
-                var collections = new List<News>();
+                var newsList = new List<News>();
                 foreach (JsonValue jv in l1)
                 {
-                    collections.Add(new News
+                    newsList.Add(new News
                     {
                         Id = (string) jv["n1"],
                         Title = (string) jv["n2"],
@@ -72,7 +72,7 @@ namespace Weather.Mobile.Models
                         Summary = (string) jv["n5"]
                     });
                 }
-                newses.Newses = collections;
+                newses.Newses = newsList;
                 newses.PageCount = (string) val["l3"];
                 newses.CurrentPageNum = (string) val["l2"];
                 // The next-page control shows only while the requested page is below the total;
@@ -122,17 +122,17 @@ namespace Weather.Mobile.Models
             var matchs = System.Text.RegularExpressions.Regex.Matches(content, "<p>(?<p>.+?)</p>", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             foreach (System.Text.RegularExpressions.Match match in matchs)
             {
-                string nstr = match.Groups["p"].Value;
+                string paragraph = match.Groups["p"].Value;
                 // When the whole paragraph is wrapped in a single element with a matching closing
                 // tag, only the inner text of that element is kept.
-                if (System.Text.RegularExpressions.Regex.IsMatch(nstr, "^<([^\\s>]+)[^>]*>(?<p>.+)</\\1>$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+                if (System.Text.RegularExpressions.Regex.IsMatch(paragraph, "^<([^\\s>]+)[^>]*>(?<p>.+)</\\1>$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
                 {
-                    nstr = System.Text.RegularExpressions.Regex.Match(nstr, "^<([^\\s>]+)[^>]*>(?<p>.+)</\\1>$", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Groups["p"].Value;
+                    paragraph = System.Text.RegularExpressions.Regex.Match(paragraph, "^<([^\\s>]+)[^>]*>(?<p>.+)</\\1>$", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Groups["p"].Value;
                 }
                 // Lazy "<.+?>" removes each remaining tag on its own and keeps the text between
                 // tags.
-                nstr = System.Text.RegularExpressions.Regex.Replace(nstr, "<.+?>", "");
-                plist.Add(nstr.Replace("&nbsp;", " "));
+                paragraph = System.Text.RegularExpressions.Regex.Replace(paragraph, "<.+?>", "");
+                plist.Add(paragraph.Replace("&nbsp;", " "));
             }
 
             return new NewsDetail
@@ -164,7 +164,7 @@ namespace Weather.Mobile.Models
             if (radarInfo == null || radarInfo.Count <= 0)
                 return null;
 
-            var obj = new List<WeatherTrendPicture>();
+            var pictures = new List<WeatherTrendPicture>();
 
             string r1 = (string)radarInfo["r1"];
             string r2 = (string)radarInfo["r2"];
@@ -182,23 +182,23 @@ namespace Weather.Mobile.Models
                 if (i % 2 > 0)
                     continue;
 
-                JsonArray arr = (JsonArray)r6[i];
+                JsonArray frame = (JsonArray)r6[i];
 
                 // The time string gets a space at position 10 so that Convert.ToDateTime can parse
                 // it for the sort; it must be at least 10 characters long. Path is r2 + size + "/"
                 // + r5 + frame name + "." + r3.
-                obj.Add(new WeatherTrendPicture
+                pictures.Add(new WeatherTrendPicture
                 {
                     PicName = r1,
-                    Time = ((string)arr[1]).Insert(10, " "),
-                    FilePath = string.Format("{0}{1}/{2}{3}.{4}", r2, r4, r5, (string)arr[0], r3)
+                    Time = ((string)frame[1]).Insert(10, " "),
+                    FilePath = string.Format("{0}{1}/{2}{3}.{4}", r2, r4, r5, (string)frame[0], r3)
                 });
             }
             //升序排列
 
-            obj.Sort((x, y) => Convert.ToDateTime(x.Time).CompareTo(Convert.ToDateTime(y.Time)));
+            pictures.Sort((x, y) => Convert.ToDateTime(x.Time).CompareTo(Convert.ToDateTime(y.Time)));
 
-            return obj;
+            return pictures;
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace Weather.Mobile.Models
             if (cloudInfo == null || cloudInfo.Count <= 0)
                 return null;
 
-            List<WeatherTrendPicture> obj = new List<WeatherTrendPicture>();
+            List<WeatherTrendPicture> pictures = new List<WeatherTrendPicture>();
 
             string s1 = (string)cloudInfo["s1"];
             string s2 = (string)cloudInfo["s2"];
@@ -229,20 +229,20 @@ namespace Weather.Mobile.Models
                 if (i % 2 > 0)
                     continue;
 
-                JsonArray arr = (JsonArray)s6[i];
+                JsonArray frame = (JsonArray)s6[i];
 
-                obj.Add(new WeatherTrendPicture
+                pictures.Add(new WeatherTrendPicture
                 {
                     PicName = s1,
-                    Time = ((string)arr[1]).Insert(10, " "),
-                    FilePath = string.Format("{0}{1}/{2}{3}.{4}", s2, s4, s5, (string)arr[0], s3)
+                    Time = ((string)frame[1]).Insert(10, " "),
+                    FilePath = string.Format("{0}{1}/{2}{3}.{4}", s2, s4, s5, (string)frame[0], s3)
                 });
             }
             //升序排列
 
-            obj.Sort((x, y) => Convert.ToDateTime(x.Time).CompareTo(Convert.ToDateTime(y.Time)));
+            pictures.Sort((x, y) => Convert.ToDateTime(x.Time).CompareTo(Convert.ToDateTime(y.Time)));
 
-            return obj;
+            return pictures;
         }
 
         /// <summary>
@@ -262,11 +262,11 @@ namespace Weather.Mobile.Models
             string v1 = (string) videoInfo["v1"];
             // Only the first "|"-separated format in v1 and the first size in v2 are used in each
             // file path.
-            string[] v11 = v1.Split('|');
+            string[] formats = v1.Split('|');
 
             //视频尺寸Pxx格式
             string v2 = (string) videoInfo["v2"];
-            string[] v21 = v2.Split('|');
+            string[] sizes = v2.Split('|');
             string v5 = (string) videoInfo["v5"];
 
             // Each v7 entry is a category: "va" name, "vb" URL key, "vc" list of [name, id, time]
@@ -284,7 +284,7 @@ namespace Weather.Mobile.Models
                         VideoName = (string) jv[0],
                         CategoryName = categoryName,
                         ReleaseTime = ((string) jv[2]).Insert(10, " "),
-                        FilePath = string.Format("{0}{1}{2}_{3}.{4}", v5, urlKey, (string) jv[1], v21[0], v11[0])
+                        FilePath = string.Format("{0}{1}{2}_{3}.{4}", v5, urlKey, (string) jv[1], sizes[0], formats[0])
                     });
                 }
             }
