@@ -75,14 +75,14 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
 
             //生成Y坐标
             var yValues = NightTemperatures.Take(7).ToList().Union(DaytimeTemperatures).ToList();
-            int higher;
+            int maxValue;
             // Five bands give six labels. The margins 50 and 30 and the cell size 80 by 40 must
             // match the view's drawing of the grid.
-            var yinter = ChartHelper.GetYInterval(yValues, 5, out higher);
+            var yInterval = ChartHelper.GetYInterval(yValues, 5, out maxValue);
             ForecastYTemperatures =
-                new ObservableCollection<int>(ChartHelper.GetY(yValues, 5, yinter, higher));
+                new ObservableCollection<int>(ChartHelper.GetY(yValues, 5, yInterval, maxValue));
 
-            DaytimeTemperaturePoints = ChartHelper.GetPoint(DaytimeTemperatures, 5, yinter, higher, 50, 30, 80, 40);
+            DaytimeTemperaturePoints = ChartHelper.GetPoint(DaytimeTemperatures, 5, yInterval, maxValue, 50, 30, 80, 40);
 
             // When the chart is not in day mode, the first day point is dropped so the day line
             // starts one cell later.
@@ -94,7 +94,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
                 firstPoint.X += 50;
             }
 
-            NightTemperaturePoints = ChartHelper.GetPoint(NightTemperatures, 5, yinter, higher, 50, 30, 80, 40);
+            NightTemperaturePoints = ChartHelper.GetPoint(NightTemperatures, 5, yInterval, maxValue, 50, 30, 80, 40);
         }
 
         #region 属性_Series

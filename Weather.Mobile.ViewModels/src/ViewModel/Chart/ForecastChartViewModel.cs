@@ -156,17 +156,17 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart {
             // Union drops duplicate values, so the shared axis range comes from the distinct night
             // and day temperatures; duplicates do not change the minimum or maximum.
             var temperatures = this.NightTemperatures.Union(this.DaytimeTemperatures).ToList();
-            int min;
-            // Both series are scaled with the same min and maxIndex so day and night points share
-            // one axis.
-            var maxIndex = ChartHelper.GetYInterval(temperatures, 4.0, out min);
+            int maxValue;
+            // Both series are scaled with the same maxValue and yInterval so day and night points
+            // share one axis.
+            var yInterval = ChartHelper.GetYInterval(temperatures, 4.0, out maxValue);
 
-            this.ForecastYTemperatures = new ObservableCollection<int>(ChartHelper.GetY(temperatures, 4, maxIndex, min));
+            this.ForecastYTemperatures = new ObservableCollection<int>(ChartHelper.GetY(temperatures, 4, yInterval, maxValue));
 
             // The pixel arguments differ from the live charts only in the 70 passed here instead
             // of 50.
-            this.DaytimeTemperaturePoints = ChartHelper.GetPoint(this.DaytimeTemperatures, 4, maxIndex, min, 30, 20.0, 70, 30.0);
-            this.NightTemperaturePoints = ChartHelper.GetPoint(this.NightTemperatures, 4, maxIndex, min, 30, 20.0, 70, 30.0);
+            this.DaytimeTemperaturePoints = ChartHelper.GetPoint(this.DaytimeTemperatures, 4, yInterval, maxValue, 30, 20.0, 70, 30.0);
+            this.NightTemperaturePoints = ChartHelper.GetPoint(this.NightTemperatures, 4, yInterval, maxValue, 30, 20.0, 70, 30.0);
         }
 
         /// <summary>

@@ -121,12 +121,12 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart {
             times.Add(PublishHourlyTime.ToString());
             LivePartHours = new ObservableCollection<string>(times);
 
-            int min;
+            int maxValue;
             // The axis range is computed from the sampled values only, not from all readings.
-            var maxIndex = ChartHelper.GetYInterval(LiveTemperatures, 4.0, out min);
+            var yInterval = ChartHelper.GetYInterval(LiveTemperatures, 4.0, out maxValue);
 
-            LiveYTemperatures = new ObservableCollection<int>(ChartHelper.GetY(LiveTemperatures, 4, maxIndex, min));
-            LiveTemperaturePoints = ChartHelper.GetPoint(LiveTemperatures, 4, maxIndex, min, 30, 20.0, 50, 30.0);
+            LiveYTemperatures = new ObservableCollection<int>(ChartHelper.GetY(LiveTemperatures, 4, yInterval, maxValue));
+            LiveTemperaturePoints = ChartHelper.GetPoint(LiveTemperatures, 4, yInterval, maxValue, 30, 20.0, 50, 30.0);
         }
 
         #endregion
@@ -189,11 +189,11 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart {
             var humidity = (from c in (from c in humidities select int.Parse(c)).ToList().Select((c, i) => new { i, c })
                             where c != null && c.i % 4 == 0
                             select c.c).ToList();
-            int min;
-            var maxIndex = ChartHelper.GetYInterval(humidity, 4.0, out min);
+            int maxValue;
+            var yInterval = ChartHelper.GetYInterval(humidity, 4.0, out maxValue);
             LiveHumidities = new ObservableCollection<int>(humidity);
-            LiveYHumidities = new ObservableCollection<int>(ChartHelper.GetY(humidity, 4, maxIndex, min));
-            LiveHumidityPoints = ChartHelper.GetPoint(humidity, 4, maxIndex, min, 30, 20.0, 50, 30.0);
+            LiveYHumidities = new ObservableCollection<int>(ChartHelper.GetY(humidity, 4, yInterval, maxValue));
+            LiveHumidityPoints = ChartHelper.GetPoint(humidity, 4, yInterval, maxValue, 30, 20.0, 50, 30.0);
         }
         #endregion
 
@@ -256,11 +256,11 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart {
             this.LiveWindDirections = (from c in (from c in windDirections select int.Parse(c)).ToList().Select((c, i) => new { i, c })
                                        where c != null && c.i % 4 == 0
                                        select c.c.ToString()).ToList();
-            int min;
+            int maxValue;
             // Only the powers set the axis range; directions are labels and are not plotted.
-            var maxIndex = ChartHelper.GetYInterval(powers, 4.0, out min);
-            this.LiveWindPowerYs = new ObservableCollection<int>(ChartHelper.GetY(powers, 4, maxIndex, min));
-            LiveWindPoints = ChartHelper.GetPoint(LiveWindPowers, 4, maxIndex, min, 30, 20.0, 50, 30.0);
+            var yInterval = ChartHelper.GetYInterval(powers, 4.0, out maxValue);
+            this.LiveWindPowerYs = new ObservableCollection<int>(ChartHelper.GetY(powers, 4, yInterval, maxValue));
+            LiveWindPoints = ChartHelper.GetPoint(LiveWindPowers, 4, yInterval, maxValue, 30, 20.0, 50, 30.0);
         }
 
 		ObservableCollection<string> _liveYPrecipitations;
@@ -309,11 +309,11 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart {
             var rains = (from c in (from c in precipitations select Double.Parse(c)).ToList().Select((c, i) => new { i, c })
                          where c != null && c.i % 4 == 0
                          select c.c).ToList();
-            double min;
-            var maxIndex = ChartHelper.GetYInterval_d(rains, 4.0, out min);
+            double maxValue;
+            var yInterval = ChartHelper.GetYInterval_d(rains, 4.0, out maxValue);
             LivePrecipitations = new ObservableCollection<double>(rains);
-            LiveYPrecipitations = new ObservableCollection<string>(ChartHelper.GetY_d(rains, 4, maxIndex, min));
-            LivePrecipitationPoints = ChartHelper.GetPoint_d(rains, 4, maxIndex, min, 30, 20, 50, 30.0);
+            LiveYPrecipitations = new ObservableCollection<string>(ChartHelper.GetY_d(rains, 4, yInterval, maxValue));
+            LivePrecipitationPoints = ChartHelper.GetPoint_d(rains, 4, yInterval, maxValue, 30, 20, 50, 30.0);
         }
 
         #endregion

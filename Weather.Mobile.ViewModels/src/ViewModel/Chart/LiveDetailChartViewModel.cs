@@ -119,12 +119,12 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
             LiveDetailHours = new ObservableCollection<string>(list);
 
             //y轴间隔
-            int min;
-            // The interval and min returned here must be passed unchanged to GetY and GetPoint, so
-            // that the axis labels and the plotted points use one scale.
-            var interval = ChartHelper.GetYInterval(LiveDetailTemperatures, 5.0, out min);
-            LiveDetailYTemperatures = new ObservableCollection<int>(ChartHelper.GetY(LiveDetailTemperatures, 5, interval, min));
-            LiveDetailTemperaturePoints = ChartHelper.GetPoint(LiveDetailTemperatures, 5, interval, min, 30, 30, 50, 40);
+            int maxValue;
+            // The interval and maxValue returned here must be passed unchanged to GetY and GetPoint,
+            // so that the axis labels and the plotted points use one scale.
+            var interval = ChartHelper.GetYInterval(LiveDetailTemperatures, 5.0, out maxValue);
+            LiveDetailYTemperatures = new ObservableCollection<int>(ChartHelper.GetY(LiveDetailTemperatures, 5, interval, maxValue));
+            LiveDetailTemperaturePoints = ChartHelper.GetPoint(LiveDetailTemperatures, 5, interval, maxValue, 30, 30, 50, 40);
         }
 
         /// <summary>
@@ -148,13 +148,13 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
             LiveDetailHours = new ObservableCollection<string>(list);
 
             //y轴间隔
-            int min;
-            var interval = ChartHelper.GetYInterval(liveHumidityDetails, 5.0, out min);
+            int maxValue;
+            var interval = ChartHelper.GetYInterval(liveHumidityDetails, 5.0, out maxValue);
             LiveDetailHumidities = new ObservableCollection<int>(liveHumidityDetails);
-            LiveDetailYHumidities = new ObservableCollection<int>(ChartHelper.GetY(liveHumidityDetails, 5, interval, min));
+            LiveDetailYHumidities = new ObservableCollection<int>(ChartHelper.GetY(liveHumidityDetails, 5, interval, maxValue));
             // The points are computed from the same local list that fills LiveDetailHumidities, so
             // the line and the raw values always match.
-            LiveHumidityDetailPoints = ChartHelper.GetPoint(liveHumidityDetails, 5, interval, min, 30, 30, 50, 40);
+            LiveHumidityDetailPoints = ChartHelper.GetPoint(liveHumidityDetails, 5, interval, maxValue, 30, 30, 50, 40);
         }
 
         /// <summary>
@@ -178,13 +178,13 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
             LiveDetailHours = new ObservableCollection<string>(list);
 
             //y轴间隔
-            double min;
-            // The _d helpers are the double counterparts: min comes back as a double and the y
+            double maxValue;
+            // The _d helpers are the double counterparts: maxValue comes back as a double and the y
             // labels come back as strings.
-            var interval = ChartHelper.GetYInterval_d(livePrecipitationDetails, 5, out min);
+            var interval = ChartHelper.GetYInterval_d(livePrecipitationDetails, 5, out maxValue);
             LiveDetailPrecipitations = new ObservableCollection<double>(livePrecipitationDetails);
-            LiveDetailYPrecipitations = new ObservableCollection<string>(ChartHelper.GetY_d(livePrecipitationDetails, 5, interval, min));
-            LivePrecipitationDetailPoints = ChartHelper.GetPoint_d(livePrecipitationDetails, 5, interval, min, 30, 30, 50, 40);
+            LiveDetailYPrecipitations = new ObservableCollection<string>(ChartHelper.GetY_d(livePrecipitationDetails, 5, interval, maxValue));
+            LivePrecipitationDetailPoints = ChartHelper.GetPoint_d(livePrecipitationDetails, 5, interval, maxValue, 30, 30, 50, 40);
         }
 
 
@@ -214,11 +214,11 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
             LiveDetailHours = new ObservableCollection<string>(list);
 
             //y轴间隔
-            int min;
+            int maxValue;
             // Wind powers take the same integer scaling path as temperature.
-            var interval = ChartHelper.GetYInterval(LiveDetailWindPowers, 5.0, out min);
-            LiveDetailWindPowerYs = new ObservableCollection<int>(ChartHelper.GetY(LiveDetailWindPowers, 5, interval, min));
-            LiveDetailWindPoints = ChartHelper.GetPoint(LiveDetailWindPowers, 5, interval, min, 30, 30, 50, 40);
+            var interval = ChartHelper.GetYInterval(LiveDetailWindPowers, 5.0, out maxValue);
+            LiveDetailWindPowerYs = new ObservableCollection<int>(ChartHelper.GetY(LiveDetailWindPowers, 5, interval, maxValue));
+            LiveDetailWindPoints = ChartHelper.GetPoint(LiveDetailWindPowers, 5, interval, maxValue, 30, 30, 50, 40);
         }
         #endregion
 
