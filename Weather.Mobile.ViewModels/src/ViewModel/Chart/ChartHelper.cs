@@ -11,16 +11,16 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
         /// <summary>
         /// 格式转换
         /// </summary>
-        /// <param name="iPoint"></param>
-        public static PointCollection ConvertPointCollection(IEnumerable<Point> iPoint)
+        /// <param name="points"></param>
+        public static PointCollection ConvertPointCollection(IEnumerable<Point> points)
         {
-            var ipointC = new PointCollection();
-            if (iPoint == null || !iPoint.Any()) return ipointC;
-            foreach (var item in iPoint)
+            var collection = new PointCollection();
+            if (points == null || !points.Any()) return collection;
+            foreach (var item in points)
             {
-                ipointC.Add(item);
+                collection.Add(item);
             }
-            return ipointC;
+            return collection;
         }
 
         /// <summary>
@@ -48,20 +48,20 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
                 }
             }
 
-            bool iBadd = true;
+            bool raiseMax = true;
             while ((vMax - vMin) % number != 0)
             {
                 // Once the width reaches number, the ends alternate so the data stays roughly
                 // centred; below that only the top grows.
                 if (vMax - vMin >= number)
                 {
-                    if (iBadd) vMax++; else vMin--;
+                    if (raiseMax) vMax++; else vMin--;
                 }
                 else
                 {
                     vMax++;
                 }
-                iBadd = !iBadd;
+                raiseMax = !raiseMax;
             }
             var yInterval = (int)Math.Ceiling((vMax - vMin) / number);
             maxValue = vMax;
@@ -129,22 +129,22 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
                 }
             }
 
-            bool iBadd = true;
+            bool raiseMax = true;
             while ((vMax - vMin) % number != 0)
             {
                 if (vMax - vMin >= number)
                 {
                     // The bottom is only lowered while it stays above zero; otherwise the top
                     // grows instead.
-                    if (iBadd) vMax++; else if (vMin > 0) vMin--; else vMax++;
+                    if (raiseMax) vMax++; else if (vMin > 0) vMin--; else vMax++;
                 }
                 else
                 {
                     vMax++;
                 }
-                iBadd = !iBadd;
+                raiseMax = !raiseMax;
             }
-            var yInterval = (double)Math.Ceiling((vMax - vMin) / number) / 10;
+            var yInterval = Math.Ceiling((vMax - vMin) / number) / 10;
             maxValue = vMax / 10;
             return yInterval;
         }
@@ -161,7 +161,6 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
             var loops = number + 1;
             for (int i = 0; i < loops; i++)
             {
-                Math.Round(vMax - yInterval * i, 1);
                 // Rounded to one decimal so floating error in vMax - yInterval * i does not show
                 // in the label.
                 targets.Add(Math.Round(vMax - yInterval * i, 1).ToString());

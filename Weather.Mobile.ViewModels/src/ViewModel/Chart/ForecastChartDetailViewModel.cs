@@ -138,16 +138,15 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
             // points; to change them, assign a new collection.
             get
             {
-                var pColletion = new PointCollection();
+                var points = new PointCollection();
                 if (_daytimeTemperaturePoints != null)
                 {
-                    var pointList = _daytimeTemperaturePoints;
-                    foreach (var item in pointList)
+                    foreach (var item in _daytimeTemperaturePoints)
                     {
-                        pColletion.Add(item);
+                        points.Add(item);
                     }
                 }
-                return pColletion;
+                return points;
             }
             set { _daytimeTemperaturePoints = value; OnPropertyChanged("DaytimeTemperaturePoints"); }
         }
@@ -160,16 +159,15 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
         {
             get
             {
-                var pColletion = new PointCollection();
+                var points = new PointCollection();
                 if (_nightTemperaturePoints != null)
                 {
-                    var pointList = _nightTemperaturePoints;
-                    foreach (var item in pointList)
+                    foreach (var item in _nightTemperaturePoints)
                     {
-                        pColletion.Add(item);
+                        points.Add(item);
                     }
                 }
-                return pColletion;
+                return points;
             }
             set { _nightTemperaturePoints = value; OnPropertyChanged("NightTemperaturePoints"); }
         }
