@@ -28,14 +28,14 @@ namespace Weather.Mobile.ViewModels.ViewModel.Ad
             {
                 var uid = DeviceHelper.GetDeviceUniqueIDByString();
 
-                var respone = await RequestHelper.Get(string.Format(AdLink, uid));
-                if (string.IsNullOrEmpty(respone)) return null;
+                var response = await RequestHelper.Get(string.Format(AdLink, uid));
+                if (string.IsNullOrEmpty(response)) return null;
                 // The patterns are greedy and single-line, so each tag is expected on one line; a
                 // second tag on the same line would be swallowed into the first match.
-                var pResult = Regex.Match(respone, @"<Lid>(?<lid>.*)</Lid>");
-                var LogUrl = Regex.Match(respone, @"<LogUrl>(?<logUrl>.*)</LogUrl>");
-                var lid = pResult.Groups["lid"].Value;
-                var logUrl = LogUrl.Groups["logUrl"].Value;
+                var lidMatch = Regex.Match(response, @"<Lid>(?<lid>.*)</Lid>");
+                var logUrlMatch = Regex.Match(response, @"<LogUrl>(?<logUrl>.*)</LogUrl>");
+                var lid = lidMatch.Groups["lid"].Value;
+                var logUrl = logUrlMatch.Groups["logUrl"].Value;
                 // The log URL may come wrapped in a CDATA section; the markers are stripped so the
                 // URL can be appended to.
                 if (logUrl.Contains("<![CDATA["))
@@ -44,35 +44,35 @@ namespace Weather.Mobile.ViewModels.ViewModel.Ad
                 }
                 // Without a Lid the response is treated as having no ads.
                 if (string.IsNullOrEmpty(lid)) return null;
-                List<AdEntry> aes = null;
-                MatchCollection MediaPlayerData = Regex.Matches(respone, @"<MediaPlayerData>(?<mpd>.*)</MediaPlayerData>");
-                if (MediaPlayerData.Count > 0)
+                List<AdEntry> ads = null;
+                MatchCollection mediaPlayerData = Regex.Matches(response, @"<MediaPlayerData>(?<mpd>.*)</MediaPlayerData>");
+                if (mediaPlayerData.Count > 0)
                 {
-                    aes = new List<AdEntry>();
-                    for (int i = 0; i < MediaPlayerData.Count; i++)
+                    ads = new List<AdEntry>();
+                    for (int i = 0; i < mediaPlayerData.Count; i++)
                     {
-                        var pResultSub = Regex.Match(MediaPlayerData[i].Groups["mpd"].Value, @"<Aid>(?<aId>.*)</Aid>");
-                        var aId = pResultSub.Groups["aId"].Value;
+                        var aidMatch = Regex.Match(mediaPlayerData[i].Groups["mpd"].Value, @"<Aid>(?<aId>.*)</Aid>");
+                        var aId = aidMatch.Groups["aId"].Value;
 
-                        var pResultPath = Regex.Match(MediaPlayerData[i].Groups["mpd"].Value, @"<MaterialPath>(?<PicPath>.*)</MaterialPath>");
-                        var PicPath = pResultPath.Groups["PicPath"].Value;
+                        var pathMatch = Regex.Match(mediaPlayerData[i].Groups["mpd"].Value, @"<MaterialPath>(?<PicPath>.*)</MaterialPath>");
+                        var picPath = pathMatch.Groups["PicPath"].Value;
 
-                        var pResultLinkPath = Regex.Match(MediaPlayerData[i].Groups["mpd"].Value, @"<LinkUrl>(?<LinkPath>.*)</LinkUrl>");
-                        var LinkPath = pResultLinkPath.Groups["LinkPath"].Value;
+                        var linkMatch = Regex.Match(mediaPlayerData[i].Groups["mpd"].Value, @"<LinkUrl>(?<LinkPath>.*)</LinkUrl>");
+                        var linkPath = linkMatch.Groups["LinkPath"].Value;
 
-                        aes.Add(new AdEntry()
+                        ads.Add(new AdEntry()
                         {
                             ReportUrl = logUrl + (logUrl.IndexOf("?") > -1 ? @"&" : "?") + "Aid=" + aId + "&Lid=" + lid + "&Type={0}&Uid=" + uid + "&Duration=0&Url=&MD5=",
                             AdV = new AdViewEntry()
                             {
-                                PicPath = PicPath,
-                                PicClickLink = LinkPath,
+                                PicPath = picPath,
+                                PicClickLink = linkPath,
                                 LinkUriKind = UriKind.Absolute
                             }
                         });
                     }
                 }
-                return aes;
+                return ads;
             }
             catch
             {

@@ -22,8 +22,6 @@ namespace Weather.Mobile.ViewModels.ViewModel.Ad
 
         public static async Task<AdViewEntry> GetAdPic()
         {
-            AdEntry e;
-
             // 缓存当前广告，避免每次请求网络数据。
             if (AdService._adVe != null)
             {
@@ -32,11 +30,9 @@ namespace Weather.Mobile.ViewModels.ViewModel.Ad
 
             var ad = await AdFactory.GetFirstAd();
 
-            e = ad;
-
             // With no ad, or an ad without a picture, the packaged picture is cached, so later
             // calls also skip the network and keep the fallback.
-            if (e == null || e.AdV == null || string.IsNullOrEmpty(e.AdV.PicPath))
+            if (ad == null || ad.AdV == null || string.IsNullOrEmpty(ad.AdV.PicPath))
             {
                 AdService._adVe = new AdViewEntry()
                                       {
@@ -48,7 +44,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.Ad
                 return AdService._adVe;
             }
 
-            AdService._adVe = e.AdV;
+            AdService._adVe = ad.AdV;
 
             return AdService._adVe;
         }
