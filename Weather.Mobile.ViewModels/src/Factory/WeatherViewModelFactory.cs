@@ -11,12 +11,11 @@ namespace Weather.Mobile.ViewModels.Factory
         public async static Task<T> GetWeatherCache<T>(string cityNum)
             where T : class ,IWeatherViewModel ,new()
         {
-            var id = cityNum;
             var fileName = string.Format("{0}.txt", typeof(T).Name);
             
             // A cached file is restored as is, without refreshing; only a cache miss triggers
             // UpdateWeather.
-            if (FileStorage.FileExists(id,fileName))
+            if (FileStorage.FileExists(cityNum,fileName))
             {
                 var weatherString = FileStorage.Read(cityNum, fileName);
                 var serializableObject = new System.IO.MemoryStream(Encoding.UTF8.GetBytes(weatherString));
@@ -53,13 +52,12 @@ namespace Weather.Mobile.ViewModels.Factory
         /// </summary>
         public static void RemoveWeather<T>(string cityNum) where T : WeatherViewModelBase, IWeatherViewModel
         {
-            var id = cityNum;
             var fileName = string.Format("{0}.txt",typeof(T).Name);
 
-            if (FileStorage.FileExists(id,fileName))
+            if (FileStorage.FileExists(cityNum,fileName))
             {
                 SettingsStorage.Remove(string.Format("{0}_{1}_LastSaveTime", cityNum, typeof(T).Name));
-                FileStorage.DeleteFile(id, fileName);
+                FileStorage.DeleteFile(cityNum, fileName);
             }
 
         }

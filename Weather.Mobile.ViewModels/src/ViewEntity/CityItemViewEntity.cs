@@ -36,7 +36,7 @@ namespace Weather.Mobile.ViewModels.ViewEntity
             City firstCity = City.Cities.Where(c => c.AreaPinyin.StartsWith(input) || c.AreaName.StartsWith(input))
                 .OrderBy(c => c.AreaPinyin).FirstOrDefault();
             if (firstCity == null) return null;
-            CityItemViewEntity firstItem = new CityItemViewEntity
+            return new CityItemViewEntity
             {
                 Id = firstCity.Id,
                 Name = firstCity.AreaName,
@@ -44,8 +44,6 @@ namespace Weather.Mobile.ViewModels.ViewEntity
                 Spell = firstCity.Spell,
                 ProvinceName = firstCity.ProvinceName
             };
-
-            return firstItem;
         }
     }
 }

@@ -115,8 +115,7 @@ namespace Weather.Mobile.ViewModels.ViewEntity
         /// <returns>List[string]</returns>
         public static List<string> GetMyCity()
         {
-            var list = Weather.Mobile.Models.Settings.CityListSetting;
-            return list;
+            return Weather.Mobile.Models.Settings.CityListSetting;
         }
         /// <summary>
         /// 获取默认城市

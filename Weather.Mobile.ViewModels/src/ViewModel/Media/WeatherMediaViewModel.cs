@@ -60,11 +60,9 @@ namespace Weather.Mobile.ViewModels.ViewModel.Media
             // News may be null after deserialization, so an empty collection is created before
             // entries are appended.
             News = News ?? new ObservableCollection<Models.News>();
-            var mediaNews = await WeatherMediaFactory.CreateNews(CityNum, pageNum);
-            if (mediaNews is NewsCollections)
+            var news = await WeatherMediaFactory.CreateNews(CityNum, pageNum);
+            if (news is NewsCollections)
             {
-                var news = mediaNews as NewsCollections;
-				
                 // The trailing "more" placeholder is matched by its empty Id and title; it is
                 // removed before appending so it always stays last and never appears twice.
                 var more = News.FirstOrDefault(x => x.Id == "" && x.Title == "更多");

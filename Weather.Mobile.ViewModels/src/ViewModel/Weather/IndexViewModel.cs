@@ -73,14 +73,13 @@ namespace Weather.Mobile.ViewModels.ViewModel.Weather
             {
                 return null;
             }
-            var entities = _indexes.Select(index => new IndexViewEntity
+            return _indexes.Select(index => new IndexViewEntity
                                             {
                                                 Abbreviation = index.Abbreviation,
                                                 Name = index.Name,
                                                 IsCustomIndex = customList.Contains(index.Abbreviation)
                                             })
                                             .ToList();
-            return entities;
         }
 
         public void SaveCustomIndex(List<string> indexes)

@@ -281,9 +281,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.Weather
             var today = _times[0];
             // Throws if City.Id is not in Models.City.Cities, because FirstOrDefault then returns
             // null before AreaName is read.
-            var cityName = Models.City.Cities.FirstOrDefault(c => c.Id == City.Id).AreaName;
-
-            CityName = cityName;
+            CityName = Models.City.Cities.FirstOrDefault(c => c.Id == City.Id).AreaName;
             ReleaseTime = string.Format("{0} {1}", today.SolarCalendar, Live.ReleaseTime);
             // The update stamp pairs today's date from the feed with the device's local clock, so
             // the two parts can come from different days.
