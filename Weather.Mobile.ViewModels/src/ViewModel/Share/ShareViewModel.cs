@@ -92,15 +92,15 @@ namespace Weather.Mobile.ViewModels.ViewModel.Share
                 var current = RequestContext.CityCollection[city].WeatherDataObject;
                 var forecasts = current.Weather.Forecasts;
                 var text = string.Format("{0},{1},", current.Weather.City.AreaCnName, DateTime.Now.ToString("MM/dd HH:mm"));
-                var cur = DateTime.Today;
+                var today = DateTime.Today;
                 for (var i = 0; i < day; i++)
                 {
-                    var wea = GlobalViewModel.MatchWeatherPhenomenon("", forecasts[i].DaytimeWeatherPhenomenonNumber,
+                    var phenomenonNumber = GlobalViewModel.MatchWeatherPhenomenon("", forecasts[i].DaytimeWeatherPhenomenonNumber,
                                                                      forecasts[i].NightWeatherPhenomenonNumber);
-                    var weather = GlobalViewModel.ToWeatherPhenomena(wea);
+                    var weather = GlobalViewModel.ToWeatherPhenomena(phenomenonNumber);
                     // Each day becomes "weekday,weather,day°/night°;" with the current unit text
                     // after both temperatures, e.g. "星期一,晴,20℃/10℃;".
-                    text += string.Format("{0},{1},{2}{4}/{3}{4};", ConvertChineseWeek(cur.AddDays(i)), weather, forecasts[i].DaytimeTemperature, forecasts[i].NightTemperature, global::Weather.Mobile.Models.Settings.TemperatureUnitText);
+                    text += string.Format("{0},{1},{2}{4}/{3}{4};", ConvertChineseWeek(today.AddDays(i)), weather, forecasts[i].DaytimeTemperature, forecasts[i].NightTemperature, global::Weather.Mobile.Models.Settings.TemperatureUnitText);
                 }
                 text += "(@中国天气通)";
                 return text;
@@ -147,10 +147,10 @@ namespace Weather.Mobile.ViewModels.ViewModel.Share
         public async void ShowSharePage()
         {
             var cityNum = RequestContext.Current.City.CityNum;
-            // The message is kept in _message for ShowShareWindow2 and for the record added after
+            // The message is kept in _message for ShowShareWindow and for the record added after
             // a successful share.
             _message = await GetForecastTextMessage(cityNum, 5);
-            Deployment.Current.Dispatcher.BeginInvoke(ShowShareWindow2);
+            Deployment.Current.Dispatcher.BeginInvoke(ShowShareWindow);
         }
         /// <summary>
         /// 分享到 sina weibo
@@ -191,7 +191,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.Share
         /// <summary>
         /// 显示分享页面
         /// </summary>
-        void ShowShareWindow2()
+        void ShowShareWindow()
         {
             // The picture is the file written by SaveScreenshot under the same name.
             var share = new SdkShare
