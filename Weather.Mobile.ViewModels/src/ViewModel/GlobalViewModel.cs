@@ -183,11 +183,11 @@ namespace Weather.Mobile.ViewModels.ViewModel
                 return queryCityNum;
             }
 
-            var s = MyCityViewEntity.GetMyCity().FirstOrDefault();
+            var savedCityNum = MyCityViewEntity.GetMyCity().FirstOrDefault();
 
-            if (s != null)
+            if (savedCityNum != null)
             {
-                return s;
+                return savedCityNum;
             }
 
             var watcher = new GeoCoordinateWatcher(GeoPositionAccuracy.High);
@@ -231,10 +231,10 @@ namespace Weather.Mobile.ViewModels.ViewModel
             bool started = watcher.TryStart(false, TimeSpan.FromSeconds(0.5));
             if (started)
             {
-                var corrd = watcher.Position.Location;
-                if (!corrd.IsUnknown)
+                var coordinate = watcher.Position.Location;
+                if (!coordinate.IsUnknown)
                 {
-                    string cityNum = await City.GetCityByIp(corrd.Longitude.ToString(), corrd.Latitude.ToString());
+                    string cityNum = await City.GetCityByIp(coordinate.Longitude.ToString(), coordinate.Latitude.ToString());
                     //存储最近GPS定位的城市，这个地方用于设置界面的定位城市
                     UserData.GpsCityList = UserData.GpsCityList.Update(0, UserData.GpsCityList[1]).ToArray();
 
@@ -242,16 +242,16 @@ namespace Weather.Mobile.ViewModels.ViewModel
                     // shorter non-empty number throws.
                     if (cityNum != string.Empty)
                     {
-                        var corrdLocation = new Location
+                        var location = new Location
                             {
                                 CityId = cityNum.Substring(0, 7),
                                 CrovinceId = cityNum.Substring(0, 5),
                                 CountryId = "0086",
                                 CountyId = cityNum,
-                                Lati = corrd.Latitude.ToString(),
-                                Long = corrd.Longitude.ToString()
+                                Lati = coordinate.Latitude.ToString(),
+                                Long = coordinate.Longitude.ToString()
                             };
-                        UserData.GpsCityList = UserData.GpsCityList.Update(1, corrdLocation).ToArray();
+                        UserData.GpsCityList = UserData.GpsCityList.Update(1, location).ToArray();
                         // Null is returned when the number is not in City.Cities, even though the
                         // location was already stored.
                         loadResult = City.Cities.FirstOrDefault(c => c.Id == cityNum);

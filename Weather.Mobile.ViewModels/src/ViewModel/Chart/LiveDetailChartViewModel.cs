@@ -198,11 +198,11 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
             livePowerDetailList.RemoveAt(livePowerDetailList.Count - 1);
             LiveDetailWindPowers = livePowerDetailList.Select(int.Parse).ToList();
             //风向
-            var livDirectionDetail = _live.WindDirections.ToList();
+            var liveDirectionDetailList = _live.WindDirections.ToList();
             // The last entry is dropped as for the powers, so each hour has one power and one
             // direction.
-            livDirectionDetail.RemoveAt(livDirectionDetail.Count - 1);
-            LiveDetailWindDirections = livDirectionDetail.ToList();
+            liveDirectionDetailList.RemoveAt(liveDirectionDetailList.Count - 1);
+            LiveDetailWindDirections = liveDirectionDetailList.ToList();
 
             var time = PublishHourlyTime.AddHours(-23);
             var list = new List<string>();

@@ -27,10 +27,10 @@ namespace Weather.Mobile.ViewModels.ViewModel.MyCity
             // runs again.
             HasCity = MyCityViewEntity.GetMyCity().Any();
             if (HasCity) return;
-            var sets = new SettingsViewModel();
+            var settings = new SettingsViewModel();
             // Writes only when the setting is off, leaving a true value alone, and this line is
             // reached only while no city is saved.
-            if (!sets.IsAutoWarningSetting) sets.IsAutoWarningSetting = true;
+            if (!settings.IsAutoWarningSetting) settings.IsAutoWarningSetting = true;
         }
 
         public void ShowSearchCity()

@@ -35,16 +35,16 @@ namespace Weather.Mobile.ViewModels.ViewModel.MyCity
             // fills its own collection, so a run started later is not added to.
             var myCities = MyCities = new ObservableCollection<MyCityViewEntity>();
 
-            var results = MyCityViewEntity.GetMyCity();//读取Setting存储数据
+            var cityNums = MyCityViewEntity.GetMyCity();//读取Setting存储数据
 
-            if (results != null && results.Count > 0)
+            if (cityNums != null && cityNums.Count > 0)
             {
                 // Only start-screen tiles whose link matches the city query pattern count; other
                 // tiles such as the main tile are ignored.
                 var tiles = ShellTile.ActiveTiles.Where(c => System.Text.RegularExpressions.Regex.IsMatch(c.NavigationUri.OriginalString, @"/MainPage\.xaml\?city=(?<citynum>\d+)")).Select(c => c.NavigationUri.OriginalString).ToList();
-                var results2 = new List<MyCityViewEntity>();
+                var entries = new List<MyCityViewEntity>();
 
-                foreach (var num in results)
+                foreach (var num in cityNums)
                 {
                     // The link must end in this city number, so a tile for a longer number that
                     // begins with num (for example "city=1012" when num is "101") does not count.
@@ -70,7 +70,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.MyCity
                             IsTiling = isTiling,
                             Warnings = weatherModel.Warning.Warnings.Distinct().ToList()
                         };
-                        results2.Add(data);
+                        entries.Add(data);
                     }
                     else
                     {
@@ -91,15 +91,15 @@ namespace Weather.Mobile.ViewModels.ViewModel.MyCity
                             Warnings = new List<WarningViewEntity>()
                         };
 
-                        results2.Add(data);
+                        entries.Add(data);
                     }
                 }
 
                 // Entries are gathered in a separate list and added only after the loop, so the
                 // bound collection never shows a partly built list.
-                foreach (MyCityViewEntity r in results2)
+                foreach (MyCityViewEntity entry in entries)
                 {
-                    myCities.Add(r);
+                    myCities.Add(entry);
                 }
             }
         }
