@@ -75,14 +75,14 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
 
             //生成Y坐标
             var yValues = NightTemperatures.Take(7).ToList().Union(DaytimeTemperatures).ToList();
-            int higher;
+            int maxValue;
             // Five bands give six labels. The margins 50 and 30 and the cell size 80 by 40 must
             // match the view's drawing of the grid.
-            var yinter = ChartHelper.GetYInterval(yValues, 5, out higher);
+            var yInterval = ChartHelper.GetYInterval(yValues, 5, out maxValue);
             ForecastYTemperatures =
-                new ObservableCollection<int>(ChartHelper.GetY(yValues, 5, yinter, higher));
+                new ObservableCollection<int>(ChartHelper.GetY(yValues, 5, yInterval, maxValue));
 
-            DaytimeTemperaturePoints = ChartHelper.GetPoint(DaytimeTemperatures, 5, yinter, higher, 50, 30, 80, 40);
+            DaytimeTemperaturePoints = ChartHelper.GetPoint(DaytimeTemperatures, 5, yInterval, maxValue, 50, 30, 80, 40);
 
             // When the chart is not in day mode, the first day point is dropped so the day line
             // starts one cell later.
@@ -94,7 +94,7 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
                 firstPoint.X += 50;
             }
 
-            NightTemperaturePoints = ChartHelper.GetPoint(NightTemperatures, 5, yinter, higher, 50, 30, 80, 40);
+            NightTemperaturePoints = ChartHelper.GetPoint(NightTemperatures, 5, yInterval, maxValue, 50, 30, 80, 40);
         }
 
         #region 属性_Series
@@ -138,16 +138,15 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
             // points; to change them, assign a new collection.
             get
             {
-                var pColletion = new PointCollection();
+                var points = new PointCollection();
                 if (_daytimeTemperaturePoints != null)
                 {
-                    var pointList = _daytimeTemperaturePoints;
-                    foreach (var item in pointList)
+                    foreach (var item in _daytimeTemperaturePoints)
                     {
-                        pColletion.Add(item);
+                        points.Add(item);
                     }
                 }
-                return pColletion;
+                return points;
             }
             set { _daytimeTemperaturePoints = value; OnPropertyChanged("DaytimeTemperaturePoints"); }
         }
@@ -160,16 +159,15 @@ namespace Weather.Mobile.ViewModels.ViewModel.Chart
         {
             get
             {
-                var pColletion = new PointCollection();
+                var points = new PointCollection();
                 if (_nightTemperaturePoints != null)
                 {
-                    var pointList = _nightTemperaturePoints;
-                    foreach (var item in pointList)
+                    foreach (var item in _nightTemperaturePoints)
                     {
-                        pColletion.Add(item);
+                        points.Add(item);
                     }
                 }
-                return pColletion;
+                return points;
             }
             set { _nightTemperaturePoints = value; OnPropertyChanged("NightTemperaturePoints"); }
         }
