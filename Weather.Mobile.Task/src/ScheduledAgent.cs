@@ -170,15 +170,13 @@ namespace Weather.Mobile.Task
         /// </summary>
         private string GetDefaultCity()
         {
-            IsolatedStorageSettings c = IsolatedStorageSettings.ApplicationSettings;
-            if (!c.Contains("DefaultCity"))
+            IsolatedStorageSettings settings = IsolatedStorageSettings.ApplicationSettings;
+            if (!settings.Contains("DefaultCity"))
             {
                 return "";
             }
 
-            string c1 = c["DefaultCity"].ToString();
-
-            return c1;
+            return settings["DefaultCity"].ToString();
         }
 
 
@@ -188,8 +186,8 @@ namespace Weather.Mobile.Task
         /// </summary>
         private string GetLockScreenCity()
         {
-            IsolatedStorageSettings c = IsolatedStorageSettings.ApplicationSettings;
-            string lockScreenCity = c.Contains("LockScreenCityKey") ? c["LockScreenCityKey"].ToString() : "";
+            IsolatedStorageSettings settings = IsolatedStorageSettings.ApplicationSettings;
+            string lockScreenCity = settings.Contains("LockScreenCityKey") ? settings["LockScreenCityKey"].ToString() : "";
             return lockScreenCity != "" ? lockScreenCity : GetDefaultCity();
         }
 
