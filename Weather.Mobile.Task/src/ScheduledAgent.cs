@@ -234,9 +234,9 @@ namespace Weather.Mobile.Task
 
             // The tile is matched by its full navigation URI text. If no pinned tile has that URI,
             // the data is built but never applied.
-            ShellTile sec_title = ShellTile.ActiveTiles.FirstOrDefault(x => x.NavigationUri.ToString() == navigationUri);
+            ShellTile tile = ShellTile.ActiveTiles.FirstOrDefault(x => x.NavigationUri.ToString() == navigationUri);
 
-            var sbTitle = new StandardTileData
+            var tileData = new StandardTileData
             {
                 Title = ftitle,
                 BackgroundImage = new Uri(fImage, UriKind.RelativeOrAbsolute),
@@ -247,9 +247,9 @@ namespace Weather.Mobile.Task
             };
             
             #endregion
-            if (sec_title != null)
+            if (tile != null)
             
-                sec_title.Update(sbTitle);
+                tile.Update(tileData);
             
         }
 
