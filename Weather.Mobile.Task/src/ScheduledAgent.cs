@@ -115,14 +115,14 @@ namespace Weather.Mobile.Task
                                     }
                                 }
                                 this.UpdateLockScreen(w);
-                                TileToImage t = new TileToImage(); //生成桌面磁贴图片
+                                TileToImage tileToImage = new TileToImage(); //生成桌面磁贴图片
                                 // Indexes and warnings are dropped before drawing so that less of
                                 // the model is held in memory while the tile is rendered.
                                 w.Indexs = null;
                                 w.Warnings = null;
                                 try
                                 {
-                                    t.UpdateDetialsTile(nav, cityNum, w.City.AreaCnName, w);
+                                    tileToImage.UpdateDetialsTile(nav, cityNum, w.City.AreaCnName, w);
                                 }
                                 catch 
                                 {
