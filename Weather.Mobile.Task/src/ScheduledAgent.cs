@@ -280,7 +280,7 @@ namespace Weather.Mobile.Task
                 Width = 159,
                 Height = 159,
             };
-            SolidColorBrush blackBrush = new SolidColorBrush()
+            SolidColorBrush brush = new SolidColorBrush()
             {
                 Color = System.Windows.Media.Color.FromArgb(255, 255, 255, 255)
             };
@@ -303,7 +303,7 @@ namespace Weather.Mobile.Task
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
                 Margin = new Thickness(10, 10, 0, 0),
                 FontSize = 15,
-                Foreground = blackBrush,
+                Foreground = brush,
             };
             TextBlock textBlock2 = new TextBlock()
             {
@@ -311,7 +311,7 @@ namespace Weather.Mobile.Task
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
                 Margin = new Thickness(10, 90, 0, 0),
                 FontSize = 25,
-                Foreground = blackBrush,
+                Foreground = brush,
             };
             System.Windows.Controls.StackPanel panelTemperature = new System.Windows.Controls.StackPanel()
             {
@@ -322,21 +322,21 @@ namespace Weather.Mobile.Task
                 Text = temperature,
                 FontSize = 30,
                 Margin = new Thickness(10, 120, 0, 0),
-                Foreground = blackBrush,
+                Foreground = brush,
             };
             TextBlock textBlockTemperatureUnitText = new TextBlock()
             {
                 Text = WeatherLive.TemperatureUnitText,
                 FontSize = 20,
                 Margin = new Thickness(temperature.Length > 2 ? 50 : 40, 120, 0, 0),
-                Foreground = blackBrush,
+                Foreground = brush,
             };
             TextBlock textBlockWeather = new TextBlock()
             {
                 Text = global::Weather.Mobile.NumConverter.ToWeatherPhenomena(weatherProm),
                 FontSize = 15,
                 Margin = new Thickness(temperature.Length > 2 ? 75 : 65, 132, 0, 0),
-                Foreground = blackBrush,
+                Foreground = brush,
             };
             panelTemperature.Children.Add(textBlockTemperature);
             panelTemperature.Children.Add(textBlockTemperatureUnitText);
@@ -349,7 +349,7 @@ namespace Weather.Mobile.Task
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
                 Margin = new Thickness(10, 152, 0, 0),
                 Text = string.Format("{0}{1}级  湿度{2}%", NumConverter.ToWindDirection(windDirection), windPower, humidity),
-                Foreground = blackBrush,
+                Foreground = brush,
             };
 
 
@@ -433,7 +433,7 @@ namespace Weather.Mobile.Task
                 Width = 173,
                 Height = 173,
             };
-            SolidColorBrush blackBrush = new SolidColorBrush()
+            SolidColorBrush brush = new SolidColorBrush()
             {
                 Color = System.Windows.Media.Color.FromArgb(255, 255, 255, 255)
             };
@@ -457,14 +457,14 @@ namespace Weather.Mobile.Task
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
                 Margin = new Thickness(10, 20, 0, 0),
                 FontSize = 18,
-                Foreground = blackBrush,
+                Foreground = brush,
             };
             TextBlock textBlockTemperature1 = new TextBlock()
             {
                 Text = forecasts[1].DaytimeTemperature + WeatherLive.TemperatureUnitText + "-" + forecasts[1].NightTemperature + WeatherLive.TemperatureUnitText,
                 FontSize = 14,
                 Margin = new Thickness(10, 42, 0, 0),
-                Foreground = blackBrush,
+                Foreground = brush,
             };
             TextBlock textBlockWeather1 = new TextBlock()
             {
@@ -472,7 +472,7 @@ namespace Weather.Mobile.Task
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
                 Margin = new Thickness(10, 60, 0, 0),
                 Text = string.Format("{0} {1}", NumConverter.ToWindDirection(forecasts[1].DaytimeWindDirectionNumber), NumConverter.ToWindPower(forecasts[1].DaytimeWindPowerNumber)),
-                Foreground = blackBrush,
+                Foreground = brush,
             };
 
             //分割线
@@ -481,7 +481,7 @@ namespace Weather.Mobile.Task
                 Text = "------------------------------------------------------------------------------------------------------------------------------",
                 Margin = new Thickness(0, 84, 0, 5),
                 FontSize = 5,
-                Foreground = blackBrush,
+                Foreground = brush,
                 Opacity = 0.3
 
             };
@@ -504,14 +504,14 @@ namespace Weather.Mobile.Task
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
                 Margin = new Thickness(10, 100, 0, 0),
                 FontSize = 18,
-                Foreground = blackBrush,
+                Foreground = brush,
             };
             TextBlock textBlockTemperature2 = new TextBlock()
             {
                 Text = forecasts[2].DaytimeTemperature + WeatherLive.TemperatureUnitText + "-" + forecasts[2].NightTemperature + WeatherLive.TemperatureUnitText,
                 FontSize = 14,
                 Margin = new Thickness(10, 122, 0, 0),
-                Foreground = blackBrush,
+                Foreground = brush,
             };
             TextBlock textBlockWeather2 = new TextBlock()
             {
@@ -520,7 +520,7 @@ namespace Weather.Mobile.Task
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
                 Margin = new Thickness(10, 140, 0, 0),
                 Text = string.Format("{0} {1}", NumConverter.ToWindDirection(forecasts[2].DaytimeWindDirectionNumber), NumConverter.ToWindPower(forecasts[2].DaytimeWindPowerNumber)),
-                Foreground = blackBrush,
+                Foreground = brush,
             };
 
 
