@@ -297,7 +297,7 @@ namespace Weather.Mobile.Task
                 VerticalAlignment = System.Windows.VerticalAlignment.Top,
                 Margin = new Thickness(80, 10, 10, 0),
             };
-            TextBlock textBlock1 = new TextBlock()
+            TextBlock textBlockTime = new TextBlock()
             {
                 Text = DateTime.Now.ToString("HH:mm"),
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
@@ -305,7 +305,7 @@ namespace Weather.Mobile.Task
                 FontSize = 15,
                 Foreground = brush,
             };
-            TextBlock textBlock2 = new TextBlock()
+            TextBlock textBlockCity = new TextBlock()
             {
                 Text = cityName.Length > 4 ? cityName.Substring(0, 4) + "..." : cityName,
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
@@ -355,8 +355,8 @@ namespace Weather.Mobile.Task
 
 
             panel.Children.Add(image);
-            panel.Children.Add(textBlock1);
-            panel.Children.Add(textBlock2);
+            panel.Children.Add(textBlockTime);
+            panel.Children.Add(textBlockCity);
             panel.Children.Add(panelTemperature);
             panel.Children.Add(textBlockWindAndShishidu);
 
@@ -466,7 +466,7 @@ namespace Weather.Mobile.Task
                 Margin = new Thickness(10, 42, 0, 0),
                 Foreground = brush,
             };
-            TextBlock textBlockWeather1 = new TextBlock()
+            TextBlock textBlockWind1 = new TextBlock()
             {
                 FontSize = 12,
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
@@ -513,7 +513,7 @@ namespace Weather.Mobile.Task
                 Margin = new Thickness(10, 122, 0, 0),
                 Foreground = brush,
             };
-            TextBlock textBlockWeather2 = new TextBlock()
+            TextBlock textBlockWind2 = new TextBlock()
             {
 
                 FontSize = 12,
@@ -527,12 +527,12 @@ namespace Weather.Mobile.Task
             panel.Children.Add(image);
             panel.Children.Add(textBlockWeek1);
             panel.Children.Add(textBlockTemperature1);
-            panel.Children.Add(textBlockWeather1);
+            panel.Children.Add(textBlockWind1);
             panel.Children.Add(textBlockHR);
             panel.Children.Add(image2);
             panel.Children.Add(textBlockWeek2);
             panel.Children.Add(textBlockTemperature2);
-            panel.Children.Add(textBlockWeather2);
+            panel.Children.Add(textBlockWind2);
 
 
             canvas.Children.Add(panel);
