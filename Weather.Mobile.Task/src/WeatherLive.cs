@@ -24,8 +24,7 @@ namespace Weather.Mobile.Task
         {
             var cur = Get(TemperatureUnitSettingKey, TemperatureUnitSettingDefault).ToString();
             bool isCel = cur == TemperatureUnitSettingDefault;
-            var suffix = isCel ? "°C" : "°F";
-            return suffix;
+            return isCel ? "°C" : "°F";
 
         } }
 
