@@ -212,7 +212,7 @@ namespace Weather.Mobile.Tiles.Models
 
             // Unknown "?" values get fixed defaults: humidity 50, weather code 00, and 0 for the
             // rest. Temperatures are instead stripped and gap-filled.
-            WeatherLive Live = new WeatherLive
+            return new WeatherLive
             {
                 Temperatures = FilterLiveData(((String)liveInfo["l1"]).Replace("?", "").Split(Separated)),
                 Humidities = ((String)liveInfo["l2"]).Replace("?", "50").Split(Separated),
@@ -222,8 +222,6 @@ namespace Weather.Mobile.Tiles.Models
                 Precipitations = ((String)liveInfo["l6"]).Replace("?", "0").Split(Separated),
                 ReleaseTime = (String)liveInfo["l7"],
             };
-
-            return Live;
         }
 
         internal static List<WeatherIndex> CreateIndexs(JsonArray indexInfo)
