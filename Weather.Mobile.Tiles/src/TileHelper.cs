@@ -88,8 +88,7 @@ namespace Weather.Mobile.Tiles
             }
             // Returns null both for an empty URI and when no pinned tile matches, so callers test
             // the result before handing it to the overloads that take a ShellTile.
-            var tile = ShellTile.ActiveTiles.FirstOrDefault(x => x.NavigationUri.ToString() == navigationUri);
-            return tile;
+            return ShellTile.ActiveTiles.FirstOrDefault(x => x.NavigationUri.ToString() == navigationUri);
         }
         /// <summary>
         /// Applies two-sided data to a tile the caller already holds, such as one from GetTile; the

@@ -60,7 +60,7 @@ namespace Weather.Mobile.Tiles
             w = null;
             GC.Collect();
 
-            FlipTileData tileData = new FlipTileData()
+            return new FlipTileData()
                 {
                     Title = "",
                     BackTitle = cityName,
@@ -73,9 +73,6 @@ namespace Weather.Mobile.Tiles
                     WideBackgroundImage = _wideImgPath,
                     WideBackBackgroundImage = null
                 };
-
-            return tileData;
-
         }
     }
 }

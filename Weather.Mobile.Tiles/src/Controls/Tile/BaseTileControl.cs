@@ -34,12 +34,11 @@ namespace Weather.Mobile.Tiles.Controls.Tile
                 // The helper's path is appended directly after the assembly component prefix, so
                 // it must bring its own leading slash; forecast entry 1 is read as tomorrow.
                 var strUriPath = new System.Uri("/Weather.Mobile;component" + NumConverter.ToTileWeatherPhenomenaImage(Weather.Forecasts[1].DaytimeWeatherPhenomenonNumber), UriKind.Relative);
-                var img = new BitmapImage
+                return new BitmapImage
                 {
                     UriSource = strUriPath,
                     CreateOptions = BitmapCreateOptions.IgnoreImageCache,
                 };
-                return img;
             }
         }
         public BitmapImage BackImageAcquired
@@ -47,12 +46,11 @@ namespace Weather.Mobile.Tiles.Controls.Tile
             get
             {
                 var strUriPath = new System.Uri("/Weather.Mobile;component" + NumConverter.ToTileWeatherPhenomenaImage(Weather.Forecasts[2].DaytimeWeatherPhenomenonNumber), UriKind.Relative);
-                var img = new BitmapImage
+                return new BitmapImage
                 {
                     UriSource = strUriPath,
                     CreateOptions = BitmapCreateOptions.IgnoreImageCache,
                 };
-                return img;
             }
         }
 
