@@ -33,10 +33,10 @@ namespace Weather.Mobile.Tiles.Controls.Tile
             {
                 // The helper's path is appended directly after the assembly component prefix, so
                 // it must bring its own leading slash; forecast entry 1 is read as tomorrow.
-                var strUriPath = new System.Uri("/Weather.Mobile;component" + NumConverter.ToTileWeatherPhenomenaImage(Weather.Forecasts[1].DaytimeWeatherPhenomenonNumber), UriKind.Relative);
+                var imageUri = new System.Uri("/Weather.Mobile;component" + NumConverter.ToTileWeatherPhenomenaImage(Weather.Forecasts[1].DaytimeWeatherPhenomenonNumber), UriKind.Relative);
                 return new BitmapImage
                 {
-                    UriSource = strUriPath,
+                    UriSource = imageUri,
                     CreateOptions = BitmapCreateOptions.IgnoreImageCache,
                 };
             }
@@ -45,10 +45,10 @@ namespace Weather.Mobile.Tiles.Controls.Tile
         {
             get
             {
-                var strUriPath = new System.Uri("/Weather.Mobile;component" + NumConverter.ToTileWeatherPhenomenaImage(Weather.Forecasts[2].DaytimeWeatherPhenomenonNumber), UriKind.Relative);
+                var imageUri = new System.Uri("/Weather.Mobile;component" + NumConverter.ToTileWeatherPhenomenaImage(Weather.Forecasts[2].DaytimeWeatherPhenomenonNumber), UriKind.Relative);
                 return new BitmapImage
                 {
-                    UriSource = strUriPath,
+                    UriSource = imageUri,
                     CreateOptions = BitmapCreateOptions.IgnoreImageCache,
                 };
             }
@@ -67,8 +67,8 @@ namespace Weather.Mobile.Tiles.Controls.Tile
             CityNum = cityNum;
             Weather = w;
 
-            var strUriPath = new System.Uri("/Weather.Mobile;component" + NumConverter.ToTileWeatherPhenomenaImage(w.Live.WeatherPhenomenonNumbers.LastOrDefault()), UriKind.Relative);
-            ForegroundImage = new BitmapImage { UriSource = strUriPath, CreateOptions = BitmapCreateOptions.IgnoreImageCache };
+            var imageUri = new System.Uri("/Weather.Mobile;component" + NumConverter.ToTileWeatherPhenomenaImage(w.Live.WeatherPhenomenonNumbers.LastOrDefault()), UriKind.Relative);
+            ForegroundImage = new BitmapImage { UriSource = imageUri, CreateOptions = BitmapCreateOptions.IgnoreImageCache };
 
             var weekArray = new string[] { "一", "二", "三", "四", "五", "六", "日" };
             // Drops the first two characters of Week, so a value such as 星期三 leaves 三; what
