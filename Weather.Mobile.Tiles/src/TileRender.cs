@@ -37,15 +37,15 @@ namespace Weather.Mobile.Tiles
         public static Uri RenderTileTemplate(Control template, string filename, TileSize tileSize)
         {
             ImageTools.IO.Encoders.AddEncoder<PngEncoder>();
-            string filesize = tileSize.ToString();
+            string sizeText = tileSize.ToString();
             // Wide_691x336 becomes "691x336", giving width 691 from characters 0-2 and height 336
             // from characters 4-6. Both numbers must have three digits; None yields "Non" and
             // Convert.ToInt32 throws FormatException.
-            filesize = filesize.Substring(filesize.LastIndexOf('_') + 1);
+            sizeText = sizeText.Substring(sizeText.LastIndexOf('_') + 1);
             
             var dimentions = new int[2];
-            dimentions[0] = Convert.ToInt32(filesize.Substring(0, 3));
-            dimentions[1] = Convert.ToInt32(filesize.Substring(4, 3));
+            dimentions[0] = Convert.ToInt32(sizeText.Substring(0, 3));
+            dimentions[1] = Convert.ToInt32(sizeText.Substring(4, 3));
 
             // Layout runs before rendering so a template that is not on screen still has a size.
             template.Measure(new Size(dimentions[0], dimentions[1]));
@@ -60,12 +60,12 @@ namespace Weather.Mobile.Tiles
                 }
 
                 //文件夹和文件名
-                using (var image = isf.OpenFile(string.Format(tiledirectory, filename), FileMode.Create))
+                using (var stream = isf.OpenFile(string.Format(tiledirectory, filename), FileMode.Create))
                 {
                     ImageTools.ExtendedImage eimage = template.ToImage();
-                    eimage.WriteToStream(image, string.Format(tiledirectory, filename));
-                    image.Dispose();
-                    image.Close();
+                    eimage.WriteToStream(stream, string.Format(tiledirectory, filename));
+                    stream.Dispose();
+                    stream.Close();
                     eimage.Frames.Clear();
                     isf.Dispose(); //一定要写 免得缓存了 
                 }
