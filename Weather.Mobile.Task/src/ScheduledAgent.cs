@@ -115,14 +115,14 @@ namespace Weather.Mobile.Task
                                     }
                                 }
                                 this.UpdateLockScreen(w);
-                                TileToImage t = new TileToImage(); //生成桌面磁贴图片
+                                TileToImage tileToImage = new TileToImage(); //生成桌面磁贴图片
                                 // Indexes and warnings are dropped before drawing so that less of
                                 // the model is held in memory while the tile is rendered.
                                 w.Indexs = null;
                                 w.Warnings = null;
                                 try
                                 {
-                                    t.UpdateDetialsTile(nav, cityNum, w.City.AreaCnName, w);
+                                    tileToImage.UpdateDetialsTile(nav, cityNum, w.City.AreaCnName, w);
                                 }
                                 catch 
                                 {
@@ -170,15 +170,13 @@ namespace Weather.Mobile.Task
         /// </summary>
         private string GetDefaultCity()
         {
-            IsolatedStorageSettings c = IsolatedStorageSettings.ApplicationSettings;
-            if (!c.Contains("DefaultCity"))
+            IsolatedStorageSettings settings = IsolatedStorageSettings.ApplicationSettings;
+            if (!settings.Contains("DefaultCity"))
             {
                 return "";
             }
 
-            string c1 = c["DefaultCity"].ToString();
-
-            return c1;
+            return settings["DefaultCity"].ToString();
         }
 
 
@@ -188,8 +186,8 @@ namespace Weather.Mobile.Task
         /// </summary>
         private string GetLockScreenCity()
         {
-            IsolatedStorageSettings c = IsolatedStorageSettings.ApplicationSettings;
-            string lockScreenCity = c.Contains("LockScreenCityKey") ? c["LockScreenCityKey"].ToString() : "";
+            IsolatedStorageSettings settings = IsolatedStorageSettings.ApplicationSettings;
+            string lockScreenCity = settings.Contains("LockScreenCityKey") ? settings["LockScreenCityKey"].ToString() : "";
             return lockScreenCity != "" ? lockScreenCity : GetDefaultCity();
         }
 
@@ -236,9 +234,9 @@ namespace Weather.Mobile.Task
 
             // The tile is matched by its full navigation URI text. If no pinned tile has that URI,
             // the data is built but never applied.
-            ShellTile sec_title = ShellTile.ActiveTiles.FirstOrDefault(x => x.NavigationUri.ToString() == navigationUri);
+            ShellTile tile = ShellTile.ActiveTiles.FirstOrDefault(x => x.NavigationUri.ToString() == navigationUri);
 
-            var sbTitle = new StandardTileData
+            var tileData = new StandardTileData
             {
                 Title = ftitle,
                 BackgroundImage = new Uri(fImage, UriKind.RelativeOrAbsolute),
@@ -249,9 +247,9 @@ namespace Weather.Mobile.Task
             };
             
             #endregion
-            if (sec_title != null)
+            if (tile != null)
             
-                sec_title.Update(sbTitle);
+                tile.Update(tileData);
             
         }
 
@@ -282,7 +280,7 @@ namespace Weather.Mobile.Task
                 Width = 159,
                 Height = 159,
             };
-            SolidColorBrush blackBrush = new SolidColorBrush()
+            SolidColorBrush brush = new SolidColorBrush()
             {
                 Color = System.Windows.Media.Color.FromArgb(255, 255, 255, 255)
             };
@@ -299,21 +297,21 @@ namespace Weather.Mobile.Task
                 VerticalAlignment = System.Windows.VerticalAlignment.Top,
                 Margin = new Thickness(80, 10, 10, 0),
             };
-            TextBlock textBlock1 = new TextBlock()
+            TextBlock textBlockTime = new TextBlock()
             {
                 Text = DateTime.Now.ToString("HH:mm"),
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
                 Margin = new Thickness(10, 10, 0, 0),
                 FontSize = 15,
-                Foreground = blackBrush,
+                Foreground = brush,
             };
-            TextBlock textBlock2 = new TextBlock()
+            TextBlock textBlockCity = new TextBlock()
             {
                 Text = cityName.Length > 4 ? cityName.Substring(0, 4) + "..." : cityName,
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
                 Margin = new Thickness(10, 90, 0, 0),
                 FontSize = 25,
-                Foreground = blackBrush,
+                Foreground = brush,
             };
             System.Windows.Controls.StackPanel panelTemperature = new System.Windows.Controls.StackPanel()
             {
@@ -324,21 +322,21 @@ namespace Weather.Mobile.Task
                 Text = temperature,
                 FontSize = 30,
                 Margin = new Thickness(10, 120, 0, 0),
-                Foreground = blackBrush,
+                Foreground = brush,
             };
             TextBlock textBlockTemperatureUnitText = new TextBlock()
             {
                 Text = WeatherLive.TemperatureUnitText,
                 FontSize = 20,
                 Margin = new Thickness(temperature.Length > 2 ? 50 : 40, 120, 0, 0),
-                Foreground = blackBrush,
+                Foreground = brush,
             };
             TextBlock textBlockWeather = new TextBlock()
             {
                 Text = global::Weather.Mobile.NumConverter.ToWeatherPhenomena(weatherProm),
                 FontSize = 15,
                 Margin = new Thickness(temperature.Length > 2 ? 75 : 65, 132, 0, 0),
-                Foreground = blackBrush,
+                Foreground = brush,
             };
             panelTemperature.Children.Add(textBlockTemperature);
             panelTemperature.Children.Add(textBlockTemperatureUnitText);
@@ -351,14 +349,14 @@ namespace Weather.Mobile.Task
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
                 Margin = new Thickness(10, 152, 0, 0),
                 Text = string.Format("{0}{1}级  湿度{2}%", NumConverter.ToWindDirection(windDirection), windPower, humidity),
-                Foreground = blackBrush,
+                Foreground = brush,
             };
 
 
 
             panel.Children.Add(image);
-            panel.Children.Add(textBlock1);
-            panel.Children.Add(textBlock2);
+            panel.Children.Add(textBlockTime);
+            panel.Children.Add(textBlockCity);
             panel.Children.Add(panelTemperature);
             panel.Children.Add(textBlockWindAndShishidu);
 
@@ -435,7 +433,7 @@ namespace Weather.Mobile.Task
                 Width = 173,
                 Height = 173,
             };
-            SolidColorBrush blackBrush = new SolidColorBrush()
+            SolidColorBrush brush = new SolidColorBrush()
             {
                 Color = System.Windows.Media.Color.FromArgb(255, 255, 255, 255)
             };
@@ -459,22 +457,22 @@ namespace Weather.Mobile.Task
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
                 Margin = new Thickness(10, 20, 0, 0),
                 FontSize = 18,
-                Foreground = blackBrush,
+                Foreground = brush,
             };
             TextBlock textBlockTemperature1 = new TextBlock()
             {
                 Text = forecasts[1].DaytimeTemperature + WeatherLive.TemperatureUnitText + "-" + forecasts[1].NightTemperature + WeatherLive.TemperatureUnitText,
                 FontSize = 14,
                 Margin = new Thickness(10, 42, 0, 0),
-                Foreground = blackBrush,
+                Foreground = brush,
             };
-            TextBlock textBlockWeather1 = new TextBlock()
+            TextBlock textBlockWind1 = new TextBlock()
             {
                 FontSize = 12,
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
                 Margin = new Thickness(10, 60, 0, 0),
                 Text = string.Format("{0} {1}", NumConverter.ToWindDirection(forecasts[1].DaytimeWindDirectionNumber), NumConverter.ToWindPower(forecasts[1].DaytimeWindPowerNumber)),
-                Foreground = blackBrush,
+                Foreground = brush,
             };
 
             //分割线
@@ -483,7 +481,7 @@ namespace Weather.Mobile.Task
                 Text = "------------------------------------------------------------------------------------------------------------------------------",
                 Margin = new Thickness(0, 84, 0, 5),
                 FontSize = 5,
-                Foreground = blackBrush,
+                Foreground = brush,
                 Opacity = 0.3
 
             };
@@ -506,35 +504,35 @@ namespace Weather.Mobile.Task
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
                 Margin = new Thickness(10, 100, 0, 0),
                 FontSize = 18,
-                Foreground = blackBrush,
+                Foreground = brush,
             };
             TextBlock textBlockTemperature2 = new TextBlock()
             {
                 Text = forecasts[2].DaytimeTemperature + WeatherLive.TemperatureUnitText + "-" + forecasts[2].NightTemperature + WeatherLive.TemperatureUnitText,
                 FontSize = 14,
                 Margin = new Thickness(10, 122, 0, 0),
-                Foreground = blackBrush,
+                Foreground = brush,
             };
-            TextBlock textBlockWeather2 = new TextBlock()
+            TextBlock textBlockWind2 = new TextBlock()
             {
 
                 FontSize = 12,
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
                 Margin = new Thickness(10, 140, 0, 0),
                 Text = string.Format("{0} {1}", NumConverter.ToWindDirection(forecasts[2].DaytimeWindDirectionNumber), NumConverter.ToWindPower(forecasts[2].DaytimeWindPowerNumber)),
-                Foreground = blackBrush,
+                Foreground = brush,
             };
 
 
             panel.Children.Add(image);
             panel.Children.Add(textBlockWeek1);
             panel.Children.Add(textBlockTemperature1);
-            panel.Children.Add(textBlockWeather1);
+            panel.Children.Add(textBlockWind1);
             panel.Children.Add(textBlockHR);
             panel.Children.Add(image2);
             panel.Children.Add(textBlockWeek2);
             panel.Children.Add(textBlockTemperature2);
-            panel.Children.Add(textBlockWeather2);
+            panel.Children.Add(textBlockWind2);
 
 
             canvas.Children.Add(panel);
