@@ -21,57 +21,57 @@ namespace Weather.Mobile.Task
         public string Nl { get; set; }
         
         /// <summary>
-        /// Good or bad days
+        /// Stem-branch date
         /// </summary>
         public string Tgdz { get; set; }
         
         /// <summary>
-        /// Rushes
+        /// Zodiac animal
         /// </summary>
         public string Sx { get; set; }
         
         /// <summary>
-        /// Taboo
+        /// Good to do today
         /// </summary>
         public string Appropriate { get; set; }
 
         /// <summary>
-        /// Do it
+        /// To avoid today
         /// </summary>
         public string Quit { get; set; }
 
         /// <summary>
-        /// Crash
+        /// Clashes with
         /// </summary>
         public string Crash { get; set; }
 
         /// <summary>
-        /// good to go
+        /// Lucky gods to follow
         /// </summary>
         public string Jsyq { get; set; }
 
         /// <summary>
-        /// xsyq
+        /// Unlucky gods to avoid
         /// </summary>
         public string Xsyq { get; set; }
 
         /// <summary>
-        /// tsfw
+        /// Position of the foetus god
         /// </summary>
         public string Tsfw { get; set; }
 
         /// <summary>
-        /// pzbj
+        /// Pengzu's taboos
         /// </summary>
         public string Pzbj { get; set; }
 
         /// <summary>
-        /// Name of jia 60
+        /// Name of the lunar mansion
         /// </summary>
         public string XxName { get; set; }
 
         /// <summary>
-        /// Description of jia 60
+        /// Description of the lunar mansion
         /// </summary>
         public string XxDescription { get; set; }
     }
