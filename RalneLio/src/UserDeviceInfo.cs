@@ -8,7 +8,7 @@ namespace RalneLio
 
         public static string GetUserID()
         {
-            Object anidObject = new Object();
+            Object anidObject;
             string anid = "";
             if (Microsoft.Phone.Info.UserExtendedProperties.TryGetValue("ANID", out anidObject))
             {
@@ -29,8 +29,7 @@ namespace RalneLio
             try
             {
                 byte[] sourceBytes = (byte[])DeviceExtendedProperties.GetValue("DeviceUniqueId");
-                string Id = Convert.ToBase64String(sourceBytes);
-                return Id;
+                return Convert.ToBase64String(sourceBytes);
             }
             catch(Exception)
             {
@@ -42,43 +41,36 @@ namespace RalneLio
 
         public static string GetDeviceManufacturer()
         {
-            string Manufacturer = DeviceExtendedProperties.GetValue("DeviceManufacturer").ToString();
-            return Manufacturer;
+            return DeviceExtendedProperties.GetValue("DeviceManufacturer").ToString();
         }
         public static string GetApplicationCurrentMemoryUsage()
         {
-            string applicationCurrentMemoryUsage = DeviceExtendedProperties.GetValue("ApplicationCurrentMemoryUsage").ToString();
-            return applicationCurrentMemoryUsage;
+            return DeviceExtendedProperties.GetValue("ApplicationCurrentMemoryUsage").ToString();
         }
 
         public static string GetDeviceName()
         {
-            string deviceName = DeviceExtendedProperties.GetValue("DeviceName").ToString();
-            return deviceName;
+            return DeviceExtendedProperties.GetValue("DeviceName").ToString();
         }
 
         public static string GetDeviceFirmwareVersion()
         {
-            string deviceFirmwareVersion = DeviceExtendedProperties.GetValue("DeviceFirmwareVersion").ToString();
-            return deviceFirmwareVersion;
+            return DeviceExtendedProperties.GetValue("DeviceFirmwareVersion").ToString();
         }
 
         public static string GetDeviceHardwareVersion()
         {
-            string deviceHardwareVersion = DeviceExtendedProperties.GetValue("DeviceHardwareVersion").ToString();
-            return deviceHardwareVersion;
+            return DeviceExtendedProperties.GetValue("DeviceHardwareVersion").ToString();
         }
 
         public static string GetDeviceTotalMemory()
         {
-            string deviceTotalMemory = DeviceExtendedProperties.GetValue("DeviceTotalMemory").ToString();
-            return deviceTotalMemory;
+            return DeviceExtendedProperties.GetValue("DeviceTotalMemory").ToString();
         }
 
         public static string GetApplicationPeakMemoryUsage()
         {
-            string applicationPeakMemoryUsage = DeviceExtendedProperties.GetValue("ApplicationPeakMemoryUsage").ToString();
-            return applicationPeakMemoryUsage;
+            return DeviceExtendedProperties.GetValue("ApplicationPeakMemoryUsage").ToString();
         }
     }
 }

@@ -11,7 +11,7 @@ namespace VeldaNia
         /// </summary>
         public static string GetUserID()
         {
-            object value = new object();
+            object value;
             String advertisingIdStr = "";
             if (UserExtendedProperties.TryGetValue("ANID", out value))
             {
@@ -57,8 +57,7 @@ namespace VeldaNia
         /// <returns>string</returns>
         public static string GetDeviceManufacturer()
         {
-            string item = DeviceExtendedProperties.GetValue("DeviceManufacturer").ToString();
-            return item;
+            return DeviceExtendedProperties.GetValue("DeviceManufacturer").ToString();
         }
 
         /// <summary>
@@ -67,8 +66,7 @@ namespace VeldaNia
         /// <returns>string</returns>
         public static string GetApplicationCurrentMemoryUsage()
         {
-            string item = DeviceExtendedProperties.GetValue("ApplicationCurrentMemoryUsage").ToString();
-            return item;
+            return DeviceExtendedProperties.GetValue("ApplicationCurrentMemoryUsage").ToString();
         }
 
         /// <summary>
@@ -77,8 +75,7 @@ namespace VeldaNia
         /// <returns>string</returns>
         public static string GetDeviceName()
         {
-            string item = DeviceExtendedProperties.GetValue("DeviceName").ToString();
-            return item;
+            return DeviceExtendedProperties.GetValue("DeviceName").ToString();
         }
 
         /// <summary>
@@ -87,8 +84,7 @@ namespace VeldaNia
         /// <returns>string</returns>
         public static string GetDeviceFirmwareVersion()
         {
-            string item = DeviceExtendedProperties.GetValue("DeviceFirmwareVersion").ToString();
-            return item;
+            return DeviceExtendedProperties.GetValue("DeviceFirmwareVersion").ToString();
         }
 
         /// <summary>
@@ -97,8 +93,7 @@ namespace VeldaNia
         /// <returns>string</returns>
         public static string GetDeviceHardwareVersion()
         {
-            string item = DeviceExtendedProperties.GetValue("DeviceHardwareVersion").ToString();
-            return item;
+            return DeviceExtendedProperties.GetValue("DeviceHardwareVersion").ToString();
         }
 
         /// <summary>
@@ -107,8 +102,7 @@ namespace VeldaNia
         /// <returns>string</returns>
         public static string GetDeviceTotalMemory()
         {
-            string item = DeviceExtendedProperties.GetValue("DeviceTotalMemory").ToString();
-            return item;
+            return DeviceExtendedProperties.GetValue("DeviceTotalMemory").ToString();
         }
 
         /// <summary>
@@ -117,8 +111,7 @@ namespace VeldaNia
         /// <returns>string</returns>
         public static string GetApplicationPeakMemoryUsage()
         {
-            string item = DeviceExtendedProperties.GetValue("ApplicationPeakMemoryUsage").ToString();
-            return item;
+            return DeviceExtendedProperties.GetValue("ApplicationPeakMemoryUsage").ToString();
         }
     }
 }
