@@ -13,7 +13,7 @@ namespace RalneLio
             byte[] resultByte = await WebHelper.GetData(Constants.GET_HOTCITY_URL);
             if (resultByte != null && resultByte.Length > 0)
             {
-                if (resultByte != null && resultByte.Length > 0) { resultByte = DecStr.decrypt(resultByte); }
+                resultByte = DecStr.decrypt(resultByte);
                 result = System.Text.Encoding.UTF8.GetString(resultByte, 0, resultByte.Length);
             }
             else

@@ -14,44 +14,43 @@ namespace RalneLio
             PostedMetaData data = new PostedMetaData();
 
             string metaData = MetaDataUtil.GetMetaData();
-            JsonValue fristMetaData = null;
+            JsonValue storedMetaData = null;
             if (!string.IsNullOrWhiteSpace(metaData))
             {
                 try
                 {
-                    fristMetaData = JsonValue.Parse(metaData);
-                    if (null != fristMetaData)
+                    storedMetaData = JsonValue.Parse(metaData);
+                    if (null != storedMetaData)
                     {
-                        if (null != fristMetaData["profile"])
+                        if (null != storedMetaData["profile"])
                         {
-                            string provinceName = (string)fristMetaData["profile"]["provinceVersion"];
+                            string provinceName = (string)storedMetaData["profile"]["provinceVersion"];
                             if (provinceName != provinceId)
                             {
-                                fristMetaData["profile"]["version"] = "0";
+                                storedMetaData["profile"]["version"] = "0";
                             }
                         }
                         else
                         {
-                            fristMetaData = JsonValue.Parse(Constants.METADATA_JSON);
+                            storedMetaData = JsonValue.Parse(Constants.METADATA_JSON);
                         }
                         
-                        data.version = (string)fristMetaData["profile"]["version"];
-                        data.softwareVersion = (string)fristMetaData["profile"]["softwareVersion"];
-                        data.osVersion = (string)fristMetaData["profile"]["osVersion"];
+                        data.version = (string)storedMetaData["profile"]["version"];
+                        data.softwareVersion = (string)storedMetaData["profile"]["softwareVersion"];
+                        data.osVersion = (string)storedMetaData["profile"]["osVersion"];
                     }
                     
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    string ss = e.Message;
                 }
             }
             else
             {
-                fristMetaData = JsonValue.Parse(Constants.METADATA_JSON);
-                data.version = (string)fristMetaData["version"];
-                data.softwareVersion = (string)fristMetaData["software_version"];
-                data.osVersion = (string)fristMetaData["os_version"];
+                storedMetaData = JsonValue.Parse(Constants.METADATA_JSON);
+                data.version = (string)storedMetaData["version"];
+                data.softwareVersion = (string)storedMetaData["software_version"];
+                data.osVersion = (string)storedMetaData["os_version"];
             }
             
 
@@ -74,8 +73,7 @@ namespace RalneLio
                 {
                     resultByte = RalneLio.Utility.CompressHelper.DeCompress(DecStr.decrypt(resultByte));
                     String value = resultByte.ToStringByUTF8Format();
-                    JsonValue json = JsonValue.Parse(value);
-                    string jsonStr = json.ToString();
+                    string jsonStr = JsonValue.Parse(value).ToString();
                     if (!jsonStr.Contains("type"))
                     {
                         MetaDataUtil.SaveMetaData(value);
@@ -91,9 +89,8 @@ namespace RalneLio
                     result = Constants.ERROR;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string errorMsg = ex.Message;
                 result = Constants.ERROR;
             }
             return result;

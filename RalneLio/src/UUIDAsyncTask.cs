@@ -23,18 +23,17 @@ namespace RalneLio
             String returnStr = string.Empty;
             try
             {
-                byte[] arr = Constants.STR_UUID.ToByteArrayByUTF8Format();
-                arr = DecStr.encrypt(arr);
-                byte[] data = await WebHelper.GetData(Constants.HTTP_HOST, arr, false);
-                byte[] t = data;
+                byte[] request = Constants.STR_UUID.ToByteArrayByUTF8Format();
+                request = DecStr.encrypt(request);
+                byte[] data = await WebHelper.GetData(Constants.HTTP_HOST, request, false);
                 // A null or empty reply leaves any previously stored ID unchanged.
-                if (t != null && t.Length > 0)
+                if (data != null && data.Length > 0)
                 {
-                    t = DecStr.decrypt(t);
-                    UUIDUtil.SaveUID(t.ToStringByUTF8Format());
+                    data = DecStr.decrypt(data);
+                    UUIDUtil.SaveUID(data.ToStringByUTF8Format());
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 // The ID is saved, not returned: success gives an empty string, and any exception
                 // gives the ERROR constant.

@@ -31,16 +31,13 @@ namespace RalneLio
                 String userId = UUIDUtil.GetUID();
                 String softwareVersion = DeviceUtil.GetSoftVersion();
                 String deviceType = DeviceUtil.GetDeviceType();
-                byte[] arr = Constants.STR_UPGRADE.Replace("#MOBILEVERSION", mobileVersion).Replace("#USERID", userId)
+                byte[] request = Constants.STR_UPGRADE.Replace("#MOBILEVERSION", mobileVersion).Replace("#USERID", userId)
                             .Replace("#SOFTWAREVERSION", softwareVersion).Replace("#DEVICETYPE", deviceType).Replace("#VERSIONTYPE", versionType)
                             .ToByteArrayByUTF8Format();
-                byte[] tt = DecStr.encrypt(arr);
-                byte[] data = await WebHelper.GetData(Constants.HTTP_HOST, tt, false);
-                byte[] t = data;
-                byte[] d = DecStr.decrypt(t);
-                returnStr = d.ToStringByUTF8Format();
+                byte[] data = await WebHelper.GetData(Constants.HTTP_HOST, DecStr.encrypt(request), false);
+                returnStr = DecStr.decrypt(data).ToStringByUTF8Format();
             }
-            catch(Exception e)
+            catch(Exception)
             {
                 returnStr = Constants.ERROR;
             }

@@ -23,7 +23,6 @@ namespace RalneLio
             System.Xml.Linq.XElement root = XElement.Load(info.Stream);
             info.Stream.Dispose();
             var warnings = root.Elements("signal");
-            var VCount = warnings.Count();
             // No match gives null. Two signal elements with the same id make SingleOrDefault
             // throw.
             var warning = warnings.SingleOrDefault(x => x.Attribute("id").Value == id);

@@ -28,17 +28,17 @@ namespace RalneLio
                 throw new ArgumentNullException("appKey不能为空,请通过MetaDataUtil.SetAppKey()方法进行设置，此值存储在IsolatedStorageSettings，只需设置一次。");
             }
 
-            String returnStr = Constants.ERROR;
+            String responseText = Constants.ERROR;
             Weather weather = new Weather();
-            string tempLanguage = "";
+            string lang = "";
             switch (language)
             {
-                case Language.EN: tempLanguage = "en"; break;
-                case Language.ZH_CN: tempLanguage = "zh_cn"; break;
-                case Language.ZH_TW: tempLanguage = "zh_tw"; break;
+                case Language.EN: lang = "en"; break;
+                case Language.ZH_CN: lang = "zh_cn"; break;
+                case Language.ZH_TW: lang = "zh_tw"; break;
                 // Language values not listed here fall back to zh_cn, the same as the default
                 // parameter.
-                default: tempLanguage = "zh_cn"; break;
+                default: lang = "zh_cn"; break;
             }
 
             try
@@ -50,16 +50,15 @@ namespace RalneLio
                 }
 
                 // For Language.EN the URL is GET_WEATHER_URL + "en/" + cityId + ".html".
-                byte[] data = await WebHelper.GetData(Constants.GET_WEATHER_URL + tempLanguage + "/" + cityId + ".html");
-                byte[] t = data;
-                if (t != null && t.Length > 0)
+                byte[] data = await WebHelper.GetData(Constants.GET_WEATHER_URL + lang + "/" + cityId + ".html");
+                if (data != null && data.Length > 0)
                 {
                     // The reply is decrypted first and then decompressed; reversing the order
                     // would feed encrypted bytes to the decompressor.
-                    t = CompressHelper.DeCompress(DecStr.decrypt(t));
+                    data = CompressHelper.DeCompress(DecStr.decrypt(data));
                 }
-                returnStr = t.ToStringByUTF8Format();
-                JsonValue jsonParser = JsonValue.Parse(returnStr);
+                responseText = data.ToStringByUTF8Format();
+                JsonValue jsonParser = JsonValue.Parse(responseText);
                 // Each single-letter key maps to one Weather field. The forecast list comes from
                 // f.f1, and the two publish times come from l.l7 and f.f0.
                 weather.timeInfo = (JsonArray)jsonParser["t"];
@@ -72,9 +71,9 @@ namespace RalneLio
                 weather.forecastTime = jsonParser["f"]["f0"].ToString();
                 weather.weatherText = (JsonObject)jsonParser["r"];
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                returnStr = Constants.ERROR;
+                responseText = Constants.ERROR;
             }
             // After an exception this is the same object, with only the fields assigned before the
             // failure.

@@ -20,7 +20,7 @@ namespace RalneLio
                 throw new ArgumentNullException("appKey不能为空,调用此方法前,请通过MetaDataUtil.SetAppKey()方法进行设置，此值存储在IsolatedStorageSettings，只需设置一次。");
             }
 
-            string @string = Constants.ERROR;
+            string responseText = Constants.ERROR;
             WeatherMedia media = new WeatherMedia();
             string lang = "";
             // ZH_TW is sent as "zh_tw" here, and any unknown value falls back to "zh_cn".
@@ -49,20 +49,19 @@ namespace RalneLio
                     return null;
                 }
 
-                byte[] responseArray;
-                responseArray = await WebHelper.GetData(Constants.GET_WEATHERMEDIA_URL + lang + "/" + cityId + ".html");
+                byte[] responseArray = await WebHelper.GetData(Constants.GET_WEATHERMEDIA_URL + lang + "/" + cityId + ".html");
                 if (responseArray != null && responseArray.Length > 0)
                 {
                     // The download must be decrypted before it is decompressed; the reverse order
                     // cannot be read.
                     responseArray = global::RalneLio.Utility.CompressHelper.DeCompress(DecStr.decrypt(responseArray));
 
-                    @string = responseArray.ToStringByUTF8Format();
+                    responseText = responseArray.ToStringByUTF8Format();
                 }
 
                 // An empty or null download leaves the error text to be parsed, which throws and
                 // is caught below.
-                var jsonObjs = JsonValue.Parse(@string);
+                var jsonObjs = JsonValue.Parse(responseText);
                 media.cityInfo = (JsonObject)jsonObjs["c"];
                 media.radarInfo = (JsonObject)jsonObjs["r"];
                 media.satelliteImageryInfo = (JsonObject)jsonObjs["s"];
@@ -70,7 +69,7 @@ namespace RalneLio
             }
             catch (Exception)
             {
-                @string = Constants.ERROR;
+                responseText = Constants.ERROR;
             }
             // Any failure still returns the media object, so callers must check its fields for
             // null.

@@ -12,8 +12,6 @@ namespace RalneLio
         /// </summary>
         public async static Task<byte[]> GetData(string uri)
         {
- 
-            var client = new WebClient();
             byte[] buffer = null;
             try
             {
@@ -30,9 +28,8 @@ namespace RalneLio
                 }
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string str = e.Message;
             }
             return buffer;
         }
@@ -63,11 +60,11 @@ namespace RalneLio
                 // A response that is not HTTP leaves the buffer null.
                 if (httpresponse != null)
                 {
-                    using (Stream stream1 = httpresponse.GetResponseStream())
+                    using (Stream stream = httpresponse.GetResponseStream())
                     {
-                        buffer = new byte[stream1.Length];
-                        stream1.Position = 0;
-                        stream1.Read(buffer, 0, buffer.Length);
+                        buffer = new byte[stream.Length];
+                        stream.Position = 0;
+                        stream.Read(buffer, 0, buffer.Length);
                     }
                 }   
             }
