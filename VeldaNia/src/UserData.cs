@@ -16,8 +16,7 @@ namespace VeldaNia
             string returnmsg = Constants.ERROR;
             try
             {
-                string s = DataContractJSONSerializationHelper.Serialize(userdata);
-                byte[] upbytes = s.ToByteArrayByUTF8Format();
+                byte[] upbytes = DataContractJSONSerializationHelper.Serialize(userdata).ToByteArrayByUTF8Format();
                 upbytes = DecStr.encrypt(upbytes);
                 byte[] returnbytes = await WebHelper.GetData(Constants.HOST_USERDATA, upbytes);
                 returnbytes = DecStr.decrypt(returnbytes);
@@ -241,8 +240,7 @@ namespace VeldaNia
 
         public string GetStringData()
         {
-            string ret = DataContractJSONSerializationHelper.Serialize(instance);
-            return ret;
+            return DataContractJSONSerializationHelper.Serialize(instance);
         }
 
         public void ClearData()
@@ -391,7 +389,7 @@ namespace VeldaNia
         [DataMember(Name = "countryId")]
         public String CountryId = string.Empty;
         [DataMember(Name = "provinceId")]
-        public String CrovinceId = string.Empty;
+        public String ProvinceId = string.Empty;
         [DataMember(Name = "cityId")]
         public String CityId = string.Empty;
         [DataMember(Name = "countyId")]

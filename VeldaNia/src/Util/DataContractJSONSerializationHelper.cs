@@ -9,10 +9,9 @@ namespace VeldaNia.Util
     {
         public static string Serialize(object objForSerialization)
         {
-            string ret = string.Empty;
             if (objForSerialization == null)
             {
-                return ret;
+                return string.Empty;
             }
             DataContractJsonSerializer ser = new DataContractJsonSerializer(objForSerialization.GetType());
             using (MemoryStream stream = new MemoryStream())

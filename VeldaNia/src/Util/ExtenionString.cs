@@ -6,9 +6,7 @@ namespace VeldaNia.Util
     {
         public static byte[] ToByteArrayByUTF8Format(this string str)
         {
-            byte[] res = null;
-            res = Encoding.UTF8.GetBytes(str);
-            return res;
+            return Encoding.UTF8.GetBytes(str);
         }
 
         public static string ToStringByUTF8Format(this byte[] data)

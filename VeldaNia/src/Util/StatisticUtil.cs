@@ -33,9 +33,8 @@ namespace VeldaNia.Util
             XAttribute versionNumberAttribute = appManifestFileDocument.Root
                                .Element("App")
                                .Attribute("Version");
-            string mVersionNumber = versionNumberAttribute.Value;
 
-            return mVersionNumber;
+            return versionNumberAttribute.Value;
         }
 
         public static string GetOsVersion()

@@ -15,11 +15,9 @@ namespace VeldaNia.Util
         /// </summary>
         public async static System.Threading.Tasks.Task<byte[]> GetData(string uri)
         {
-            byte[] responseData = null;
             HttpWebRequest request = WebRequest.Create(uri) as HttpWebRequest;
-            HttpWebRequest webRequest = WebRequest.Create(uri) as HttpWebRequest;
 
-            if (webRequest == null)
+            if (request == null)
             {
                 throw new ArgumentException("创建连接失败，请检查网络连接或URL");
             }
@@ -30,9 +28,8 @@ namespace VeldaNia.Util
             Stream responseStream = webResponse.GetResponseStream();
             byte[] buffer = new byte[responseStream.Length];
             responseStream.Read(buffer, 0, buffer.Length);
-            responseData = buffer;
 
-            return responseData;
+            return buffer;
         }
 
         /// <summary>

@@ -245,7 +245,7 @@ namespace Weather.Mobile.ViewModels.ViewModel
                         var location = new Location
                             {
                                 CityId = cityNum.Substring(0, 7),
-                                CrovinceId = cityNum.Substring(0, 5),
+                                ProvinceId = cityNum.Substring(0, 5),
                                 CountryId = "0086",
                                 CountyId = cityNum,
                                 Lati = coordinate.Latitude.ToString(),
