@@ -11,22 +11,22 @@ namespace Weather.Mobile.Controls
 {
     static class ChartPoints
     {
-        public static void Draw(Canvas canvas, PointCollection pt, IList values, double labelRise, Color fill)
+        public static void Draw(Canvas canvas, PointCollection points, IList values, double labelRise, Color fill)
         {
-            for (var i = 0; i < pt.Count; i++)
+            for (var i = 0; i < points.Count; i++)
             {
-                var tb = new TextBlock();
-                tb.Text = values[i].ToString();
-                tb.FontSize = 16;
-                tb.Foreground = new SolidColorBrush(Color.FromArgb(255, 0, 102, 168));
-                tb.Margin = new Thickness(pt[i].X - 5, pt[i].Y - labelRise, 0, 0);
-                canvas.Children.Add(tb);
+                var label = new TextBlock();
+                label.Text = values[i].ToString();
+                label.FontSize = 16;
+                label.Foreground = new SolidColorBrush(Color.FromArgb(255, 0, 102, 168));
+                label.Margin = new Thickness(points[i].X - 5, points[i].Y - labelRise, 0, 0);
+                canvas.Children.Add(label);
 
                 var dot = new System.Windows.Shapes.Ellipse();
                 dot.Fill = new SolidColorBrush(fill);
                 dot.Width = 10;
                 dot.Height = 10;
-                dot.Margin = new Thickness(pt[i].X - 5, pt[i].Y - 5, 0, 0);
+                dot.Margin = new Thickness(points[i].X - 5, points[i].Y - 5, 0, 0);
                 canvas.Children.Add(dot);
             }
         }

@@ -45,15 +45,15 @@ namespace Weather.Mobile.Controls
                 return;
             }
             canvas.Children.Clear();
-            PointCollection pal = new PointCollection();
+            PointCollection points = new PointCollection();
             #region 当日风力
-            pal = live.LiveWindPoints;
-            polyline1.Points = pal;
+            points = live.LiveWindPoints;
+            polyline1.Points = points;
             List<int> windPower = live.LiveWindPowers;
             List<string> windDirection = live.LiveWindDirections;
             // Indexes windPower and windDirection by point position, so both lists need at least
             // as many entries as the point collection.
-            for (int i = 0; i < pal.Count(); i++)
+            for (int i = 0; i < points.Count(); i++)
             {
                 TextBlock tb = new TextBlock();
                 tb.Text = windPower[i].ToString();
@@ -61,7 +61,7 @@ namespace Weather.Mobile.Controls
                 tb.Foreground = new SolidColorBrush(Color.FromArgb(255, 0, 102, 168));
                 // Offsets place the label up and to the left of its point: a point at (100, 60)
                 // puts the label's corner at (95, 35).
-                tb.Margin = new Thickness(pal[i].X - 5, pal[i].Y - 25, 0, 0);
+                tb.Margin = new Thickness(points[i].X - 5, points[i].Y - 25, 0, 0);
                 canvas.Children.Add(tb);
                 Ellipse el = new Ellipse();
                 string windDirectionNum = windDirection[i];
@@ -81,7 +81,7 @@ namespace Weather.Mobile.Controls
                 }
                 // Shifted by half its size on both axes, which centres either marker on its
                 // point: at (100, 60) the 20-pixel image spans 90 to 110 across.
-                el.Margin = new Thickness(pal[i].X - el.Width / 2, pal[i].Y - el.Height / 2, 0, 0);
+                el.Margin = new Thickness(points[i].X - el.Width / 2, points[i].Y - el.Height / 2, 0, 0);
                 canvas.Children.Add(el);
             }
             #endregion
@@ -102,8 +102,8 @@ namespace Weather.Mobile.Controls
         public ImageBrush GetChartWindDirectionImage(string num)
         {
             ImageBrush ib = new ImageBrush();
-            var obj = new Uri(ViewModels.ViewModel.GlobalViewModel.ToWindDirectionChartImage(num), UriKind.RelativeOrAbsolute);
-            ib.ImageSource = new BitmapImage(obj);
+            var imageUri = new Uri(ViewModels.ViewModel.GlobalViewModel.ToWindDirectionChartImage(num), UriKind.RelativeOrAbsolute);
+            ib.ImageSource = new BitmapImage(imageUri);
             return ib;
         }
     }

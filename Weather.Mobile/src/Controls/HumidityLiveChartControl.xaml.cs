@@ -23,27 +23,27 @@ namespace Weather.Mobile.Controls
             var live = RequestContext.Current.City.WeatherDataObject.LiveChart;
             if (live == null) return;
 
-            var pt = live.LiveHumidityPoints;
-            polyline_Hum.Points = pt;
+            var points = live.LiveHumidityPoints;
+            polyline_Hum.Points = points;
             canvas.Children.Clear();
             canvas.Children.Add(polyline_Hum);
 
             var hums = live.LiveHumidities;
 
-            for (var i = 0; i < pt.Count(); i++)
+            for (var i = 0; i < points.Count(); i++)
             {
                 var humTextBlock = new TextBlock();
                 humTextBlock.Text = hums[i].ToString();
                 humTextBlock.FontSize = 16;
                 humTextBlock.Foreground = new SolidColorBrush(Color.FromArgb(255, 0, 102, 168));
-                humTextBlock.Margin = new Thickness(pt[i].X - 5, pt[i].Y - 25, 0, 0);
+                humTextBlock.Margin = new Thickness(points[i].X - 5, points[i].Y - 25, 0, 0);
                 canvas.Children.Add(humTextBlock);
 
                 var hLittleCircle = new System.Windows.Shapes.Ellipse();
                 hLittleCircle.Fill = new SolidColorBrush(Color.FromArgb(255, 62, 194, 243));
                 hLittleCircle.Width = 10;
                 hLittleCircle.Height = 10;
-                hLittleCircle.Margin = new Thickness(pt[i].X - 5, pt[i].Y - 5, 0, 0);
+                hLittleCircle.Margin = new Thickness(points[i].X - 5, points[i].Y - 5, 0, 0);
                 canvas.Children.Add(hLittleCircle);
             }
         }

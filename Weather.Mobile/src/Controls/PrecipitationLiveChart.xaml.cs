@@ -26,11 +26,11 @@ namespace Weather.Mobile.Controls
             var live = RequestContext.Current.City.WeatherDataObject.LiveChart;
             if (live == null) return;
 
-            var pt = live.LivePrecipitationPoints;
-            polyline1.Points = pt;
+            var points = live.LivePrecipitationPoints;
+            polyline1.Points = points;
             canvas.Children.Clear();
 
-            ChartPoints.Draw(canvas, pt, live.LivePrecipitations, 25, Color.FromArgb(255, 62, 194, 243));
+            ChartPoints.Draw(canvas, points, live.LivePrecipitations, 25, Color.FromArgb(255, 62, 194, 243));
         }
 
         private void PrecipitationLiveChart_Loaded(object sender, RoutedEventArgs e)

@@ -26,11 +26,11 @@ namespace Weather.Mobile.Controls
             var live = RequestContext.Current.City.WeatherDataObject.LiveChart;
             if (live == null) return;
 
-            var pt = live.LiveTemperaturePoints;
-            polyline1.Points = pt;
+            var points = live.LiveTemperaturePoints;
+            polyline1.Points = points;
             canvas.Children.Clear();
 
-            ChartPoints.Draw(canvas, pt, live.LiveTemperatures, 25, Color.FromArgb(255, 62, 194, 243));
+            ChartPoints.Draw(canvas, points, live.LiveTemperatures, 25, Color.FromArgb(255, 62, 194, 243));
         }
 
         private void TemperatureLiveChart_Loaded(object sender, RoutedEventArgs e)

@@ -88,14 +88,14 @@ namespace Weather.Mobile.Views
             {
                 return;
             }
-            var pc = _detailChartViewModel.LiveHumidityDetailPoints;
-            polyline.Points = pc;
+            var points = _detailChartViewModel.LiveHumidityDetailPoints;
+            polyline.Points = points;
 
             // The canvas is cleared first so repeat visits do not stack labels and dots.
             canvas.Children.Clear();
             var humidities = _detailChartViewModel.LiveDetailHumidities;
             var i = 0;
-            foreach (var point in pc)
+            foreach (var point in points)
             {
                 // Labels pair with points by index, so drawing stops at the last humidity value.
                 // Example: 5 points and 4 values give 4 labelled dots.

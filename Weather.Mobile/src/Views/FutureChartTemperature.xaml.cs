@@ -100,57 +100,57 @@ namespace Weather.Mobile.Views
                 return;
             }
 
-            var mm = _detailChartViewModel.DaytimeTemperatures;
-            var pc = _detailChartViewModel.DaytimeTemperaturePoints;
+            var temperatures = _detailChartViewModel.DaytimeTemperatures;
+            var dayPoints = _detailChartViewModel.DaytimeTemperaturePoints;
 
             var forecastChart = RequestContext.Current.City.WeatherDataObject.ForecastChart;
             // When the chart is not in day mode, the daytime labels start from the second
             // temperature. For example, [30, 28, 27] are labelled 28 and 27 at points 0 and 1.
             if (!forecastChart.IsDay)
             {
-                mm = _detailChartViewModel.DaytimeTemperatures.Skip(1).ToList();
+                temperatures = _detailChartViewModel.DaytimeTemperatures.Skip(1).ToList();
             }
 
             // Clearing first keeps repeated calls from stacking duplicate labels and dots.
             canvas.Children.Clear();
-            for (int i = 0; i < pc.Count(); i++)
+            for (int i = 0; i < dayPoints.Count(); i++)
             {
-                var p = pc[i];
-                var t = new TextBlock();
-                t.Text = mm[i].ToString();
-                t.FontSize = 16;
-                t.Foreground = new SolidColorBrush(Color.FromArgb(255, 0x00, 0x66, 0xa8));
+                var point = dayPoints[i];
+                var label = new TextBlock();
+                label.Text = temperatures[i].ToString();
+                label.FontSize = 16;
+                label.Foreground = new SolidColorBrush(Color.FromArgb(255, 0x00, 0x66, 0xa8));
                 // The offsets of 5 centre the 10x10 dot on the point, and the label sits 25
                 // higher. For example, point (100, 80) gives a label margin of (95, 50) and a dot
                 // margin of (95, 75).
-                t.Margin = new Thickness(p.X - 5, p.Y - 30, 0, 0);
-                canvas.Children.Add(t);
-                var ep = new System.Windows.Shapes.Ellipse();
-                ep.Fill = new SolidColorBrush(Color.FromArgb(255, 0xfe, 0xe7, 0x4c));
-                ep.Width = 10;
-                ep.Height = 10;
-                ep.Margin = new Thickness(p.X - 5, p.Y - 5, 0, 0);
-                canvas.Children.Add(ep);
+                label.Margin = new Thickness(point.X - 5, point.Y - 30, 0, 0);
+                canvas.Children.Add(label);
+                var dot = new System.Windows.Shapes.Ellipse();
+                dot.Fill = new SolidColorBrush(Color.FromArgb(255, 0xfe, 0xe7, 0x4c));
+                dot.Width = 10;
+                dot.Height = 10;
+                dot.Margin = new Thickness(point.X - 5, point.Y - 5, 0, 0);
+                canvas.Children.Add(dot);
             }
 
             // Night labels pair with night points by the same index, with no shift.
-            var np = _detailChartViewModel.NightTemperaturePoints;
-            mm = _detailChartViewModel.NightTemperatures;
-            for (int i = 0; i < np.Count(); i++)
+            var nightPoints = _detailChartViewModel.NightTemperaturePoints;
+            temperatures = _detailChartViewModel.NightTemperatures;
+            for (int i = 0; i < nightPoints.Count(); i++)
             {
-                var p = np[i];
-                var t = new TextBlock();
-                t.Text = mm[i].ToString();
-                t.FontSize = 16;
-                t.Foreground = new SolidColorBrush(Color.FromArgb(255, 0x00, 0x66, 0xa8));
-                t.Margin = new Thickness(p.X - 5, p.Y - 30, 0, 0);
-                canvas.Children.Add(t);
-                var ep = new System.Windows.Shapes.Ellipse();
-                ep.Fill = new SolidColorBrush(Color.FromArgb(255, 0x3e, 0xc2, 0xf3));
-                ep.Width = 10;
-                ep.Height = 10;
-                ep.Margin = new Thickness(p.X - 5, p.Y - 5, 0, 0);
-                canvas.Children.Add(ep);
+                var point = nightPoints[i];
+                var label = new TextBlock();
+                label.Text = temperatures[i].ToString();
+                label.FontSize = 16;
+                label.Foreground = new SolidColorBrush(Color.FromArgb(255, 0x00, 0x66, 0xa8));
+                label.Margin = new Thickness(point.X - 5, point.Y - 30, 0, 0);
+                canvas.Children.Add(label);
+                var dot = new System.Windows.Shapes.Ellipse();
+                dot.Fill = new SolidColorBrush(Color.FromArgb(255, 0x3e, 0xc2, 0xf3));
+                dot.Width = 10;
+                dot.Height = 10;
+                dot.Margin = new Thickness(point.X - 5, point.Y - 5, 0, 0);
+                canvas.Children.Add(dot);
             }
         }
     }
