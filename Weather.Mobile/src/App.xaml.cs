@@ -167,8 +167,8 @@ namespace Weather.Mobile
         {
             if (!e.Uri.ToString().Contains("MainPage.xaml")) return;
            var myCity = MyCityViewEntity.GetMyCity();
-           var first = myCity.Any();
-           if (!first)
+           var hasCity = myCity.Any();
+           if (!hasCity)
             {
                 e.Cancel = true;
                 RootFrame.Dispatcher.BeginInvoke(() =>

@@ -30,7 +30,7 @@ namespace Weather.Mobile.Controls
         {
             InitializeComponent();
             _isNewPageInstance = true;
-            Loaded += new RoutedEventHandler(TemperatureLiveChart_Loaded);
+            Loaded += new RoutedEventHandler(ChartWindLive_Loaded);
         }
         #endregion
 
@@ -86,7 +86,7 @@ namespace Weather.Mobile.Controls
             }
             #endregion
         }
-        private void TemperatureLiveChart_Loaded(object sender, RoutedEventArgs e)
+        private void ChartWindLive_Loaded(object sender, RoutedEventArgs e)
         {
             if (_isNewPageInstance)
             {

@@ -52,8 +52,8 @@ namespace Weather.Mobile.Controls
             ViewModels.ViewEntity.MyCityViewEntity.AddMyCity(_city.Id);
             PopupCotainer.Close();
             var rootFrame = Application.Current.RootVisual as PhoneApplicationFrame;
-            var myCitys = new Uri("/MainPage.xaml?city=" + _city.Id, UriKind.Relative);
-            rootFrame.Navigate(myCitys);
+            var uri = new Uri("/MainPage.xaml?city=" + _city.Id, UriKind.Relative);
+            rootFrame.Navigate(uri);
         }
 
         private void ButtonClickN(object sender, RoutedEventArgs e)

@@ -165,8 +165,8 @@ namespace Weather.Mobile.Views
                 toastPrompt.Show();
                 return;
             }
-            var gridClicked = sender as StackPanel;
-            var currCity = (gridClicked).DataContext as CityItemViewEntity;
+            var clickedPanel = sender as StackPanel;
+            var currCity = (clickedPanel).DataContext as CityItemViewEntity;
 
             // The saved list holds city ids, which are compared with the tapped row's Id.
             if (cityList.Any(c => c == currCity.Id))

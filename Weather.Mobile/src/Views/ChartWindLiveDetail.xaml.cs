@@ -126,8 +126,8 @@ namespace Weather.Mobile.Views
         public ImageBrush GetChartWindDirectionImage(string num)
         {
             var brush = new ImageBrush();
-            var imageSource = new Uri(GlobalViewModel.ToWindDirectionChartImage(num), UriKind.RelativeOrAbsolute);
-            brush.ImageSource = new System.Windows.Media.Imaging.BitmapImage(imageSource);
+            var imageUri = new Uri(GlobalViewModel.ToWindDirectionChartImage(num), UriKind.RelativeOrAbsolute);
+            brush.ImageSource = new System.Windows.Media.Imaging.BitmapImage(imageUri);
             return brush;
         }
     }

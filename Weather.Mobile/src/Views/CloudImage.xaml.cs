@@ -61,10 +61,10 @@ namespace Weather.Mobile.Views
             // 0.5-second interval.
             if (lbImage.SelectedIndex == 1)
             {
-                var dTime = (System.Windows.Threading.DispatcherTimer)sender;
-                dTime.Stop();
-                dTime.Interval = TimeSpan.FromSeconds(0.5);
-                dTime.Start();
+                var dispatcherTimer = (System.Windows.Threading.DispatcherTimer)sender;
+                dispatcherTimer.Stop();
+                dispatcherTimer.Interval = TimeSpan.FromSeconds(0.5);
+                dispatcherTimer.Start();
             }
 
             // With five images, a tick at index 4 pauses 0.3 seconds, selects index 0, shows the

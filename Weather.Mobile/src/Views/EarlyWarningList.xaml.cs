@@ -66,13 +66,13 @@ namespace Weather.Mobile.Views
 
         private void ContentListSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var item = (sender as ListBox);
+            var list = (sender as ListBox);
             // Setting SelectedIndex back to -1 at the end raises this handler again. This check
             // ignores that call, and the reset lets the same entry be tapped twice.
-            if (item.SelectedIndex == -1)
+            if (list.SelectedIndex == -1)
                 return;
 
-            var city = item.SelectedItem as ViewModels.ViewEntity.MyCityViewEntity;
+            var city = list.SelectedItem as ViewModels.ViewEntity.MyCityViewEntity;
             var rootFrame = Application.Current.RootVisual as PhoneApplicationFrame;
             Uri uri = new Uri(string.Format("/Views/EarlyWarningDetails.xaml"), UriKind.Relative);
 
@@ -81,7 +81,7 @@ namespace Weather.Mobile.Views
             PhoneApplicationService.Current.State["warningcity"] = city;
             rootFrame.Navigate(uri);
                 
-            item.SelectedIndex = -1;
+            list.SelectedIndex = -1;
         }
 
         private void Image_ImageFailed(object sender, ExceptionRoutedEventArgs e)

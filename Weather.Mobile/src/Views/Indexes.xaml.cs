@@ -77,13 +77,13 @@ namespace Weather.Mobile.Views
             {
                 return;
             }
-            var selectedIndex = list.SelectedItem as IndexViewEntity;
-            if (selectedIndex == null)
+            var selectedItem = list.SelectedItem as IndexViewEntity;
+            if (selectedItem == null)
             {
                 return;
             }
             PhoneApplicationFrame rootFrame = Application.Current.RootVisual as PhoneApplicationFrame;
-            PhoneApplicationService.Current.State["indexdetail"] = selectedIndex;
+            PhoneApplicationService.Current.State["indexdetail"] = selectedItem;
             rootFrame.Navigate(new Uri("/Views/IndexDetail.xaml", UriKind.Relative));
             // Clearing the selection lets the same item be picked again. It re-enters this handler
             // with -1, which returns early.

@@ -57,12 +57,12 @@ namespace Weather.Mobile.Views
         {
             GlobalViewModel.Global.StartLoading();
             _cityViewModel = new MyCityViewModel();
-            foreach (var posting in _cityViewModel.MyCities)
+            foreach (var city in _cityViewModel.MyCities)
             {
                 // Names longer than four characters are shortened for display by changing the
                 // entities before they are bound. A seven-character name keeps its first four
                 // characters plus "...", and a name of exactly four characters is left unchanged.
-                posting.AreaName = posting.AreaName.Length > 4 ? posting.AreaName.Substring(0, 4) + "..." : posting.AreaName;
+                city.AreaName = city.AreaName.Length > 4 ? city.AreaName.Substring(0, 4) + "..." : city.AreaName;
             }
             DataContext = _cityViewModel;
             GlobalViewModel.Global.EndLoading();
@@ -81,10 +81,10 @@ namespace Weather.Mobile.Views
                 MessageBox.Show("您需要至少保留一个城市");
                 return;
             }
-            var button = sender as MenuItem;
+            var menuItem = sender as MenuItem;
             // The sender is the MenuItem. Its parent ContextMenu is owned by the row's Border, and
             // that Border's DataContext is the row's entity.
-            var item = ((Border)(((ContextMenu)button.Parent).Owner)).DataContext as MyCityViewEntity;
+            var item = ((Border)(((ContextMenu)menuItem.Parent).Owner)).DataContext as MyCityViewEntity;
             MyCityViewEntity.DeleteMyCity(item.Id);
             TileHelper.SetApplicationTile();
             ((MyCityViewModel)MyCityControl.DataContext).PropertyChange();
@@ -109,8 +109,8 @@ namespace Weather.Mobile.Views
 
         private void SetTile(object sender, RoutedEventArgs e)
         {
-            var button = sender as MenuItem;
-            var item = ((Border)(((ContextMenu)button.Parent).Owner)).DataContext as MyCityViewEntity;
+            var menuItem = sender as MenuItem;
+            var item = ((Border)(((ContextMenu)menuItem.Parent).Owner)).DataContext as MyCityViewEntity;
             CityContext requestContent = RequestContext.CityCollection.ContainsKey(item.Id) ? RequestContext.CityCollection[item.Id] : new CityContext(item.Id);
             var weatherObj = requestContent.WeatherDataObject;
             string displayViewPath = @"/MainPage.xaml?city=" + item.Id;
@@ -131,8 +131,8 @@ namespace Weather.Mobile.Views
 
         private void RemoveTile(object sender, RoutedEventArgs e)
         {
-            var button = sender as MenuItem;
-            var item = ((Border)(((ContextMenu)button.Parent).Owner)).DataContext as MyCityViewEntity;
+            var menuItem = sender as MenuItem;
+            var item = ((Border)(((ContextMenu)menuItem.Parent).Owner)).DataContext as MyCityViewEntity;
             Weather.Mobile.Tiles.TileHelper.DeleteSecondaryTile("/MainPage.xaml?city=" + item.Id);
             Set();
         }
@@ -142,8 +142,8 @@ namespace Weather.Mobile.Views
         /// </summary>
         private void SetDefaultCity(object sender, RoutedEventArgs e)
         {
-            var button = sender as MenuItem;
-            var item = ((Border)(((ContextMenu)button.Parent).Owner)).DataContext as MyCityViewEntity;
+            var menuItem = sender as MenuItem;
+            var item = ((Border)(((ContextMenu)menuItem.Parent).Owner)).DataContext as MyCityViewEntity;
             // Moves the city to index 0 of the saved order and stores it as the default city
             // before the application tile is refreshed.
             MyCityViewEntity.MoveMyCity(0, item.Id);

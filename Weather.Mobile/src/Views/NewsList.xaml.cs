@@ -21,13 +21,13 @@ namespace Weather.Mobile.Views
 
         private void SelectNewsChanged(object sender, SelectionChangedEventArgs e)
         {
-            var myCityControl = (ListBox)sender;
-            if (myCityControl.SelectedIndex == -1)
+            var newsList = (ListBox)sender;
+            if (newsList.SelectedIndex == -1)
             {
                 return;
             }
             
-            var news = myCityControl.SelectedItem as News;
+            var news = newsList.SelectedItem as News;
             if (news == null)
             {
                 return;
@@ -35,15 +35,15 @@ namespace Weather.Mobile.Views
             if (news.Title == "更多" && news.Id == "")
             {
                 OnLinkMoreNews(null,null);
-                myCityControl.SelectedIndex = -1;
+                newsList.SelectedIndex = -1;
                 return;
             }
             // Navigates through the application's root frame rather than through this page's
             // NavigationService.
-            var scrollframe = Application.Current.RootVisual as PhoneApplicationFrame;
+            var rootFrame = Application.Current.RootVisual as PhoneApplicationFrame;
             var uri = new Uri(@"/Views/NewsDetail.xaml?id=" + news.Id, UriKind.Relative);
-            scrollframe.Navigate(uri);
-            myCityControl.SelectedIndex = -1;
+            rootFrame.Navigate(uri);
+            newsList.SelectedIndex = -1;
         }
 
         private void OnLinkMoreNews(object sender, System.Windows.RoutedEventArgs e)

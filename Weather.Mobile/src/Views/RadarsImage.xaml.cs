@@ -29,7 +29,7 @@ namespace Weather.Mobile.Views
             _isNewPageInstance = true;
             _dTimer.Interval = TimeSpan.FromSeconds(0.1);
             _dTimer.Tick += DTimerTick;
-            Loaded += CloudPartLoaded;
+            Loaded += RadarsPartLoaded;
         }
 
         public void PropertyChange()
@@ -45,7 +45,7 @@ namespace Weather.Mobile.Views
         }
 
 
-        private void CloudPartLoaded(object sender, RoutedEventArgs e)
+        private void RadarsPartLoaded(object sender, RoutedEventArgs e)
         {
             if (_isNewPageInstance)
             {
