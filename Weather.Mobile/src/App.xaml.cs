@@ -26,7 +26,7 @@ namespace Weather.Mobile
     {
         private bool phoneApplicationInitialized;
         public string ApplicationDataStatus { get; set; }
-        private readonly Global _g = new Global();
+        private readonly Global _global = new Global();
         public PhoneApplicationFrame RootFrame { get; private set; }
 
         static App()
@@ -53,9 +53,9 @@ namespace Weather.Mobile
         private void Application_Launching(object sender, LaunchingEventArgs e)
         {
             MetaDataViewModel.SetAppKey(); //设置基础API App Key
-            _g.Start();
+            _global.Start();
 
-            _g.SetSinaWeibo();
+            _global.SetSinaWeibo();
             
             new TileScheduleViewModel().StartPeriodicAgent();//启动Agent
             UserData.Clear();
@@ -77,7 +77,7 @@ namespace Weather.Mobile
             if (RequestContext.CityCollection != null)
             {
                 PhoneApplicationService.Current.State["ApplicationDataObject"] = RequestContext.CityCollection;
-                _g.SaveToIsolatedStorage();
+                _global.SaveToIsolatedStorage();
             }
              
             UserData.PostUserData();
@@ -103,13 +103,13 @@ namespace Weather.Mobile
         {
             if (RequestContext.CityCollection.Count > 0)
             {
-                _g.SaveToIsolatedStorage();
+                _global.SaveToIsolatedStorage();
             }
             try
             {
-                var a = new SettingsViewModel();
+                var settings = new SettingsViewModel();
                 // 预警消息推送
-                if (a.IsAutoWarningSetting)
+                if (settings.IsAutoWarningSetting)
                 {
                     PushHelper.SetupChannel("WeatherChannel",
                         httpChannel_ChannelUriUpdated,

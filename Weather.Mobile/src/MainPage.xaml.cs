@@ -98,8 +98,8 @@ namespace Weather.Mobile
             var rootFrame = Application.Current.RootVisual as PhoneApplicationFrame;
             // The count is taken once before removing, because each RemoveBackEntry shrinks the
             // stack. With 3 entries, the loop runs i = 0, 1, 2 and removes all three.
-            var rc = rootFrame.BackStack.Count();
-            for (int i = 0; i <= rc - 1; ++i)
+            var backStackCount = rootFrame.BackStack.Count();
+            for (int i = 0; i <= backStackCount - 1; ++i)
                 rootFrame.RemoveBackEntry();
 
 

@@ -27,12 +27,12 @@ namespace Weather.Mobile.Common
                 var data = FileStorage.Read("Weather", fileName);
                 using (var ms = new MemoryStream(Encoding.UTF8.GetBytes(data)))
                 {
-                    var cch =await JsonSerializationHelper.Deserialize<CityContextCollection>(ms);
-                    if (cch != null)
+                    var cityContexts =await JsonSerializationHelper.Deserialize<CityContextCollection>(ms);
+                    if (cityContexts != null)
                     {
-                        foreach (var c in cch.Collection)
+                        foreach (var city in cityContexts.Collection)
                         {
-                            RequestContext.CityCollection.Add(c.CityNum, c);
+                            RequestContext.CityCollection.Add(city.CityNum, city);
                         }
                     }
                 }
@@ -41,10 +41,10 @@ namespace Weather.Mobile.Common
         
         public async void SaveToIsolatedStorage()
         {
-            var ce = RequestContext.CityCollection.Values.ToList();
-            var cch = new CityContextCollection {Collection = ce};
-            var postData = await JsonSerializationHelper.Serialize(cch);
-            FileStorage.Save("Weather", "weather.txt", postData);
+            var cities = RequestContext.CityCollection.Values.ToList();
+            var cityContexts = new CityContextCollection {Collection = cities};
+            var json = await JsonSerializationHelper.Serialize(cityContexts);
+            FileStorage.Save("Weather", "weather.txt", json);
         }
     }
 }

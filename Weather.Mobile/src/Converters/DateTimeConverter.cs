@@ -21,8 +21,8 @@ namespace Weather.Mobile.Converters
             }
 
             var date = DateTime.Parse(value.ToString());
-            var fen = parameter.ToString().ToLower();
-            switch (fen)
+            var key = parameter.ToString().ToLower();
+            switch (key)
             {
                 case "md":
                     return date.ToString("MM月dd日");

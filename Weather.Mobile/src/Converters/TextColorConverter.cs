@@ -16,8 +16,8 @@ namespace Weather.Mobile.Converters
             {
                 return null;
             }
-            var fen = parameter.ToString().ToLower();
-            switch (fen)
+            var key = parameter.ToString().ToLower();
+            switch (key)
             {
                 case "": return null;
                 case "indexselect":

@@ -35,13 +35,13 @@ namespace Weather.Mobile.Tile
             // positions 0 and 4, so a name ending in _336x336 gives 336 by 336; the name must end
             // in that fixed shape.
             strTileSize = strTileSize.Substring(strTileSize.LastIndexOf('_') + 1);
-            var s = new[] { Convert.ToInt32(strTileSize.Substring(0, 3)), Convert.ToInt32(strTileSize.Substring(4, 3)) };
+            var size = new[] { Convert.ToInt32(strTileSize.Substring(0, 3)), Convert.ToInt32(strTileSize.Substring(4, 3)) };
 
             // A control outside the visual tree has no layout, so it is measured and arranged at
             // the tile size before Render draws it.
-            template.Measure(new Size(s[0], s[1]));
-            template.Arrange(new Rect(0, 0, s[0], s[1]));
-            var tilerenderbitmap = new WriteableBitmap(s[0], s[1]);
+            template.Measure(new Size(size[0], size[1]));
+            template.Arrange(new Rect(0, 0, size[0], size[1]));
+            var tilerenderbitmap = new WriteableBitmap(size[0], size[1]);
             tilerenderbitmap.Render(template, null);
 
             tilerenderbitmap.Invalidate();

@@ -192,13 +192,13 @@ namespace Weather.Mobile.Tile
 
             // Pairs each weekday with its position by incrementing i while the query is
             // enumerated.
-            var t = from w in week
+            var indexedWeek = from w in week
                     select new
                     {
                         week = w,
                         index = i++
                     };
-            var index = t.FirstOrDefault(c => c.week == todayWeek).index;
+            var index = indexedWeek.FirstOrDefault(c => c.week == todayWeek).index;
             // Wraps round the week. A week ending in 三 gives index 2, first 3 and second 4, so the
             // labels are 四 and 五. A week ending in 日 gives index 6, so first wraps to 0 and second
             // is 1.

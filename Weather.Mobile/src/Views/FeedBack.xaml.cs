@@ -89,7 +89,7 @@ namespace Weather.Mobile.Views
 
             // The title starts as success and is overwritten only on failure. The toast is shown
             // after every send attempt.
-            ToastPrompt p = new ToastPrompt()
+            ToastPrompt toast = new ToastPrompt()
             {
                 Title = "发送成功",
                 Height=60
@@ -102,7 +102,7 @@ namespace Weather.Mobile.Views
                 // so text from a failed send stays for another try.
                 if (result != "success")
                 {
-                    p.Title = "发送失败";
+                    toast.Title = "发送失败";
                 }
                 else
                 {
@@ -114,9 +114,9 @@ namespace Weather.Mobile.Views
             {
                 // Any exception from Send gets the same failure title rather than escaping this
                 // async void handler.
-                p.Title = "发送失败";
+                toast.Title = "发送失败";
             }
-            p.Show();
+            toast.Show();
         }
 
     }

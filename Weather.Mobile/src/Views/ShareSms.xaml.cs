@@ -36,8 +36,8 @@ namespace Weather.Mobile.Views
             // Both pickers need a selection; the day count is read back by parsing the selected
             // number's text.
             var day = int.Parse(days.SelectedItem.ToString());
-            var my = myCity.SelectedItem as MyCityViewEntity;
-            var body = await ShareViewModel.GetForecastTextMessage(my.Id, day);
+            var city = myCity.SelectedItem as MyCityViewEntity;
+            var body = await ShareViewModel.GetForecastTextMessage(city.Id, day);
             var messageBody = body;
             var smsComposeTask = new SmsComposeTask {Body = messageBody};
             smsComposeTask.Show();
