@@ -200,7 +200,7 @@ namespace Weather.Mobile
  
             using (var reader = new StreamReader(e.Notification.Body))
             {
-                var text = reader.ReadToEnd();
+                reader.ReadToEnd();
             }
   
         }

@@ -252,7 +252,6 @@ namespace Weather.Mobile
             // The tile link carries the city id, so tapping the tile reopens this page on that
             // city through the city query value in OnNavigatedTo.
             var url = "/MainPage.xaml?city=" + RequestContext.Current.City.CityNum;
-            TileToImage tileToImg = new TileToImage();
             // Nothing is pinned unless the weather, its Weather part and its City are all present.
             if (weather != null && weather.Weather != null && weather.Weather.City != null)
             {

@@ -45,9 +45,8 @@ namespace Weather.Mobile.Controls
                 return;
             }
             canvas.Children.Clear();
-            PointCollection points = new PointCollection();
             #region 当日风力
-            points = live.LiveWindPoints;
+            PointCollection points = live.LiveWindPoints;
             polyline1.Points = points;
             List<int> windPower = live.LiveWindPowers;
             List<string> windDirection = live.LiveWindDirections;

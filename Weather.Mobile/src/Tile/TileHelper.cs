@@ -50,8 +50,7 @@ namespace Weather.Mobile.Tile
                 // With no default set, the first entry of the collection is used; on an empty
                 // collection FirstOrDefault yields a default pair whose Value is null, which the
                 // check below turns into an early return.
-                var value = RequestContext.CityCollection.FirstOrDefault();
-                city = value.Value;
+                city = RequestContext.CityCollection.FirstOrDefault().Value;
             }
 
             if (city == null)

@@ -76,9 +76,7 @@ namespace Weather.Mobile.Views
 
         private void Cal_ItemMouseLeftButtonUp(object sender, WPControls.SelectionChangedEventArgs e)
         {
-            DateTime date = e.SelectedDate;
-
-            ShowDetail(date);
+            ShowDetail(e.SelectedDate);
 
         }
 
@@ -102,8 +100,7 @@ namespace Weather.Mobile.Views
                 popup.popupArea.VerticalAlignment = VerticalAlignment.Center;
                 popup.contentArea.Height = 330.0;
                 popup.contentArea.Background = new SolidColorBrush(Color.FromArgb(255, 62, 194, 243));
-                CalendarDetail cd;
-                cd = new CalendarDetail() { DataContext = almanac };
+                CalendarDetail cd = new CalendarDetail() { DataContext = almanac };
                 // The popup is added to the shared SingleList under its lock, and the last entry
                 // in that list is the one shown.
                 lock (PopupCotainer.loc)

@@ -101,7 +101,7 @@ namespace Weather.Mobile.Views
                         return;
                     }
                     TextBlock textBlock = new TextBlock();
-                    textBlock.Text = precs[i].ToString() ?? "";
+                    textBlock.Text = precs[i].ToString();
                     textBlock.FontSize = 16;
                     textBlock.Foreground = new SolidColorBrush(Color.FromArgb(0xff, 0, 0x66, 0xa8));
                     // The label sits above and a little left of its point: for a point at (100,

@@ -60,8 +60,7 @@ namespace Weather.Mobile.Views
 
         private void RefreshWeatherClick(object sender, EventArgs e)
         {
-            var v = RequestContext.Current;
-            v.City.Update();
+            RequestContext.Current.City.Update();
         }
 
         private void ContentListSelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -74,7 +73,7 @@ namespace Weather.Mobile.Views
 
             var city = list.SelectedItem as ViewModels.ViewEntity.MyCityViewEntity;
             var rootFrame = Application.Current.RootVisual as PhoneApplicationFrame;
-            Uri uri = new Uri(string.Format("/Views/EarlyWarningDetails.xaml"), UriKind.Relative);
+            Uri uri = new Uri("/Views/EarlyWarningDetails.xaml", UriKind.Relative);
 
             // State is written before Navigate so that the details page finds the city when it
             // arrives.

@@ -73,7 +73,6 @@ namespace Weather.Mobile.Views
         private void ChangeIndexToDetail(object sender, MouseButtonEventArgs e)
         {
             Border border = (Border)sender;
-            ItemsControl list = this.list;
             // The container is found from the named list rather than from the sender, so every
             // card flips the same panel.
             StackPanel spanel = (list.Parent as StackPanel).Parent as StackPanel;

@@ -114,7 +114,6 @@ namespace Weather.Mobile.Views
             CityContext requestContent = RequestContext.CityCollection.ContainsKey(item.Id) ? RequestContext.CityCollection[item.Id] : new CityContext(item.Id);
             var weatherObj = requestContent.WeatherDataObject;
             string displayViewPath = @"/MainPage.xaml?city=" + item.Id;
-            var tilehelper = new Tiles.TileToImage();
             // Returns without pinning when the city's weather data has not been loaded, because
             // the tile content is built from that data.
             if (weatherObj == null || weatherObj.Weather == null || weatherObj.Weather.City == null)

@@ -38,8 +38,7 @@ namespace Weather.Mobile.Views
             var day = int.Parse(days.SelectedItem.ToString());
             var city = myCity.SelectedItem as MyCityViewEntity;
             var body = await ShareViewModel.GetForecastTextMessage(city.Id, day);
-            var messageBody = body;
-            var smsComposeTask = new SmsComposeTask {Body = messageBody};
+            var smsComposeTask = new SmsComposeTask {Body = body};
             smsComposeTask.Show();
         }
     }
