@@ -125,14 +125,14 @@ namespace Weather.Mobile
                     break;
                 case 1:
                     ApplicationBar = (ApplicationBar)Resources["IndexBar"];
-                    ApplicationBar.IsVisible = vis; ;
+                    ApplicationBar.IsVisible = vis;
                     break;
                 case 2:
                 case 3:
                 case 4:
                 case 5:
                     ApplicationBar = (ApplicationBar)Resources["ReFreshBar"];
-                    ApplicationBar.IsVisible = vis; ;
+                    ApplicationBar.IsVisible = vis;
                     break;
                 default:
                     break;
@@ -310,7 +310,7 @@ namespace Weather.Mobile
             {
                 var cityName = live.CityName;
                 //实况温度
-                var tem = (live.Temperature) + GlobalViewModel.Global.TemperatureUnitText;
+                var tem = live.Temperature + GlobalViewModel.Global.TemperatureUnitText;
                 //天气
                 var wea = GlobalViewModel.ToWeatherPhenomena(live.WeatherPhenomenaNumber);
                 //湿度

@@ -64,7 +64,7 @@ namespace Weather.Mobile.Converters
                     {
                         return Visibility.Visible;
                     }
-                    return Visibility.Collapsed; ;
+                    return Visibility.Collapsed;
                 default:
                     break;
             }
@@ -74,7 +74,7 @@ namespace Weather.Mobile.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return (null);
+            return null;
         }
     }
 }

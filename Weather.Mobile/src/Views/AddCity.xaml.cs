@@ -107,7 +107,7 @@ namespace Weather.Mobile.Views
                         // Groups are keyed by an uppercase first letter, so "bj" is looked up only
                         // in group "B"; with no such group nothing scrolls.
                         var firstCityViewEntity =
-                            (itemViewEntity).FirstOrDefault(
+                            itemViewEntity.FirstOrDefault(
                                 c => c.Key == input[0].ToString().ToUpper());
                         if (firstCityViewEntity == null)
                         {
@@ -166,7 +166,7 @@ namespace Weather.Mobile.Views
                 return;
             }
             var clickedPanel = sender as StackPanel;
-            var currCity = (clickedPanel).DataContext as CityItemViewEntity;
+            var currCity = clickedPanel.DataContext as CityItemViewEntity;
 
             // The saved list holds city ids, which are compared with the tapped row's Id.
             if (cityList.Any(c => c == currCity.Id))

@@ -65,7 +65,7 @@ namespace Weather.Mobile.Views
 
         private void ContentListSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var list = (sender as ListBox);
+            var list = sender as ListBox;
             // Setting SelectedIndex back to -1 at the end raises this handler again. This check
             // ignores that call, and the reset lets the same entry be tapped twice.
             if (list.SelectedIndex == -1)
