@@ -98,8 +98,8 @@ namespace Weather.Mobile
             var rootFrame = Application.Current.RootVisual as PhoneApplicationFrame;
             // The count is taken once before removing, because each RemoveBackEntry shrinks the
             // stack. With 3 entries, the loop runs i = 0, 1, 2 and removes all three.
-            var rc = rootFrame.BackStack.Count();
-            for (int i = 0; i <= rc - 1; ++i)
+            var backStackCount = rootFrame.BackStack.Count();
+            for (int i = 0; i <= backStackCount - 1; ++i)
                 rootFrame.RemoveBackEntry();
 
 
@@ -125,14 +125,14 @@ namespace Weather.Mobile
                     break;
                 case 1:
                     ApplicationBar = (ApplicationBar)Resources["IndexBar"];
-                    ApplicationBar.IsVisible = vis; ;
+                    ApplicationBar.IsVisible = vis;
                     break;
                 case 2:
                 case 3:
                 case 4:
                 case 5:
                     ApplicationBar = (ApplicationBar)Resources["ReFreshBar"];
-                    ApplicationBar.IsVisible = vis; ;
+                    ApplicationBar.IsVisible = vis;
                     break;
                 default:
                     break;
@@ -252,7 +252,6 @@ namespace Weather.Mobile
             // The tile link carries the city id, so tapping the tile reopens this page on that
             // city through the city query value in OnNavigatedTo.
             var url = "/MainPage.xaml?city=" + RequestContext.Current.City.CityNum;
-            TileToImage tileToImg = new TileToImage();
             // Nothing is pinned unless the weather, its Weather part and its City are all present.
             if (weather != null && weather.Weather != null && weather.Weather.City != null)
             {
@@ -311,7 +310,7 @@ namespace Weather.Mobile
             {
                 var cityName = live.CityName;
                 //实况温度
-                var tem = (live.Temperature) + GlobalViewModel.Global.TemperatureUnitText;
+                var tem = live.Temperature + GlobalViewModel.Global.TemperatureUnitText;
                 //天气
                 var wea = GlobalViewModel.ToWeatherPhenomena(live.WeatherPhenomenaNumber);
                 //湿度

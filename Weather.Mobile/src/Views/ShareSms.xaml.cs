@@ -36,10 +36,9 @@ namespace Weather.Mobile.Views
             // Both pickers need a selection; the day count is read back by parsing the selected
             // number's text.
             var day = int.Parse(days.SelectedItem.ToString());
-            var my = myCity.SelectedItem as MyCityViewEntity;
-            var body = await ShareViewModel.GetForecastTextMessage(my.Id, day);
-            var messageBody = body;
-            var smsComposeTask = new SmsComposeTask {Body = messageBody};
+            var city = myCity.SelectedItem as MyCityViewEntity;
+            var body = await ShareViewModel.GetForecastTextMessage(city.Id, day);
+            var smsComposeTask = new SmsComposeTask {Body = body};
             smsComposeTask.Show();
         }
     }
