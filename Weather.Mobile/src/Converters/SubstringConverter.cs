@@ -17,18 +17,18 @@ namespace Weather.Mobile.Converters
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // The whole parameter is lower-cased, so the suffix is lower-cased too.
-            var items = parameter.ToString().ToLower();
+            var format = parameter.ToString().ToLower();
             var val = value.ToString();
-            if (items.Contains("|"))
+            if (format.Contains("|"))
             {
-                var array = items.Trim().Split('|');
+                var parts = format.Trim().Split('|');
                 //转换为int是否成功
-                int num;
-                var isInt = int.TryParse(array[0], out num);
+                int length;
+                var isInt = int.TryParse(parts[0], out length);
 
-                if (isInt && val.Length > num)
+                if (isInt && val.Length > length)
                 {
-                    val = val.Substring(0, num) + array[1];
+                    val = val.Substring(0, length) + parts[1];
                 }
             }
 

@@ -64,14 +64,14 @@ namespace Weather.Mobile.Tile
             // give "25°C".
             var temp = city.WeatherDataObject.Live.Temperature + GlobalViewModel.Global.TemperatureUnitText;
 
-            var phe = GlobalViewModel.ToWeatherPhenomena(city.WeatherDataObject.Live.WeatherPhenomenaNumber);
+            var phenomenon = GlobalViewModel.ToWeatherPhenomena(city.WeatherDataObject.Live.WeatherPhenomenaNumber);
 
-            var hu = city.WeatherDataObject.Live.Humiditiy;
+            var humidity = city.WeatherDataObject.Live.Humiditiy;
 
             // Only the title and one content line are passed; name N, temperature 25°C, phenomenon
             // text P and humidity 60 produce "N 25°C P 湿度60%".
             Weather.Mobile.Tiles.TileHelper.UpdateApplicationTile("中国天气通", "", "",
-                                    $"{name} {temp} {phe} 湿度{hu}%", "");
+                                    $"{name} {temp} {phenomenon} 湿度{humidity}%", "");
         }
 
         /// <summary>
@@ -215,16 +215,16 @@ namespace Weather.Mobile.Tile
             // WeatherLive created above is kept.
             if (w.Live != null && w.Live.Live != null)
             {
-                var l = w.Live.Live;
+                var weatherLive = w.Live.Live;
                 live = new WeatherLive
                 {
-                    Humidities = l.Humidities,
-                    Precipitations = l.Precipitations,
-                    ReleaseTime = l.ReleaseTime,
-                    Temperatures = l._temperatures,
-                    WeatherPhenomenonNumbers = l.WeatherPhenomenonNumbers,
-                    WindDirections = l.WindDirections,
-                    WindPowers = l.WindPowers,
+                    Humidities = weatherLive.Humidities,
+                    Precipitations = weatherLive.Precipitations,
+                    ReleaseTime = weatherLive.ReleaseTime,
+                    Temperatures = weatherLive._temperatures,
+                    WeatherPhenomenonNumbers = weatherLive.WeatherPhenomenonNumbers,
+                    WindDirections = weatherLive.WindDirections,
+                    WindPowers = weatherLive.WindPowers,
                 };
             }
 

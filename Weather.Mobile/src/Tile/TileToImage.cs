@@ -112,7 +112,7 @@ namespace Weather.Mobile.Tile
             };
 
             // The same length test moves the condition text from 65 to 75.
-            var wpTxt = new TextBlock
+            var weatherPhenomenaTxt = new TextBlock
             {
                 Text = GlobalViewModel.ToWeatherPhenomena(live.WeatherPhenomenaNumber),
                 FontSize = 15,
@@ -121,7 +121,7 @@ namespace Weather.Mobile.Tile
             };
             weatherPhenomenaPanel.Children.Add(tempTxt);
             weatherPhenomenaPanel.Children.Add(temptUnitTxt);
-            weatherPhenomenaPanel.Children.Add(wpTxt);
+            weatherPhenomenaPanel.Children.Add(weatherPhenomenaTxt);
 
 
             // Direction goes through ToWindDirection, while wind power and humidity are inserted
