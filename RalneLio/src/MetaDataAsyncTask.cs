@@ -24,8 +24,8 @@ namespace RalneLio
                     {
                         if (null != storedMetaData["profile"])
                         {
-                            string provinceName = (string)storedMetaData["profile"]["provinceVersion"];
-                            if (provinceName != provinceId)
+                            string provinceVersion = (string)storedMetaData["profile"]["provinceVersion"];
+                            if (provinceVersion != provinceId)
                             {
                                 storedMetaData["profile"]["version"] = "0";
                             }

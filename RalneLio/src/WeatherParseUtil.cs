@@ -37,46 +37,45 @@ namespace RalneLio
             }
 
             string[] nums = numStr.Split('|');
-            StringBuilder weather = new StringBuilder();
+            StringBuilder result = new StringBuilder();
             try
             {
-                byte[] temp = jsonStr.ToByteArrayByUTF8Format();
-                MemoryStream stream = new MemoryStream(temp);    
+                MemoryStream stream = new MemoryStream(jsonStr.ToByteArrayByUTF8Format());
 
-                var obj = JsonValue.Load(stream);
+                var table = JsonValue.Load(stream);
                 for (int i = 0; i < nums.Length; i++)
                 {
-                    string tmp = string.Empty;
-                    // Only ZH_CN and EN are looked up; ZH_TW leaves tmp empty, so every code
+                    string name = string.Empty;
+                    // Only ZH_CN and EN are looked up; ZH_TW leaves name empty, so every code
                     // yields "null".
                     switch (language)
                     {
                         case Language.ZH_CN:
-                            tmp = (string)obj["zh_cn"][nums[i]];
+                            name = (string)table["zh_cn"][nums[i]];
                             break;
                         case Language.EN:
-                            tmp = (string)obj["en"][nums[i]];
+                            name = (string)table["en"][nums[i]];
                             break;
                     }
 
-                    if (!string.IsNullOrWhiteSpace(tmp))
+                    if (!string.IsNullOrWhiteSpace(name))
                     {
-                        weather.Append(tmp);
+                        result.Append(name);
                     }
                     else
                     {
                         // An unknown or blank name becomes the literal "null", so the output keeps
                         // one slot per input code.
-                        weather.Append("null");
+                        result.Append("null");
                     }
 
                     // A separator goes only between entries, never after the last one.
                     if (i < nums.Length - 1)
                     {
-                        weather.Append("|");
+                        result.Append("|");
                     }
                 }
-                return weather.ToString();
+                return result.ToString();
             }
             catch (Exception)
             {
